@@ -1,0 +1,9 @@
+/// <summary>
+/// Ad control surface implemented by AdManager; position values come from AdManager.EPosType.
+/// </summary>
+public interface IAdManager {
+	void adShow (); 
+	void adHide (); 
+	void adSetPos ( AdManager.EPosType type ); 
+	void adUpdateConfig (); 
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class BeachBall : MonoBehaviour {
+	private float m_PrevY;
+
+	// Use this for initialization
+	void Start () {
+		m_PrevY = transform.position.y;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	void OnCollisionEnter(Collision collision) {
+		// The ball's height change since the previous contact decides whether it has settled;
+		// below 0.1 units it is treated as resting.
+		float dist = m_PrevY - transform.position.y;
+		if(Mathf.Abs(dist)<0.1f) {
+			// Zeroing bounciness keeps it at rest after it settles.
+			GetComponent<Collider>().material.bounciness = 0.0f;
+			GetComponent<Rigidbody>().velocity = Vector3.zero;
+		}
+		m_PrevY = transform.position.y;
+	}
+
+	void OnCollisionExit(Collision collision) {
+	}
+}

@@ -1,0 +1,488 @@
+using UnityEngine;
+/// <summary>
+/// Friend pop-up that runs in one of two modes: remove (yes/no) or invite (code entry and copy).
+/// HudObj indices throughout match EParts values, and 17 equals EParts.MAX.
+/// </summary>
+public class FriendCommonSubWindow : HudBase
+{
+	private bool m_bPushNo;
+	private bool m_bPushYes;
+	private bool m_bPushInvite;
+	private bool m_bPushInputBox;
+	private bool m_bPushCopy;
+	private bool m_bPushInputBoxFirst;
+	private bool m_bCorrectFriendCode;
+	private bool m_bFriendOver;
+	private FriendListHud.EMode m_mode;
+	private FriendCommonSubWindow.EPhase m_phase;
+	/// <summary>
+	/// Hidden so that every instance is created with a mode.
+	/// </summary>
+	private FriendCommonSubWindow()
+	{
+	}
+	/// <summary>
+	/// The mode picks the button labels in initButtonMsgID and the part group shown by
+	/// SetVisibleWindow.
+	/// </summary>
+	public FriendCommonSubWindow(FriendListHud.EMode mode)
+	{
+		this.m_mode = mode;
+	}
+	protected override EResourceHud getResourceId()
+	{
+		return EResourceHud.SHOP_CHECK;
+	}
+	protected override int getNumObject()
+	{
+		// Must equal EParts.MAX (17). DrawChange and SetVisibleWindow also loop up to 17.
+		return 17;
+	}
+	protected override EResourceMessage getMessageResourceId()
+	{
+		return EResourceMessage.FRIEND;
+	}
+	protected override void load()
+	{
+	}
+	protected override void init()
+	{
+		base.SetDrawOt(EDrawOt.FRONT);
+		GameObject gameObject = GameObject.Find("FriendListTextParam");
+		FriendListTextParam component = gameObject.GetComponent<FriendListTextParam>();
+		// Parts 0-5 make up the remove window. Its buttons use the EPos order as child slots.
+		HudBase.HudObj hudObj = this.createPatanm(0, 5);
+		HudBase.HudObj o = this.createText(1, 0);
+		this.setTextParameter(o, component.m_FriendDescription, 0);
+		this.addChild(hudObj, o, 1);
+		// Button ids passed here are EParts values, because callBackPushBtn casts uiId straight to
+		// EParts.
+		HudBase.HudObj hudObj2 = this.createButton(2, 1, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(hudObj, hudObj2, 2);
+		hudObj2.StopAnimation();
+		o = this.createText(4, 0);
+		this.setTextParameter(o, component.m_Button, 0);
+		this.addChild(hudObj2, o, 0);
+		hudObj2 = this.createButton(3, 1, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(hudObj, hudObj2, 3);
+		hudObj2.StopAnimation();
+		o = this.createText(5, 0);
+		this.setTextParameter(o, component.m_Button, 0);
+		this.addChild(hudObj2, o, 0);
+		// Parts 6-16 make up the invite window. Its children use the EInvitePos order as child
+		// slots.
+		HudBase.HudObj hudObj3 = this.createPatanm(6, 4);
+		o = this.createText(7, 8);
+		this.setTextParameter(o, component.m_FriendDescription, 0);
+		this.addChild(hudObj3, o, 1);
+		hudObj2 = this.createButton(8, 1, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(hudObj3, hudObj2, 2);
+		hudObj2.StopAnimation();
+		o = this.createText(9, 0);
+		this.setTextParameter(o, component.m_Button, 0);
+		this.addChild(hudObj2, o, 0);
+		hudObj2 = this.createButton(10, 6, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(hudObj3, hudObj2, 3);
+		hudObj2.StopAnimation();
+		o = this.createText(11, 0);
+		this.setTextParameter(o, component.m_InputBox, 0);
+		this.addChild(hudObj2, o, 0);
+		hudObj2 = this.createButton(12, 7, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(hudObj3, hudObj2, 4);
+		o = this.createText(13, 0);
+		Common.GlobalWork.SetUserFriendCodeData();
+		friend_code_data userFriendCode = Common.GlobalWork.userFriendCode;
+		string userFriendCode2 = Common.GlobalWork.GetUserFriendCode();
+		// Shows the player's own code, fetched after SetUserFriendCodeData has refreshed it.
+		this.setString(13, userFriendCode2);
+		this.setTextParameter(o, component.m_FirendCode, 0);
+		this.addChild(hudObj2, o, 0);
+		o = this.createText(16, 11);
+		this.setTextParameter(o, component.m_Text, 0);
+		this.addChild(hudObj3, o, 6);
+		// The copy button uses COPY_BTN_OFF/ON (8/9) rather than BTN_OFF/ON (1/2).
+		hudObj2 = this.createButton(14, 8, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(hudObj3, hudObj2, 5);
+		o = this.createText(15, 6);
+		this.setTextParameter(o, component.m_Button, 1);
+		this.addChild(hudObj2, o, 0);
+		// Starts with every part hidden. This also sets the phase to MAIN_IN.
+		this.DrawChange(false);
+		// Makes the first tap on the input box clear its initial text.
+		this.m_bPushInputBoxFirst = true;
+		this.m_bFriendOver = false;
+		this.m_phase = FriendCommonSubWindow.EPhase.MAIN_IN;
+	}
+	/// <summary>
+	/// Each press runs in two steps. The _IN phase plays the sound and the press animation. The
+	/// next phase waits for that animation to end, sets the push flag and returns to MAIN_IN.
+	/// </summary>
+	protected override void update()
+	{
+		switch (this.m_phase)
+		{
+		case FriendCommonSubWindow.EPhase.PUSH_YES_IN:
+			this.m_phase = FriendCommonSubWindow.EPhase.PUSH_YES;
+			SystemManager.GetSoundManager().PlaySE(ESEId.SEID_001);
+			this.getHudObj(2).ChangeAnim(2);
+			this.getHudObj(2).RestartAnimation();
+			break;
+		case FriendCommonSubWindow.EPhase.PUSH_YES:
+			// The yes flag is set only after the press animation has finished, so callers see the
+			// press late by the length of that animation.
+			if (!this.isAnimation(2))
+			{
+				this.getHudObj(2).ChangeAnim(1);
+				this.getHudObj(2).StopAnimation();
+				this.m_bPushYes = true;
+				this.m_phase = FriendCommonSubWindow.EPhase.MAIN_IN;
+			}
+			break;
+		case FriendCommonSubWindow.EPhase.PUSH_NO_IN:
+			this.m_phase = FriendCommonSubWindow.EPhase.PUSH_NO;
+			SystemManager.GetSoundManager().PlaySE(ESEId.SEID_001);
+			this.getHudObj(3).ChangeAnim(2);
+			this.getHudObj(3).RestartAnimation();
+			break;
+		case FriendCommonSubWindow.EPhase.PUSH_NO:
+			if (!this.isAnimation(3))
+			{
+				this.getHudObj(3).ChangeAnim(1);
+				this.getHudObj(3).StopAnimation();
+				this.m_bPushNo = true;
+				this.m_phase = FriendCommonSubWindow.EPhase.MAIN_IN;
+			}
+			break;
+		case FriendCommonSubWindow.EPhase.PUSH_INVITE_IN:
+			this.m_phase = FriendCommonSubWindow.EPhase.PUSH_INVITE;
+			SystemManager.GetSoundManager().PlaySE(ESEId.SEID_001);
+			this.getHudObj(8).ChangeAnim(2);
+			this.getHudObj(8).RestartAnimation();
+			break;
+		case FriendCommonSubWindow.EPhase.PUSH_INVITE:
+			if (!this.isAnimation(8))
+			{
+				this.getHudObj(8).ChangeAnim(1);
+				this.getHudObj(8).StopAnimation();
+				this.m_bPushInvite = true;
+				this.m_phase = FriendCommonSubWindow.EPhase.MAIN_IN;
+			}
+			break;
+		case FriendCommonSubWindow.EPhase.PUSH_COPY_IN:
+			this.m_phase = FriendCommonSubWindow.EPhase.PUSH_COPY;
+			SystemManager.GetSoundManager().PlaySE(ESEId.SEID_001);
+			this.getHudObj(14).ChangeAnim(9);
+			this.getHudObj(14).RestartAnimation();
+			break;
+		case FriendCommonSubWindow.EPhase.PUSH_COPY:
+			if (!this.isAnimation(14))
+			{
+				this.getHudObj(14).ChangeAnim(8);
+				this.getHudObj(14).StopAnimation();
+				this.m_bPushCopy = true;
+				this.m_phase = FriendCommonSubWindow.EPhase.MAIN_IN;
+			}
+			break;
+		// The input box has no press animation. Its flag is set on the next frame.
+		case FriendCommonSubWindow.EPhase.PUSH_INPUT_IN:
+			this.m_phase = FriendCommonSubWindow.EPhase.PUSH_INPUT;
+			SystemManager.GetSoundManager().PlaySE(ESEId.SEID_001);
+			// Only on the first tap, the existing text is blanked and the box switches to text
+			// parameter 1, the same style SetInputBoxMessage uses.
+			if (this.m_bPushInputBoxFirst)
+			{
+				this.setString(11, string.Empty);
+				GameObject gameObject = GameObject.Find("FriendListTextParam");
+				FriendListTextParam component = gameObject.GetComponent<FriendListTextParam>();
+				this.setTextParameter(this.getHudObj(11), component.m_InputBox, 1);
+				this.m_bPushInputBoxFirst = false;
+			}
+			break;
+		case FriendCommonSubWindow.EPhase.PUSH_INPUT:
+			this.m_bPushInputBox = true;
+			this.m_phase = FriendCommonSubWindow.EPhase.MAIN_IN;
+			break;
+		// Clears every push flag on the frame after one was set, and reapplies the button labels
+		// for the current mode.
+		case FriendCommonSubWindow.EPhase.MAIN_IN:
+			this.m_phase = FriendCommonSubWindow.EPhase.MAIN;
+			this.PushBtnFlgClear();
+			this.initButtonMsgID();
+			break;
+		}
+	}
+	/// <summary>
+	/// Push flags are cleared here too. Owners must read IsPushButton* before this runs, or the
+	/// press is missed.
+	/// </summary>
+	protected override void lateUpdate()
+	{
+		this.PushBtnFlgClear();
+	}
+	/// <summary>
+	/// A press is ignored while its own flag is still set. Invite and input are also ignored while
+	/// the friend list is over its limit. A new press replaces any phase still in progress.
+	/// </summary>
+	private void callBackPushBtn(uint uiId)
+	{
+		FriendCommonSubWindow.EParts eParts = (FriendCommonSubWindow.EParts)uiId;
+		switch (eParts)
+		{
+		case FriendCommonSubWindow.EParts.BTN_YES:
+			if (this.m_bPushYes)
+			{
+				return;
+			}
+			this.m_phase = FriendCommonSubWindow.EPhase.PUSH_YES_IN;
+			return;
+		case FriendCommonSubWindow.EParts.BTN_NO:
+			if (this.m_bPushNo)
+			{
+				return;
+			}
+			this.m_phase = FriendCommonSubWindow.EPhase.PUSH_NO_IN;
+			return;
+		case FriendCommonSubWindow.EParts.BTN:
+			if (this.m_bFriendOver)
+			{
+				return;
+			}
+			if (this.m_bPushInvite)
+			{
+				return;
+			}
+			this.m_phase = FriendCommonSubWindow.EPhase.PUSH_INVITE_IN;
+			return;
+		case FriendCommonSubWindow.EParts.INPUT_BOX:
+			if (this.m_bFriendOver)
+			{
+				return;
+			}
+			if (this.m_bPushInputBox)
+			{
+				return;
+			}
+			this.m_phase = FriendCommonSubWindow.EPhase.PUSH_INPUT_IN;
+			return;
+		case FriendCommonSubWindow.EParts.BTN_COPY:
+			if (this.m_bPushCopy)
+			{
+				return;
+			}
+			this.m_phase = FriendCommonSubWindow.EPhase.PUSH_COPY_IN;
+			return;
+		default:
+			return;
+		}
+	}
+	private void initButtonMsgID()
+	{
+		// Remove mode labels yes/no with messages 4/5. Invite mode labels the invite button with
+		// message 2.
+		if (this.m_mode == FriendListHud.EMode.FRIEND_REMOVE_WINDOW)
+		{
+			this.setMessageNo(4, 4);
+			this.setMessageNo(5, 5);
+		}
+		else if (this.m_mode == FriendListHud.EMode.FRIEND_INVITE_WINDOW)
+		{
+			this.setMessageNo(9, 2);
+		}
+	}
+	/// <summary>
+	/// Showing or hiding also resets the phase, which drops any press still animating.
+	/// </summary>
+	public void DrawChange(bool yesDrawFlg)
+	{
+		for (int i = 0; i < 17; i++)
+		{
+			this.setVisibleFlag(i, yesDrawFlg);
+		}
+		this.m_phase = FriendCommonSubWindow.EPhase.MAIN_IN;
+	}
+	public Vector2 GetItemPos()
+	{
+		return this.getScreenPos(0, 1);
+	}
+	public void SetFriendName(string name)
+	{
+		// Message 7 is a format string. The name fills {0}.
+		string messageString = this.getMessageString(7);
+		string s = string.Format(messageString, name);
+		this.setString(1, s);
+	}
+	public void SetInputBoxMessageId(int id, int paramIndex)
+	{
+		GameObject gameObject = GameObject.Find("FriendListTextParam");
+		FriendListTextParam component = gameObject.GetComponent<FriendListTextParam>();
+		// paramIndex picks a style from m_InputBox, and id is a message number.
+		this.setTextParameter(this.getHudObj(11), component.m_InputBox, paramIndex);
+		string messageString = this.getMessageString(id);
+		this.setString(11, messageString);
+	}
+	public void SetInputBoxMessage(string str)
+	{
+		GameObject gameObject = GameObject.Find("FriendListTextParam");
+		FriendListTextParam component = gameObject.GetComponent<FriendListTextParam>();
+		this.setTextParameter(this.getHudObj(11), component.m_InputBox, 1);
+		this.setString(11, str);
+	}
+	public void PushBtnFlgClear()
+	{
+		this.m_bPushNo = false;
+		this.m_bPushYes = false;
+		this.m_bPushInvite = false;
+		this.m_bPushInputBox = false;
+		this.m_bPushCopy = false;
+	}
+	public bool IsPushButtonNo()
+	{
+		return this.m_bPushNo;
+	}
+	public bool IsPushButtonYes()
+	{
+		return this.m_bPushYes;
+	}
+	public bool IsPushButtonInvite()
+	{
+		return this.m_bPushInvite;
+	}
+	public bool IsPushButtonCopy()
+	{
+		return this.m_bPushCopy;
+	}
+	public bool IsPushButtonInputBox()
+	{
+		return this.m_bPushInputBox;
+	}
+	public bool IsFriendListOver()
+	{
+		return this.m_bFriendOver;
+	}
+	public void SetFriendListOver(bool flag)
+	{
+		this.m_bFriendOver = flag;
+	}
+	public void SetWindowMode(FriendListHud.EMode mode)
+	{
+		this.m_mode = mode;
+		this.SetVisibleWindow(this.m_mode);
+	}
+	/// <summary>
+	/// Greys out the invite button (8) and its text (9). The button still takes presses; only
+	/// m_bFriendOver blocks them.
+	/// </summary>
+	public void drawChangeNoSelectInvite()
+	{
+		this.setColor(8, Color.gray);
+		this.setColor(9, Color.gray);
+	}
+	public void drawChangeYseSelectInvite()
+	{
+		this.setColor(8, Color.white);
+		this.setColor(9, Color.white);
+	}
+	/// <summary>
+	/// Invite mode shows parts 6-16 and hides 0-5. Remove mode does the reverse. Any other mode
+	/// leaves visibility unchanged.
+	/// </summary>
+	public void SetVisibleWindow(FriendListHud.EMode mode)
+	{
+		HudBase.HudObj hudObj = null;
+		HudBase.HudObj hudObj2 = null;
+		switch (this.m_mode)
+		{
+		case FriendListHud.EMode.FRIEND_INVITE_WINDOW:
+			for (int i = 6; i < 17; i++)
+			{
+				hudObj = this.getHudObj(i);
+				hudObj.SetVisibleFlag(true);
+			}
+			for (int j = 0; j < 6; j++)
+			{
+				hudObj2 = this.getHudObj(j);
+				hudObj2.SetVisibleFlag(false);
+			}
+			break;
+		case FriendListHud.EMode.FRIEND_REMOVE_WINDOW:
+			for (int k = 0; k < 6; k++)
+			{
+				hudObj = this.getHudObj(k);
+				hudObj.SetVisibleFlag(true);
+			}
+			for (int l = 6; l < 17; l++)
+			{
+				hudObj2 = this.getHudObj(l);
+				hudObj2.SetVisibleFlag(false);
+			}
+			break;
+		}
+	}
+	private enum EAnmLst
+	{
+		BG,
+		BTN_OFF,
+		BTN_ON,
+		DUMMY_00,
+		BG_INVITE,
+		BG_REMOVE,
+		INPUT_BOX,
+		CODE_BG,
+		COPY_BTN_OFF,
+		COPY_BTN_ON
+	}
+	private enum EInvitePos
+	{
+		BG,
+		TEXT_DESCRIPTION,
+		BTN,
+		INPUT_BOX,
+		FRIEDN_CODE_BG,
+		BTN_COPY,
+		TEXT_CODE_ATTENTNION,
+		MAX
+	}
+	private enum EParts
+	{
+		BG_REMOVE,
+		TEXT_REMOVE_DESCRIPTION,
+		BTN_YES,
+		BTN_NO,
+		TEXT_BTN_YES,
+		TEXT_BTN_NO,
+		BG_INVITE,
+		TEXT_INVITE_DESCRIPTION,
+		BTN,
+		TEXT_BTN,
+		INPUT_BOX,
+		TEXT_INPUT_BOX,
+		FRIEND_CODE_BG,
+		TEXT_FRIEND_CODE,
+		BTN_COPY,
+		TEXT_BTN_COPY,
+		TEXT_CODE_ATTENTNION,
+		MAX
+	}
+	private enum EPhase
+	{
+		MAIN_IN,
+		MAIN,
+		PUSH_YES_IN,
+		PUSH_YES,
+		PUSH_NO_IN,
+		PUSH_NO,
+		PUSH_INVITE_IN,
+		PUSH_INVITE,
+		PUSH_INPUT_IN,
+		PUSH_INPUT,
+		PUSH_COPY_IN,
+		PUSH_COPY
+	}
+	private enum EPos
+	{
+		BG,
+		TEXT_DESCRIPTION,
+		BTN_YES,
+		BTN_NO
+	}
+}
