@@ -1,7 +1,7 @@
 /// <summary>
 /// Ad control surface implemented by AdManager; position values come from AdManager.EPosType.
 /// </summary>
-public interface IAdManager {
+public partial interface IAdManager {
 	void adShow (); 
 	void adHide (); 
 	void adSetPos ( AdManager.EPosType type ); 

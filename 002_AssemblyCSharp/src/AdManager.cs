@@ -4,7 +4,7 @@ using NendUnityPlugin.AD;
 /// <summary>
 /// AdManager
 /// </summary>
-public class AdManager : MonoBehaviour, IAdManager
+public partial class AdManager : MonoBehaviour, IAdManager
 {
     public enum EPosType
     {

@@ -4,7 +4,7 @@ using UnityEngine;
 /// AndroidBinder
 /// Unity→Androidの橋渡しクラス
 /// </summary>
-public static class AndroidBinder {
+public static partial class AndroidBinder {
 	//メソッドを呼び出すオブジェクトはActivity(管理画面)
 	private static AndroidJavaObject m_activity;
 

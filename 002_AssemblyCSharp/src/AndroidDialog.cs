@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// AndroidDialog
 /// </summary>
-public class AndroidDialog : MonoBehaviour {
+public partial class AndroidDialog : MonoBehaviour {
 	private static AndroidDialog s_m_Instance = null;
 
 	//コールバック用の列挙体

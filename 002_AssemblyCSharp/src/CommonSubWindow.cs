@@ -202,7 +202,7 @@ public class CommonSubWindow : HudBase
         m_bSetBtnTextBuy = false;
 
         // 説明も売り切れ表示に変える.
-        setMessageNo((int)EParts.TEXT_DESCRIPTION, (int)itemDescMessage.ELabels.SOLD_OUT);
+        setMessageNo((int)EParts.TEXT_DESCRIPTION, (int)itemDescMessage.ELabels.DESC_SOLDOUT);
 
         m_bSoldOut = true;
         m_phase = EPhase.SOLD_OUT;

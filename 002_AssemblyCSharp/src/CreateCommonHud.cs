@@ -21,6 +21,6 @@ public class CreateCommonHud : UnityEngine.MonoBehaviour
 		m_Hud.Init();
 		SystemManager.SetCommonHud( m_Hud );
 		m_Hud.CancelDrawEntry();
-		UnityEngine.Destroy( gameObject );
+		Destroy( gameObject );
 	}
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using SystemHud;
 using System.Runtime.CompilerServices;
 
 /// <summary>
@@ -299,7 +298,7 @@ public abstract class FriendBaseHud
                     }
 				}else
 				{
-					m_FriendSubWindow.SetInputBoxMessageId ((int)friendMessage.ELabels.INPUT_CODE, 2);	// 「フレンドＩＤ入力処理」
+					m_FriendSubWindow.SetInputBoxMessageId ((int)friendMessage.ELabels.MSG_03, 2);	// 「フレンドＩＤ入力処理」
 				}
 				m_baseHud.PushFlgClear();
 			}
@@ -352,7 +351,7 @@ public abstract class FriendBaseHud
 					}
 
 					// ネイティブダイアログ表示
-					string text = SystemManager.GetSystemMessageNo((int)CreateSystemMessage.CODE_CONFIRM);
+					string text = SystemManager.GetSystemMessageNo((int)systemMessage.ELabels.DIALOG_TITLE_01);
 					m_Dialog.Show(text, m_keepFriendCode);
 					m_DialogPhase = EDialogPhase.NOW_SHOW;
 				}
@@ -492,12 +491,12 @@ public abstract class FriendBaseHud
 			// When the list is full, inviting is disabled and the message shows the limit instead
 			// of the input prompt.
 			if (Common.GlobalWork.CheckFriendListMax ()) {
-				m_FriendSubWindow.SetInputBoxMessageId ((int)friendMessage.ELabels.FRIEND_LIST_MAX,2);
+				m_FriendSubWindow.SetInputBoxMessageId ((int)friendMessage.ELabels.MSG_05,2);
 				// 招待機能不可能状態
 				m_FriendSubWindow.SetFriendListOver(true);
 				m_FriendSubWindow.drawChangeNoSelectInvite();
 			}else{
-				m_FriendSubWindow.SetInputBoxMessageId ((int)friendMessage.ELabels.INPUT_INVITE,0);
+				m_FriendSubWindow.SetInputBoxMessageId ((int)friendMessage.ELabels.MSG_02,0);
 				m_FriendSubWindow.SetFriendListOver(false);
 				m_FriendSubWindow.drawChangeYseSelectInvite();
 			}
@@ -531,7 +530,7 @@ public abstract class FriendBaseHud
 		if ( Common.GlobalWork.IsValidFriendCode (finalNameText) == false  )
 		{
 			Debug.Log ("FriendCode is Invalid");
-			m_FriendSubWindow.SetInputBoxMessageId ((int)friendMessage.ELabels.INPUT_CODE, 2);	// 「フレンドＩＤ入力処理」
+			m_FriendSubWindow.SetInputBoxMessageId ((int)friendMessage.ELabels.MSG_03, 2);	// 「フレンドＩＤ入力処理」
 			return false;
 		}
 		return true;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using SystemHud;
 
 /// <summary>
 /// フレンドリスト 共通HUD（背景・説明テキスト・共通ボタン）

@@ -93,7 +93,7 @@ public class HuniNameHud : HudBase
 		}
 		HudObj panel=createPatanm( (int)EParts.BG_C,(int)EAnmLst.BG_C);
 		float yScale=1.0f;
-		if(SystemManager.GetLanguage()==ELanguageCode.JAPANESE) {
+		if(SystemManager.GetLanguage()==ELanguage.JAPANESE) {
 			// Japanese text is drawn 1.2 times larger in both directions, so the width and the end
 			// caps are scaled to match.
 			textLenght *= 1.2f;
@@ -106,11 +106,11 @@ public class HuniNameHud : HudBase
 		m_RectTextBG = panel.GetRect(0);
 
 		HudObj panelBGL=createPatanm( (int)EParts.BG_L,(int)EAnmLst.BG_L);
-		if(SystemManager.GetLanguage()==ELanguageCode.JAPANESE) {
+		if(SystemManager.GetLanguage()==ELanguage.JAPANESE) {
 			panelBGL.SetScale( new Vector2(1.0f,yScale));
 		}
 		HudObj panelBGR=createPatanm( (int)EParts.BG_R,(int)EAnmLst.BG_R);
-		if(SystemManager.GetLanguage()==ELanguageCode.JAPANESE) {
+		if(SystemManager.GetLanguage()==ELanguage.JAPANESE) {
 			panelBGR.SetScale( new Vector2(1.0f,yScale));
 		}
 		panelBGR.LateUpdate();
@@ -172,7 +172,7 @@ public class HuniNameHud : HudBase
 		}
 		HudObj panel=createPatanm( (int)EParts.BG_C,(int)EAnmLst.BG_C);
 		float yScale=1.0f;
-		if(SystemManager.GetLanguage()==ELanguageCode.JAPANESE) {
+		if(SystemManager.GetLanguage()==ELanguage.JAPANESE) {
 			textLenght *= 1.2f;
 			yScale = 1.2f;
 		}
@@ -181,11 +181,11 @@ public class HuniNameHud : HudBase
 		m_RectTextBG = panel.GetRect(0);
 
 		HudObj panelBGL=createPatanm( (int)EParts.BG_L,(int)EAnmLst.BG_L);
-		if(SystemManager.GetLanguage()==ELanguageCode.JAPANESE) {
+		if(SystemManager.GetLanguage()==ELanguage.JAPANESE) {
 			panelBGL.SetScale( new Vector2(1.0f,yScale));
 		}
 		HudObj panelBGR=createPatanm( (int)EParts.BG_R,(int)EAnmLst.BG_R);
-		if(SystemManager.GetLanguage()==ELanguageCode.JAPANESE) {
+		if(SystemManager.GetLanguage()==ELanguage.JAPANESE) {
 			panelBGR.SetScale( new Vector2(1.0f,yScale));
 		}
 		panelBGR.LateUpdate();

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// TitleHud calls AdSetPos first, then the parameterless AdShow.
 /// </summary>
-public interface IAdManager
+public partial interface IAdManager
 {
 	void AdShow();
 	void AdShow( AdManager.EPosType type );

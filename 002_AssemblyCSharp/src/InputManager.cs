@@ -152,7 +152,7 @@ public class InputManager
 		// 1
 		if( Mathf.Abs( Input.GetAxis( "Fire1" ) ) > 0.0f )
 		{
-			m_iPress |= (int)EInputCode.BTN_0;
+			m_iPress |= (int)EInputCode.DECISION;
 		}
 		// 2
 		if( Debug.isDebugBuild == true )
@@ -173,7 +173,7 @@ public class InputManager
 			// On Android, Escape is the back key.
 			if( Input.GetKey( KeyCode.Escape ) == true )
 			{
-				m_iPress |= (int)EInputCode.CANCEL;
+				m_iPress |= (int)EInputCode.ANDROID_BACK;
 			}
 		}
 

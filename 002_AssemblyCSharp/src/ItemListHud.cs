@@ -409,7 +409,7 @@ public class ItemListHud : HudBase
             setParentPosNo((int)EParts.TEXT_ITEM, (int)EPos.ITEM_TEXT_PAY);
 
             HudObj hudPrice = createText((int)EMyParts.TEXT_PRICE, m_priceMsgID);
-            setTextParameter(hudPrice, m_Param.m_ItemPrice);
+            setTextParameter(hudPrice, m_Param.m_ItemPrice, 0);
             addChild(itemMain, hudPrice, (int)EPos.ITEM_TEXT_PRICE);
 
             // An item that is not selectable at creation is shown as sold out, not as
@@ -640,7 +640,7 @@ public class ItemListHud : HudBase
         // ボタン作成
         HudBase.HudObj button = createButton((int)EParts.BTN_TAB, resId, 7, new PushButtonFunc(callBackPushBtn));
         HudObj tabText = createText((int)EParts.TEXT, msgId);
-        setTextParameter(tabText, textParam);
+        setTextParameter(tabText, textParam, 0);
         addChild(button, tabText, (int)EPos.TAB_TEXT);
 
         // 矢印ボタン

@@ -111,17 +111,17 @@ public abstract class ItemShopBaseHud
 		}
 		
 		//言語設定によって、名前の長さを決める
-		if(SystemManager.GetLanguage() == SystemManager.ELanguage.JAPANESE)
+		if(SystemManager.GetLanguage() == ELanguage.JAPANESE)
 		{
 			m_kMaxNameLen = 6;
 		}
 		else
 		{
-			m_kMaxNameLen = 6;
+			m_kMaxNameLen = (int)EFuniNameLengh.ENGLISH;
 		}
 
 		m_Dialog = AndroidDialog.Create();
-		m_Dialog.SetCallBack( new AndroidDialog.CallBack( CallBackAndroidDialog ) );
+		m_Dialog.SetCallBack( new CallBackAndroidDialog( CallBackAndroidDialog ) );
 		m_DialogPhase = EDialogPhase.NONE;
 		m_DialogResult = EDialogResult.NONE;
 	}

@@ -108,6 +108,7 @@ public static class itemDescMessage
 		ROOM_03_DESC,
 		ROOM_04_DESC,
 		ROOM_05_DESC,
+		BUTTON_SOLD_OUT,
 		MAX,
 	}
 }

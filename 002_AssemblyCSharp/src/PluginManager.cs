@@ -1,4 +1,4 @@
-public static class PluginManager
+public static partial class PluginManager
 {
 	/// <summary>
 	/// version 情報を取得する

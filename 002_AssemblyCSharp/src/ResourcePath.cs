@@ -2,13 +2,6 @@ using System;
 using System.Collections.Generic;
 using Common;
 
-public enum EResourceDataType
-{
-	LOCAL	= 0,	// ローカルのアセット
-	DEFINE	= 1,	// サーバで定義した対象
-	CONFIG	= 2,	// コンフィグで設定された対象
-}
-
 public struct SResourceData
 {
 	public string				path;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using InAppPurchase;
+using static InAppPurchase;
 using Common;
 
 using System.Collections.Generic;
@@ -242,7 +242,7 @@ public class SettingHud : HudBase {
       callBackPushBtn(uiId);
     });
     addChild(paternPause, obj, 2);
-    child = createText(9, 2);
+    child = createText(10, 2);
     setTextParameter(child, param.m_Text, 0);
     addChild(obj, child, 0);
 
@@ -580,10 +580,10 @@ public class SettingHud : HudBase {
     SaveData saveData = SystemManager.GetSaveData();
     I_InAppPurchase iapHandle = SystemManager.GetInAppBuyManager();
     
-    // Walks every product id from HIDE_AD up to NUM and records each one the store reports as
+    // Walks every product id from HIDE_AD up to MAX and records each one the store reports as
     // bought; an id already recorded is recorded again.
     for (EProductID id = EProductID.HIDE_AD; 
-      id < EProductID.NUM; 
+      id < EProductID.MAX; 
       ++id) 
     {
       // NOTE: 非該当IDだったらNULLが返るのでUTF8のPlayerPrefバグも同時に回避する.

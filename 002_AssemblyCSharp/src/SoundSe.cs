@@ -7,7 +7,7 @@ public class SoundSe : UnityEngine.MonoBehaviour
 		// component.
 		if( !gameObject.GetComponent< UnityEngine.AudioSource >().isPlaying )
 		{
-			UnityEngine.Destroy( gameObject );
+			Destroy( gameObject );
 		}
 	}
 }

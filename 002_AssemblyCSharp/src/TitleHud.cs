@@ -165,17 +165,17 @@ public class TitleHud : HudBase
 
 		// _PLAY
 		// btn play
-		ca = createButton( (int)EParts.BTN_PLAY , (uint)EAnmLst.BTN_PLAY_OFF , (uint)EPosNo.TITLE , new PushButtonFunc( callBackPushBtn ) );
+		ca = createButton( (int)EParts.BTN_PLAY , (int)EAnmLst.BTN_PLAY_OFF , (int)EPosNo.TITLE , new PushButtonFunc( callBackPushBtn ) );
 		addChild( bgHudObj , ca , 1 );
-		ca2 = createText( (int)EParts.TEXT_PALY , (uint)EPosNo.TITLE );
+		ca2 = createText( (int)EParts.TEXT_PALY , (int)EPosNo.TITLE );
 		setTextParameter( ca2 , param.m_Play , 0 );
 		addChild( ca , ca2 , 0 );
 
 		// _MORE
 		// btn more
-		ca = createButton( (int)EParts.BTN_MORE , (uint)EAnmLst.BTN_MORE_OFF , (uint)EPosNo.BTN_PLAY , new PushButtonFunc( callBackPushBtn ) );
+		ca = createButton( (int)EParts.BTN_MORE , (int)EAnmLst.BTN_MORE_OFF , (int)EPosNo.BTN_PLAY , new PushButtonFunc( callBackPushBtn ) );
 		addChild( bgHudObj , ca , 2 );
-		ca2 = createText( (int)EParts.TEXT_MORE , (uint)EPosNo.BTN_PLAY );
+		ca2 = createText( (int)EParts.TEXT_MORE , (int)EPosNo.BTN_PLAY );
 		setTextParameter( ca2 , param.m_More , 0 );
 		addChild( ca , ca2 , 0 );
 

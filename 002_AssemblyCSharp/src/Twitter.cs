@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Singleton component that queues attachments, captures a screenshot and opens the native post
 /// dialog, logging in first when no account is set.
 /// </summary>
-public class Twitter : MonoBehaviour, ITwitter
+public partial class Twitter : MonoBehaviour, ITwitter
 {
 	//データパス
 	private delegate bool addTweetData( string dataPaht );

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 using Common;
-using SERIAL;
 
 //! デバッグセーブのクリア.
 public class debug_save : MonoBehaviour

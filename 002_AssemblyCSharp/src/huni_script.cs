@@ -2240,7 +2240,7 @@ public class huni_script : huni_script_base
 				continue;
 			}		
 			this.WalkCommon( tgt );
-			this.arrow_move_tgt.ReqDraw( tgt );
+			arrow_move_tgt.ReqDraw( tgt );
 			
 			// Within 10 of the finger the pet shows love. The reaction repeats at most every 0.5
 			// seconds, with a 21% sound chance.

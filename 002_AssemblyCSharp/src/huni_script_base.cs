@@ -805,6 +805,26 @@ public class huni_script_base
 		}
 		return true;
 	}
+
+	/// <summary>
+	/// Casts the screen point from the camera onto the horizontal plane at the pet's height; false
+	/// when the ray runs parallel to that plane or away from it.
+	/// </summary>
+	protected bool CalcTouchPlanePos( out Vector3 pos, float x, float y )
+	{
+		Vector3 origin = camera_script_base.GetPosition();
+		Vector3 dir = camera_script_base.ScreenToWorldPoint( new Vector3( x, y, 1.0f ) ) - origin;
+		pos = origin;
+		if( dir.y == 0.0f ){
+			return false;
+		}
+		float t = ( transform.position.y - origin.y ) / dir.y;
+		if( t <= 0.0f ){
+			return false;
+		}
+		pos = origin + dir * t;
+		return true;
+	}
 	
 	private CHuniBoneData FindTouchBoneData2( Vector2 vec )
 	{

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using common;
+using Common;
 using System.Runtime.InteropServices;
 
 namespace Common
@@ -142,8 +142,8 @@ namespace Common
 			{
 				if (-1 == friendList[i].id)
 				{
-					friendList[i].Id = index;
-					friendList[i].FData = Base64StringToStruct(code);
+					friendList[i].id = index;
+					friendList[i].fdata = Base64StringToStruct(code);
 					Debug.Log("FriendList Index " + i);
 					Debug.Log("FriendData Id " + index);
 					return i;
@@ -425,7 +425,7 @@ namespace Common
 			int length = 0;
 			// Names may have up to 6 characters when the game language is Japanese and up to 8
 			// otherwise.
-			if( Language.JAPANESE == SystemManager.GetLanguage() )	{
+			if( ELanguage.JAPANESE == SystemManager.GetLanguage() )	{
 				length = NAME_LENGTH;
 			} else {
 				length = MAX_NAME_LENGTH;

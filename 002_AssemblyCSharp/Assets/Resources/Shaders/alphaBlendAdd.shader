@@ -1,0 +1,1 @@
+// Placeholder of the additive alpha blend shader DrawTexture looks up by name.

@@ -1,0 +1,446 @@
+// Stand-in of the Unity engine API (UnityEngine.Renderer, MeshRenderer, SkinnedMeshRenderer, Light, Animation,
+// AnimationState, AnimationClip, ParticleSystem, ParticleEmitter, AudioSource, AudioListener, Bounds):
+// state only (no rendering, no sound); animations, sounds and particles run out in time as in Unity.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Bounds
+	{
+		public Vector3 center;
+		public Vector3 extents;
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
+		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
+		public Vector3 min { get { return center - extents; } }
+		public Vector3 max { get { return center + extents; } }
+		public bool Contains(Vector3 p)
+		{
+			Vector3 a = min, b = max;
+			return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
+		}
+		public bool Intersects(Bounds o)
+		{
+			Vector3 a = min, b = max, c = o.min, d = o.max;
+			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
+		}
+		public void Encapsulate(Vector3 p) { Vector3 a = Vector3.Min(min, p), b = Vector3.Max(max, p); center = (a + b) * 0.5f; extents = (b - a) * 0.5f; }
+		public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
+	}
+
+	public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+
+	public class Renderer : Component
+	{
+		internal Material[] m_Shared = new Material[0];
+		internal bool m_Instanced;
+		public bool enabled { get; set; } = true;
+		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+		public bool castShadows { get; set; } = true;
+		public bool receiveShadows { get; set; } = true;
+		public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
+		public int sortingOrder { get; set; }
+		public int lightmapIndex { get; set; } = -1;
+		internal override void OnCloned(Dictionary<Object, Object> map) { m_Shared = (Material[])m_Shared.Clone(); m_Instanced = false; }
+
+		public Material sharedMaterial
+		{
+			get { return m_Shared.Length > 0 ? m_Shared[0] : null; }
+			set { if (m_Shared.Length == 0) m_Shared = new Material[1]; m_Shared[0] = value; }
+		}
+		public Material[] sharedMaterials { get { return (Material[])m_Shared.Clone(); } set { m_Shared = value == null ? new Material[0] : (Material[])value.Clone(); } }
+		// Reading material makes this renderer's own copy once, as Unity does.
+		public Material material
+		{
+			get { Instance(); return m_Shared.Length > 0 ? m_Shared[0] : null; }
+			set { sharedMaterial = value; m_Instanced = true; }
+		}
+		public Material[] materials
+		{
+			get { Instance(); return (Material[])m_Shared.Clone(); }
+			set { sharedMaterials = value; m_Instanced = true; }
+		}
+		void Instance()
+		{
+			if (m_Instanced) return;
+			m_Instanced = true;
+			for (int i = 0; i < m_Shared.Length; i++)
+				if (m_Shared[i] != null)
+				{
+					Material m = new Material(m_Shared[i]);
+					m.m_Name = m_Shared[i].name + " (Instance)";
+					m_Shared[i] = m;
+				}
+		}
+		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+	}
+	public class MeshRenderer : Renderer { }
+	public class SkinnedMeshRenderer : Renderer
+	{
+		public Mesh sharedMesh { get; set; }
+		public Transform[] bones { get; set; } = new Transform[0];
+		public Transform rootBone { get; set; }
+		public bool updateWhenOffscreen { get; set; }
+	}
+
+	public enum LightType { Spot, Directional, Point, Area }
+	public enum LightShadows { None, Hard, Soft }
+	public enum LightRenderMode { Auto, ForcePixel, ForceVertex }
+
+	public sealed class Light : Behaviour
+	{
+		public LightType type { get; set; } = LightType.Point;
+		public Color color { get; set; } = Color.white;
+		public float intensity { get; set; } = 1f;
+		public float range { get; set; } = 10f;
+		public float spotAngle { get; set; } = 30f;
+		public float shadowStrength { get; set; } = 1f;
+		public LightShadows shadows { get; set; }
+		public int cullingMask { get; set; } = -1;
+		public LightRenderMode renderMode { get; set; }
+		public float bounceIntensity { get; set; } = 1f;
+	}
+
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
+	public enum AnimationBlendMode { Blend, Additive }
+	public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers, BasedOnClipBounds, BasedOnUserBounds }
+
+	public sealed class AnimationClip : Object
+	{
+		public float length { get; set; } = 1f;
+		public float frameRate { get; set; } = 30f;
+		public WrapMode wrapMode { get; set; }
+		public bool legacy { get; set; } = true;
+	}
+
+	public sealed class AnimationState
+	{
+		internal bool m_Playing;
+		public string name { get; set; }
+		public AnimationClip clip { get; internal set; }
+		public float speed { get; set; } = 1f;
+		public float time { get; set; }
+		public float length { get { return clip != null ? clip.length : 0f; } }
+		public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
+		public float normalizedSpeed { get { return length > 0 ? speed / length : 0f; } set { speed = value * length; } }
+		public WrapMode wrapMode { get; set; }
+		public bool enabled { get { return m_Playing; } set { m_Playing = value; } }
+		public float weight { get; set; } = 1f;
+		public int layer { get; set; }
+		public AnimationBlendMode blendMode { get; set; }
+		internal bool Loops
+		{
+			get
+			{
+				WrapMode w = wrapMode != WrapMode.Default ? wrapMode : clip != null ? clip.wrapMode : WrapMode.Default;
+				if (w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever) return true;
+				if (w == WrapMode.Once) return false;
+				return name != null && name.EndsWith("_loop", StringComparison.Ordinal);
+			}
+		}
+		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
+	}
+
+	public sealed class Animation : Behaviour, IEnumerable
+	{
+		internal List<AnimationState> m_States = new List<AnimationState>();
+		public AnimationClip clip { get; set; }
+		public bool playAutomatically { get; set; } = true;
+		public WrapMode wrapMode { get; set; }
+		public bool animatePhysics { get; set; }
+		public AnimationCullingType cullingType { get; set; }
+
+		internal override void OnCloned(Dictionary<Object, Object> map)
+		{
+			List<AnimationState> l = new List<AnimationState>();
+			foreach (AnimationState s in m_States) l.Add(s.Copy());
+			m_States = l;
+		}
+		internal override void EngineAwake()
+		{
+			if (playAutomatically && clip != null && enabled) Play(clip.name);
+		}
+		internal override void EngineUpdate(float dt)
+		{
+			if (!enabled) return;
+			foreach (AnimationState s in m_States)
+			{
+				if (!s.m_Playing) continue;
+				s.time += dt * s.speed;
+				if (!s.Loops && s.length >= 0 && (s.speed >= 0 ? s.time >= s.length : s.time <= 0))
+				{
+					s.m_Playing = false;
+					s.time = 0f;
+				}
+			}
+		}
+
+		// prefab form: name/length,name/length...
+		internal void SetClips(string list)
+		{
+			foreach (string item in list.Split(','))
+			{
+				string it = item.Trim();
+				if (it.Length == 0) continue;
+				int slash = it.LastIndexOf('/');
+				string n = slash > 0 ? it.Substring(0, slash) : it;
+				float len = 1f;
+				if (slash > 0) float.TryParse(it.Substring(slash + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out len);
+				AddClip(new AnimationClip { m_Name = n, length = len }, n);
+			}
+		}
+
+		public AnimationState this[string name]
+		{
+			get { foreach (AnimationState s in m_States) if (s.name == name) return s; return null; }
+		}
+		public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
+		public int GetClipCount() { return m_States.Count; }
+		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
+		public void AddClip(AnimationClip c, string newName)
+		{
+			if (c == null) return;
+			RemoveClip(newName);
+			m_States.Add(new AnimationState { name = newName, clip = c });
+			if (clip == null) clip = c;
+		}
+		public void AddClip(AnimationClip c, string newName, int firstFrame, int lastFrame) { AddClip(c, newName); }
+		public void RemoveClip(string name) { m_States.RemoveAll(s => s.name == name); }
+		public void RemoveClip(AnimationClip c) { m_States.RemoveAll(s => s.clip == c); }
+
+		public bool isPlaying { get { foreach (AnimationState s in m_States) if (s.m_Playing) return true; return false; } }
+		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.m_Playing; }
+
+		public bool Play() { return clip != null && Play(clip.name); }
+		public bool Play(PlayMode mode) { return Play(); }
+		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
+		public bool Play(string animation, PlayMode mode)
+		{
+			AnimationState st = this[animation];
+			if (st == null) { Debug.Log("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
+			foreach (AnimationState s in m_States)
+				if (s != st && (mode == PlayMode.StopAll || s.layer == st.layer)) { s.m_Playing = false; s.time = 0f; }
+			if (!st.m_Playing) { st.m_Playing = true; st.time = st.speed < 0 ? st.length : 0f; }
+			st.weight = 1f;
+			return true;
+		}
+		public void CrossFade(string animation) { Play(animation); }
+		public void CrossFade(string animation, float fadeLength) { Play(animation); }
+		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
+		public AnimationState PlayQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers); }
+		public AnimationState PlayQueued(string animation, QueueMode queue)
+		{
+			if (queue == QueueMode.PlayNow || !isPlaying) Play(animation);
+			return this[animation];
+		}
+		public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation); }
+		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return PlayQueued(animation); }
+		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return PlayQueued(animation, queue); }
+		public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
+		public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
+		public void Blend(string animation, float targetWeight, float fadeLength)
+		{
+			AnimationState st = this[animation];
+			if (st == null) return;
+			if (!st.m_Playing) { st.m_Playing = true; st.time = 0f; }
+			st.weight = targetWeight;
+		}
+		public void Stop() { foreach (AnimationState s in m_States) { s.m_Playing = false; s.time = 0f; } }
+		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.m_Playing = false; s.time = 0f; } }
+		public void Rewind() { foreach (AnimationState s in m_States) s.time = 0f; }
+		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
+		public void Sample() { }
+	}
+
+	public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
+	public enum ParticleSystemSimulationSpace { Local, World, Custom }
+
+	public sealed class ParticleSystem : Component
+	{
+		internal bool m_Playing, m_Paused, m_Emitting;
+		internal float m_Time;
+		public float duration { get; set; } = 5f;
+		public bool loop { get; set; } = true;
+		public bool playOnAwake { get; set; } = true;
+		public float startDelay { get; set; }
+		public float startLifetime { get; set; } = 5f;
+		public float startSpeed { get; set; } = 5f;
+		public float startSize { get; set; } = 1f;
+		public float startRotation { get; set; }
+		public Color startColor { get; set; } = Color.white;
+		public float gravityModifier { get; set; }
+		public float playbackSpeed { get; set; } = 1f;
+		public float emissionRate { get; set; } = 10f;
+		public bool enableEmission { get; set; } = true;
+		public int maxParticles { get; set; } = 1000;
+		public ParticleSystemSimulationSpace simulationSpace { get; set; }
+		public float time { get { return m_Time; } set { m_Time = value; } }
+		public int particleCount { get { return m_Emitting ? (int)Math.Min(maxParticles, emissionRate * Math.Min(m_Time, startLifetime)) : 0; } }
+		public bool isPlaying { get { return m_Playing && !m_Paused; } }
+		public bool isPaused { get { return m_Paused; } }
+		public bool isStopped { get { return !m_Playing && !m_Paused; } }
+		public bool isEmitting { get { return m_Playing && m_Emitting; } }
+		public bool IsAlive() { return IsAlive(true); }
+		public bool IsAlive(bool withChildren) { return m_Playing; }
+
+		internal override void EngineAwake() { if (playOnAwake) PlaySelf(); }
+		internal override void EngineUpdate(float dt)
+		{
+			if (!m_Playing || m_Paused) return;
+			m_Time += dt * playbackSpeed;
+			if (m_Emitting && !loop && m_Time >= startDelay + duration) { m_Emitting = false; m_EmitEnd = m_Time; }
+			// stopped: alive until its last particles die
+			if (!m_Emitting && m_Time >= m_EmitEnd + startLifetime) m_Playing = false;
+		}
+		float m_EmitEnd;
+		void PlaySelf() { if (!m_Playing || m_Paused) { if (!m_Paused) m_Time = 0f; m_Playing = true; m_Emitting = true; } m_Paused = false; }
+		void ForTree(bool withChildren, Action<ParticleSystem> a)
+		{
+			if (!withChildren) { a(this); return; }
+			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) a(p);
+		}
+		public void Play() { Play(true); }
+		public void Play(bool withChildren) { ForTree(withChildren, p => p.PlaySelf()); }
+		public void Stop() { Stop(true); }
+		public void Stop(bool withChildren) { Stop(withChildren, ParticleSystemStopBehavior.StopEmitting); }
+		public void Stop(bool withChildren, ParticleSystemStopBehavior b)
+		{
+			ForTree(withChildren, p =>
+			{
+				if (!p.m_Playing) return;
+				p.m_Paused = false;
+				if (b == ParticleSystemStopBehavior.StopEmittingAndClear) { p.m_Playing = false; p.m_Emitting = false; }
+				else if (p.m_Emitting) { p.m_Emitting = false; p.m_EmitEnd = p.m_Time; }
+			});
+		}
+		public void Pause() { Pause(true); }
+		public void Pause(bool withChildren) { ForTree(withChildren, p => { if (p.m_Playing) p.m_Paused = true; }); }
+		public void Clear() { Clear(true); }
+		public void Clear(bool withChildren) { }
+		public void Emit(int count) { if (!m_Playing) { m_Playing = true; m_Emitting = false; m_EmitEnd = m_Time = 0f; } }
+		public void Simulate(float t) { Simulate(t, true, true); }
+		public void Simulate(float t, bool withChildren, bool restart) { if (restart) m_Time = 0f; m_Time += t; }
+	}
+
+	public class ParticleEmitter : Component
+	{
+		public bool emit { get; set; } = true;
+		public bool enabled { get; set; } = true;
+		public float minSize { get; set; } = 0.1f;
+		public float maxSize { get; set; } = 0.1f;
+		public float minEnergy { get; set; } = 3f;
+		public float maxEnergy { get; set; } = 3f;
+		public float minEmission { get; set; } = 50f;
+		public float maxEmission { get; set; } = 50f;
+		public int particleCount { get { return emit ? 1 : 0; } }
+		public void Emit() { }
+		public void Emit(int count) { }
+		public void ClearParticles() { }
+	}
+
+	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+	public enum AudioVelocityUpdateMode { Auto, Fixed, Dynamic }
+
+	public sealed class AudioSource : Behaviour
+	{
+		bool m_Playing, m_Paused;
+		float m_Time;
+		List<float> m_OneShotEnds = new List<float>();
+		public AudioClip clip { get; set; }
+		public bool loop { get; set; }
+		public bool playOnAwake { get; set; } = true;
+		public float volume { get; set; } = 1f;
+		public float pitch { get; set; } = 1f;
+		public bool mute { get; set; }
+		public float panStereo { get; set; }
+		public float pan { get; set; }
+		public float spatialBlend { get; set; }
+		public int priority { get; set; } = 128;
+		public float minDistance { get; set; } = 1f;
+		public float maxDistance { get; set; } = 500f;
+		public float dopplerLevel { get; set; } = 1f;
+		public float spread { get; set; }
+		public bool bypassEffects { get; set; }
+		public bool ignoreListenerVolume { get; set; }
+		public bool ignoreListenerPause { get; set; }
+		public AudioRolloffMode rolloffMode { get; set; }
+		public AudioVelocityUpdateMode velocityUpdateMode { get; set; }
+		public float time { get { return m_Time; } set { m_Time = value; } }
+		public int timeSamples { get { return (int)(m_Time * 44100); } set { m_Time = value / 44100f; } }
+		public bool isPlaying { get { return (m_Playing && !m_Paused) || m_OneShotEnds.Count > 0; } }
+
+		internal override void OnCloned(Dictionary<Object, Object> map) { m_OneShotEnds = new List<float>(); m_Playing = m_Paused = false; }
+		internal override void EngineAwake() { if (playOnAwake && clip != null && enabled) Play(); }
+		internal override void EngineUpdate(float dt)
+		{
+			float step = dt * Math.Abs(pitch);
+			if (m_Playing && !m_Paused)
+			{
+				m_Time += step;
+				float len = clip != null ? clip.length : 0f;
+				if (m_Time >= len)
+				{
+					if (loop && len > 0) m_Time %= len;
+					else { m_Playing = false; m_Time = 0f; }
+				}
+			}
+			for (int i = m_OneShotEnds.Count - 1; i >= 0; i--)
+			{
+				m_OneShotEnds[i] -= step;
+				if (m_OneShotEnds[i] <= 0f) m_OneShotEnds.RemoveAt(i);
+			}
+		}
+		public void Play() { if (m_Paused) { m_Paused = false; return; } m_Playing = clip != null; m_Time = 0f; }
+		public void Play(ulong delay) { Play(); }
+		public void PlayDelayed(float delay) { Play(); }
+		public void PlayScheduled(double time) { Play(); }
+		public void Stop() { m_Playing = false; m_Paused = false; m_Time = 0f; m_OneShotEnds.Clear(); }
+		public void Pause() { if (m_Playing) m_Paused = true; }
+		public void UnPause() { m_Paused = false; }
+		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
+		public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) m_OneShotEnds.Add(c.length); }
+		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
+		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
+		public void SetCustomCurve(AudioSourceCurveType type, AnimationCurve curve) { }
+		public AnimationCurve GetCustomCurve(AudioSourceCurveType type) { return new AnimationCurve(); }
+	}
+	public enum AudioSourceCurveType { CustomRolloff, SpatialBlend, ReverbZoneMix, Spread }
+
+	public sealed class AudioListener : Behaviour
+	{
+		public static float volume { get; set; } = 1f;
+		public static bool pause { get; set; }
+	}
+
+	public struct Keyframe
+	{
+		public float time, value, inTangent, outTangent;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
+		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+	}
+	public sealed class AnimationCurve
+	{
+		public Keyframe[] keys { get; set; }
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
+		public int length { get { return keys.Length; } }
+		public int AddKey(float time, float value) { List<Keyframe> l = new List<Keyframe>(keys) { new Keyframe(time, value) }; l.Sort((a, b) => a.time.CompareTo(b.time)); keys = l.ToArray(); return l.FindIndex(k => k.time == time); }
+		public float Evaluate(float t)
+		{
+			if (keys.Length == 0) return 0f;
+			if (t <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+				if (t <= keys[i].time)
+				{
+					float u = (t - keys[i - 1].time) / Math.Max(1e-6f, keys[i].time - keys[i - 1].time);
+					return Mathf.LerpUnclamped(keys[i - 1].value, keys[i].value, u);
+				}
+			return keys[keys.Length - 1].value;
+		}
+		public static AnimationCurve Linear(float ts, float vs, float te, float ve) { return new AnimationCurve(new Keyframe(ts, vs), new Keyframe(te, ve)); }
+		public static AnimationCurve EaseInOut(float ts, float vs, float te, float ve) { return Linear(ts, vs, te, ve); }
+	}
+}

@@ -1,0 +1,385 @@
+// Stand-in of the Unity engine API (UnityEngine.Object, GameObject, Component, Behaviour, enums of the object model):
+// the object model with Unity's lifetime rules (destroy at end of frame, == null once destroyed, Instantiate deep copy).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum Space { World, Self }
+	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+	[Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+
+	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0;
+		public RequireComponent(Type t) { m_Type0 = t; }
+	}
+	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
+	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string t) { } }
+
+	public class Object
+	{
+		static int s_NextId;
+		internal int m_InstanceId = ++s_NextId;
+		internal bool m_Destroyed;
+		internal string m_Name = "";
+
+		public virtual string name { get { return m_Name; } set { m_Name = value; } }
+		public HideFlags hideFlags { get; set; }
+		public int GetInstanceID() { return m_InstanceId; }
+		internal virtual bool IsDead { get { return m_Destroyed; } }
+		internal static bool IsNull(Object o) { return (object)o == null || o.IsDead; }
+
+		public static bool operator ==(Object a, Object b)
+		{
+			bool an = IsNull(a), bn = IsNull(b);
+			if (an || bn) return an && bn;
+			return ReferenceEquals(a, b);
+		}
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+		public static implicit operator bool(Object o) { return !IsNull(o); }
+		public override bool Equals(object o) { return o is Object u ? this == u : (o == null && IsDead); }
+		public override int GetHashCode() { return m_InstanceId; }
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+		public static void Destroy(Object obj) { Destroy(obj, 0f); }
+		public static void Destroy(Object obj, float t)
+		{
+			if (IsNull(obj)) return;
+			EngineCore.QueueDestroy(obj, t);
+		}
+		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
+		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+		{
+			if (IsNull(obj)) return;
+			EngineCore.DestroyNow(obj);
+		}
+		public static void DestroyObject(Object obj) { Destroy(obj); }
+		public static void DontDestroyOnLoad(Object target)
+		{
+			GameObject go = target as GameObject;
+			if ((object)go == null && target is Component c) go = c.gameObject;
+			if (IsNull(go)) return;
+			go.transform.root.gameObject.m_DontDestroyOnLoad = true;
+		}
+
+		public static Object Instantiate(Object original) { return EngineCore.Instantiate(original, null, false, Vector3.zero, Quaternion.identity); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			return EngineCore.Instantiate(original, null, true, position, rotation);
+		}
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+		{
+			return EngineCore.Instantiate(original, parent, true, position, rotation);
+		}
+		public static Object Instantiate(Object original, Transform parent) { return EngineCore.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		{
+			return (T)Instantiate((Object)original, position, rotation);
+		}
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
+
+		public static Object FindObjectOfType(Type type)
+		{
+			foreach (GameObject go in EngineCore.ActiveObjects())
+				foreach (Component c in go.m_Components)
+					if (type.IsInstanceOfType(c) && !(c is Behaviour b && !b.enabled)) return c;
+			return null;
+		}
+		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> l = new List<Object>();
+			foreach (GameObject go in EngineCore.ActiveObjects())
+			{
+				if (type.IsInstanceOfType(go)) l.Add(go);
+				foreach (Component c in go.m_Components)
+					if (type.IsInstanceOfType(c)) l.Add(c);
+			}
+			return l.ToArray();
+		}
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			Object[] a = FindObjectsOfType(typeof(T)); T[] r = new T[a.Length];
+			for (int i = 0; i < a.Length; i++) r[i] = (T)a[i];
+			return r;
+		}
+
+		// Deep-copy hook for engine components (called on the clone after MemberwiseClone).
+		internal virtual void OnCloned(Dictionary<Object, Object> map) { }
+		internal Object ShallowClone() { Object o = (Object)MemberwiseClone(); o.m_InstanceId = ++s_NextId; o.m_Destroyed = false; return o; }
+	}
+
+	public sealed class GameObject : Object
+	{
+		internal Transform m_Transform;
+		internal List<Component> m_Components = new List<Component>();
+		internal bool m_ActiveSelf = true;
+		internal bool m_InScene;
+		internal bool m_DontDestroyOnLoad;
+		internal string m_Tag = "Untagged";
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, true) { }
+		public GameObject(string name, params Type[] components) : this(name, true)
+		{
+			foreach (Type t in components) AddComponent(t);
+		}
+		internal GameObject(string name, bool inScene)
+		{
+			m_Name = name ?? "";
+			m_InScene = inScene;
+			m_Transform = new Transform();
+			m_Transform.m_GameObject = this;
+			m_Components.Add(m_Transform);
+			if (inScene) EngineCore.Register(this);
+		}
+
+		public GameObject gameObject { get { return this; } }
+		public Transform transform { get { return m_Transform; } }
+		public int layer { get; set; }
+		public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
+		public bool CompareTag(string t) { return m_Tag == t; }
+		public bool isStatic { get; set; }
+		public bool activeSelf { get { return m_ActiveSelf; } }
+		public bool activeInHierarchy
+		{
+			get
+			{
+				if (!m_InScene || m_Destroyed) return false;
+				for (Transform t = m_Transform; t != null; t = t.m_Parent)
+					if (!t.m_GameObject.m_ActiveSelf) return false;
+				return true;
+			}
+		}
+		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public void SetActive(bool value)
+		{
+			if (m_ActiveSelf == value) return;
+			bool wasActive = activeInHierarchy;
+			m_ActiveSelf = value;
+			bool nowActive = activeInHierarchy;
+			if (wasActive != nowActive) EngineCore.ActivationChanged(this, nowActive);
+		}
+		public void SetActiveRecursively(bool value)
+		{
+			foreach (Transform t in m_Transform.GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(value);
+		}
+		// legacy shortcut properties
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Light light { get { return GetComponent<Light>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public Component AddComponent(Type type)
+		{
+			if (type == typeof(Transform)) return m_Transform;
+			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+				if (rc.m_Type0 != null && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
+			Component c = (Component)Activator.CreateInstance(type, true);
+			c.m_GameObject = this;
+			m_Components.Add(c);
+			c.OnAdded();
+			if (activeInHierarchy) EngineCore.AwakeComponent(c);
+			return c;
+		}
+		// Unity 4 form AddComponent("TypeName")
+		public Component AddComponent(string className)
+		{
+			Type t = EngineCore.FindType(className);
+			return t == null ? null : AddComponent(t);
+		}
+
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
+			return null;
+		}
+		public Component GetComponent(string type)
+		{
+			foreach (Component c in m_Components)
+				if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
+			return null;
+		}
+		public T[] GetComponents<T>() { return m_Transform.GetComponents<T>(); }
+		public Component[] GetComponents(Type type) { return m_Transform.GetComponents(type); }
+		public T GetComponentInChildren<T>() { return m_Transform.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return m_Transform.GetComponentInChildren<T>(includeInactive); }
+		public Component GetComponentInChildren(Type t) { return m_Transform.GetComponentInChildren(t); }
+		public T[] GetComponentsInChildren<T>() { return m_Transform.GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_Transform.GetComponentsInChildren<T>(includeInactive); }
+		public Component[] GetComponentsInChildren(Type t) { return m_Transform.GetComponentsInChildren(t, false); }
+		public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return m_Transform.GetComponentsInChildren(t, includeInactive); }
+		public T GetComponentInParent<T>() { return m_Transform.GetComponentInParent<T>(); }
+
+		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			bool found = EngineCore.SendMessageTo(this, methodName, value);
+			if (!found && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			for (Transform t = m_Transform; t != null; t = t.m_Parent) EngineCore.SendMessageTo(t.gameObject, methodName, value);
+		}
+		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			foreach (Transform t in m_Transform.GetComponentsInChildren<Transform>(false)) EngineCore.SendMessageTo(t.gameObject, methodName, value);
+		}
+
+		public static GameObject Find(string name) { return EngineCore.FindObject(name); }
+		public static GameObject FindWithTag(string tag)
+		{
+			foreach (GameObject go in EngineCore.ActiveObjects()) if (go.m_Tag == tag) return go;
+			return null;
+		}
+		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			List<GameObject> l = new List<GameObject>();
+			foreach (GameObject go in EngineCore.ActiveObjects()) if (go.m_Tag == tag) l.Add(go);
+			return l.ToArray();
+		}
+		public static GameObject CreatePrimitive(PrimitiveType type)
+		{
+			GameObject go = new GameObject(type.ToString());
+			go.AddComponent<MeshFilter>();
+			go.AddComponent<MeshRenderer>();
+			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
+			else if (type == PrimitiveType.Capsule) go.AddComponent<CapsuleCollider>();
+			else go.AddComponent<BoxCollider>();
+			return go;
+		}
+	}
+
+	public class Component : Object
+	{
+		internal GameObject m_GameObject;
+		internal override bool IsDead { get { return m_Destroyed || (object)m_GameObject == null || m_GameObject.m_Destroyed; } }
+		public GameObject gameObject { get { return m_GameObject; } }
+		public Transform transform { get { return m_GameObject == null ? null : m_GameObject.m_Transform; } }
+		public override string name { get { return m_GameObject == null ? m_Name : m_GameObject.name; } set { if (m_GameObject != null) m_GameObject.name = value; else m_Name = value; } }
+		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
+		public bool CompareTag(string t) { return m_GameObject.CompareTag(t); }
+		internal virtual void OnAdded() { }
+		internal bool m_EngineAwake;
+		internal virtual void EngineAwake() { }             // engine component woken (playOnAwake...)
+		internal virtual void EngineUpdate(float dt) { }    // engine component per-frame work (animation, audio...)
+		internal virtual void EngineDestroy() { }
+
+		// legacy shortcut properties
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Light light { get { return GetComponent<Light>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
+
+		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
+		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
+		public T[] GetComponents<T>()
+		{
+			List<T> l = new List<T>();
+			foreach (Component c in m_GameObject.m_Components) if (!c.m_Destroyed && c is T t) l.Add(t);
+			return l.ToArray();
+		}
+		public Component[] GetComponents(Type type)
+		{
+			List<Component> l = new List<Component>();
+			foreach (Component c in m_GameObject.m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) l.Add(c);
+			return l.ToArray();
+		}
+		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+		public T GetComponentInChildren<T>(bool includeInactive)
+		{
+			T[] a = GetComponentsInChildren<T>(includeInactive);
+			return a.Length > 0 ? a[0] : default(T);
+		}
+		public Component GetComponentInChildren(Type t)
+		{
+			Component[] a = GetComponentsInChildren(t, false);
+			return a.Length > 0 ? a[0] : null;
+		}
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			List<T> l = new List<T>();
+			Collect(transform, includeInactive, c => { if (c is T t) l.Add(t); });
+			return l.ToArray();
+		}
+		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		{
+			List<Component> l = new List<Component>();
+			Collect(transform, includeInactive, c => { if (type.IsInstanceOfType(c)) l.Add(c); });
+			return l.ToArray();
+		}
+		static void Collect(Transform t, bool includeInactive, Action<Component> add)
+		{
+			GameObject go = t.gameObject;
+			// templates (not in a scene) count their own active flags
+			bool active = go.m_InScene ? go.activeInHierarchy : go.m_ActiveSelf;
+			if (!includeInactive && !active) return;
+			foreach (Component c in go.m_Components.ToArray()) if (!c.m_Destroyed) add(c);
+			foreach (Transform ch in t.m_Children.ToArray()) Collect(ch, includeInactive, add);
+		}
+		public T GetComponentInParent<T>()
+		{
+			for (Transform t = transform; t != null; t = t.m_Parent)
+			{
+				T c = t.gameObject.GetComponent<T>();
+				if (c != null) return c;
+			}
+			return default(T);
+		}
+		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
+		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
+		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			m_GameObject.BroadcastMessage(methodName, value, options);
+		}
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool m_Enabled = true;
+		public bool enabled
+		{
+			get { return m_Enabled; }
+			set
+			{
+				if (m_Enabled == value) return;
+				m_Enabled = value;
+				if (m_GameObject != null && m_GameObject.activeInHierarchy && !m_Destroyed)
+					EngineCore.EnabledChanged(this, value);
+			}
+		}
+		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
+	}
+}

@@ -1,0 +1,514 @@
+// Stand-in of the Unity engine API (UnityEngine.Rigidbody, Collider, SphereCollider, BoxCollider, CapsuleCollider,
+// MeshCollider, PhysicMaterial, Collision, ContactPoint, Physics). Physics is not rebuilt: bodies integrate velocity
+// and gravity each fixed step, stand on the floor (objects tagged "bg"), push each other apart as spheres, and the
+// collision and trigger messages are sent as Unity sends them.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+	[Flags]
+	public enum RigidbodyConstraints
+	{
+		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
+		FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+	}
+	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+	public enum PhysicMaterialCombine { Average = 0, Multiply = 1, Minimum = 2, Maximum = 3 }
+
+	public sealed class PhysicMaterial : Object
+	{
+		public PhysicMaterial() { }
+		public PhysicMaterial(string name) { m_Name = name; }
+		public float bounciness { get; set; }
+		public float dynamicFriction { get; set; } = 0.6f;
+		public float staticFriction { get; set; } = 0.6f;
+		public PhysicMaterialCombine bounceCombine { get; set; }
+		public PhysicMaterialCombine frictionCombine { get; set; }
+		internal PhysicMaterial Copy() { PhysicMaterial m = (PhysicMaterial)ShallowClone(); m.m_Name = name + " (Instance)"; return m; }
+	}
+
+	public sealed class Rigidbody : Component
+	{
+		internal Vector3 m_Force, m_Torque;
+		public Vector3 velocity { get; set; }
+		public Vector3 angularVelocity { get; set; }
+		public float mass { get; set; } = 1f;
+		public float drag { get; set; }
+		public float angularDrag { get; set; } = 0.05f;
+		public bool useGravity { get; set; } = true;
+		public bool isKinematic { get; set; }
+		public bool freezeRotation
+		{
+			get { return (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
+			set { constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation; }
+		}
+		public RigidbodyConstraints constraints { get; set; }
+		public bool detectCollisions { get; set; } = true;
+		public RigidbodyInterpolation interpolation { get; set; }
+		public CollisionDetectionMode collisionDetectionMode { get; set; }
+		public float maxAngularVelocity { get; set; } = 7f;
+		public float sleepThreshold { get; set; } = 0.005f;
+		public Vector3 centerOfMass { get; set; }
+		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
+		public Vector3 inertiaTensor { get; set; } = Vector3.one;
+		public int solverIterations { get; set; } = 6;
+		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+		bool m_Sleeping;
+
+		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
+		public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
+		public void AddForce(Vector3 force, ForceMode mode)
+		{
+			if (isKinematic) return;
+			m_Sleeping = false;
+			switch (mode)
+			{
+				case ForceMode.Force: m_Force += force / Math.Max(1e-6f, mass); break;
+				case ForceMode.Acceleration: m_Force += force; break;
+				case ForceMode.Impulse: velocity += force / Math.Max(1e-6f, mass); break;
+				case ForceMode.VelocityChange: velocity += force; break;
+			}
+		}
+		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force), ForceMode.Force); }
+		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
+		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
+		public void AddTorque(Vector3 torque, ForceMode mode)
+		{
+			if (isKinematic) return;
+			switch (mode)
+			{
+				case ForceMode.Force: m_Torque += torque / Math.Max(1e-6f, mass); break;
+				case ForceMode.Acceleration: m_Torque += torque; break;
+				case ForceMode.Impulse: angularVelocity += torque / Math.Max(1e-6f, mass); break;
+				case ForceMode.VelocityChange: angularVelocity += torque; break;
+			}
+		}
+		public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.TransformDirection(torque)); }
+		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
+		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
+		public void AddExplosionForce(float force, Vector3 pos, float radius) { AddExplosionForce(force, pos, radius, 0f, ForceMode.Force); }
+		public void AddExplosionForce(float force, Vector3 pos, float radius, float up) { AddExplosionForce(force, pos, radius, up, ForceMode.Force); }
+		public void AddExplosionForce(float force, Vector3 pos, float radius, float up, ForceMode mode)
+		{
+			Vector3 d = position - pos + Vector3.up * up;
+			float dist = d.magnitude;
+			if (radius > 0 && dist > radius) return;
+			AddForce(d.normalized * force * (radius > 0 ? 1f - dist / radius : 1f), mode);
+		}
+		public void MovePosition(Vector3 p) { transform.position = p; }
+		public void MoveRotation(Quaternion q) { transform.rotation = q; }
+		public void Sleep() { m_Sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+		public void WakeUp() { m_Sleeping = false; }
+		public bool IsSleeping() { return m_Sleeping; }
+		public Vector3 GetPointVelocity(Vector3 p) { return velocity + Vector3.Cross(angularVelocity, p - worldCenterOfMass); }
+		public void SetDensity(float d) { }
+
+		internal void Integrate(float dt, Vector3 gravity)
+		{
+			if (isKinematic) { m_Force = m_Torque = Vector3.zero; return; }
+			if (m_Sleeping && m_Force == Vector3.zero && velocity == Vector3.zero && !useGravity) return;
+			m_Sleeping = false;
+			Vector3 v = velocity + m_Force * dt;
+			if (useGravity) v += gravity * dt;
+			v *= 1f / (1f + drag * dt);
+			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
+			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
+			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
+			velocity = v;
+			transform.position += v * dt;
+
+			Vector3 w = angularVelocity + m_Torque * dt;
+			w *= 1f / (1f + angularDrag * dt);
+			if ((constraints & RigidbodyConstraints.FreezeRotationX) != 0) w.x = 0;
+			if ((constraints & RigidbodyConstraints.FreezeRotationY) != 0) w.y = 0;
+			if ((constraints & RigidbodyConstraints.FreezeRotationZ) != 0) w.z = 0;
+			if (w.magnitude > maxAngularVelocity) w = w.normalized * maxAngularVelocity;
+			angularVelocity = w;
+			float ang = w.magnitude * dt * Mathf.Rad2Deg;
+			if (ang > 1e-6f) transform.rotation = Quaternion.AngleAxis(ang, w) * transform.rotation;
+			m_Force = m_Torque = Vector3.zero;
+		}
+	}
+
+	public class Collider : Component
+	{
+		internal PhysicMaterial m_Material;
+		internal bool m_MaterialInstanced;
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+		public float contactOffset { get; set; } = 0.01f;
+		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+		public PhysicMaterial sharedMaterial { get { return m_Material; } set { m_Material = value; m_MaterialInstanced = false; } }
+		public PhysicMaterial material
+		{
+			get
+			{
+				if (!m_MaterialInstanced)
+				{
+					m_Material = m_Material == null ? new PhysicMaterial("Default (Instance)") : m_Material.Copy();
+					m_MaterialInstanced = true;
+				}
+				return m_Material;
+			}
+			set { m_Material = value; m_MaterialInstanced = true; }
+		}
+		internal override void OnCloned(Dictionary<Object, Object> map)
+		{
+			if (m_MaterialInstanced && m_Material != null) m_Material = m_Material.Copy();
+		}
+		internal float Bounciness { get { return m_Material == null ? 0f : m_Material.bounciness; } }
+		internal float Friction { get { return m_Material == null ? 0.6f : m_Material.dynamicFriction; } }
+		// world-space half size (rotation ignored) and centre
+		internal virtual Vector3 WorldExtents { get { Vector3 s = transform.lossyScale; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) * 0.5f; } }
+		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
+		internal Vector3 WorldCenter { get { return transform.TransformPoint(LocalCenter); } }
+		internal virtual float BoundRadius { get { Vector3 e = WorldExtents; return (e.x + e.y + e.z) / 3f; } }
+		public Bounds bounds { get { return new Bounds(WorldCenter, WorldExtents * 2f); } }
+		public Vector3 ClosestPointOnBounds(Vector3 p)
+		{
+			Bounds b = bounds; Vector3 a = b.min, c = b.max;
+			return new Vector3(Mathf.Clamp(p.x, a.x, c.x), Mathf.Clamp(p.y, a.y, c.y), Mathf.Clamp(p.z, a.z, c.z));
+		}
+		public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
+		{
+			hit = new RaycastHit();
+			Vector3 oc = ray.origin - WorldCenter;
+			float r = BoundRadius, b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - r * r, disc = b * b - c;
+			if (disc < 0) return false;
+			float t = -b - (float)Math.Sqrt(disc);
+			if (t < 0) t = -b + (float)Math.Sqrt(disc);
+			if (t < 0 || t > maxDistance) return false;
+			hit.point = ray.GetPoint(t); hit.distance = t; hit.normal = (hit.point - WorldCenter).normalized; hit.collider = this;
+			return true;
+		}
+	}
+
+	public sealed class SphereCollider : Collider
+	{
+		public float radius { get; set; } = 0.5f;
+		public Vector3 center { get; set; }
+		internal override Vector3 LocalCenter { get { return center; } }
+		float MaxScale { get { Vector3 s = transform.lossyScale; return Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
+		internal override Vector3 WorldExtents { get { float r = radius * MaxScale; return new Vector3(r, r, r); } }
+		internal override float BoundRadius { get { return radius * MaxScale; } }
+	}
+	public sealed class BoxCollider : Collider
+	{
+		public Vector3 size { get; set; } = Vector3.one;
+		public Vector3 center { get; set; }
+		internal override Vector3 LocalCenter { get { return center; } }
+		internal override Vector3 WorldExtents
+		{
+			get { Vector3 s = transform.lossyScale; return new Vector3(Math.Abs(s.x * size.x), Math.Abs(s.y * size.y), Math.Abs(s.z * size.z)) * 0.5f; }
+		}
+	}
+	public sealed class CapsuleCollider : Collider
+	{
+		public float radius { get; set; } = 0.5f;
+		public float height { get; set; } = 2f;
+		public int direction { get; set; } = 1;
+		public Vector3 center { get; set; }
+		internal override Vector3 LocalCenter { get { return center; } }
+		internal override Vector3 WorldExtents
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				Vector3 e = new Vector3(radius, radius, radius);
+				e[direction] = Math.Max(radius, height * 0.5f);
+				return new Vector3(Math.Abs(s.x * e.x), Math.Abs(s.y * e.y), Math.Abs(s.z * e.z));
+			}
+		}
+	}
+	public sealed class MeshCollider : Collider
+	{
+		public Mesh sharedMesh { get; set; }
+		public bool convex { get; set; }
+		public Vector3 size { get; set; } = Vector3.one;
+		internal override Vector3 WorldExtents
+		{
+			get { Vector3 s = transform.lossyScale; return new Vector3(Math.Abs(s.x * size.x), Math.Abs(s.y * size.y), Math.Abs(s.z * size.z)) * 0.5f; }
+		}
+	}
+
+	public struct ContactPoint
+	{
+		public Vector3 point { get; internal set; }
+		public Vector3 normal { get; internal set; }
+		public Collider thisCollider { get; internal set; }
+		public Collider otherCollider { get; internal set; }
+		public float separation { get; internal set; }
+	}
+
+	public class Collision
+	{
+		public GameObject gameObject { get; internal set; }
+		public Collider collider { get; internal set; }
+		public Rigidbody rigidbody { get; internal set; }
+		public Transform transform { get { return gameObject == null ? null : gameObject.transform; } }
+		public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
+		public Vector3 relativeVelocity { get; internal set; }
+		public Vector3 impulse { get; internal set; }
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point { get; set; }
+		public Vector3 normal { get; set; }
+		public float distance { get; set; }
+		public Collider collider { get; set; }
+		public Transform transform { get { return collider == null ? null : collider.transform; } }
+		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
+	}
+
+	public static class Physics
+	{
+		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+		public static float bounceThreshold { get; set; } = 2f;
+		public const int DefaultRaycastLayers = -5;
+		public const int IgnoreRaycastLayer = 4;
+
+		sealed class Pair : IEquatable<Pair>
+		{
+			public Component A, B;   // body (or collider) and the other object
+			public bool Equals(Pair o) { return o != null && ReferenceEquals(A, o.A) && ReferenceEquals(B, o.B); }
+			public override bool Equals(object o) { return Equals(o as Pair); }
+			public override int GetHashCode() { return A.GetInstanceID() * 397 ^ B.GetInstanceID(); }
+		}
+		static HashSet<Pair> s_Contacts = new HashSet<Pair>();
+		static HashSet<Pair> s_Triggers = new HashSet<Pair>();
+		static readonly Dictionary<Pair, Collision[]> s_ContactInfo = new Dictionary<Pair, Collision[]>();
+
+		internal static void Reset()
+		{
+			gravity = new Vector3(0, -9.81f, 0);
+			s_Contacts = new HashSet<Pair>(); s_Triggers = new HashSet<Pair>(); s_ContactInfo.Clear();
+		}
+
+		static Collider SolidCollider(GameObject go)
+		{
+			foreach (Collider c in go.GetComponentsInChildren<Collider>())
+				if (c.enabled && !c.isTrigger) return c;
+			return null;
+		}
+		static float Combine(float a, float b) { return (a + b) * 0.5f; }
+
+		internal static void Simulate(float dt)
+		{
+			List<Rigidbody> bodies = new List<Rigidbody>();
+			List<GameObject> floors = new List<GameObject>();
+			List<Collider> colliders = new List<Collider>();
+			foreach (GameObject go in EngineCore.ActiveObjects())
+			{
+				foreach (Component c in go.m_Components)
+				{
+					if (c.m_Destroyed) continue;
+					if (c is Rigidbody rb) bodies.Add(rb);
+					else if (c is Collider col && col.enabled) colliders.Add(col);
+				}
+				if (go.CompareTag("bg")) floors.Add(go);
+			}
+
+			Dictionary<Rigidbody, float> prevBottom = new Dictionary<Rigidbody, float>();
+			foreach (Rigidbody rb in bodies)
+			{
+				Collider col = SolidCollider(rb.gameObject);
+				prevBottom[rb] = rb.transform.position.y - BottomExtent(rb, col);
+				rb.Integrate(dt, gravity);
+			}
+
+			HashSet<Pair> now = new HashSet<Pair>();
+			Dictionary<Pair, Collision[]> info = new Dictionary<Pair, Collision[]>();
+			// floor contact
+			foreach (Rigidbody rb in bodies)
+			{
+				if (rb.isKinematic || !rb.detectCollisions) continue;
+				Collider col = SolidCollider(rb.gameObject);
+				if (col == null) continue;
+				float bottomExt = BottomExtent(rb, col);
+				float bottom = rb.transform.position.y - bottomExt;
+				GameObject floor = null; float top = float.NegativeInfinity;
+				foreach (GameObject f in floors)
+				{
+					if (f == rb.gameObject || rb.transform.IsChildOf(f.transform)) continue;
+					float t = FloorTop(f);
+					if (t <= prevBottom[rb] + 0.5f && t > top) { top = t; floor = f; }
+				}
+				if (floor == null || bottom > top + 0.01f) continue;
+				Vector3 v = rb.velocity;
+				Vector3 impactVelocity = v;
+				Collider fcol = SolidCollider(floor);
+				if (bottom < top) rb.transform.position += new Vector3(0, top - bottom, 0);
+				if (v.y < 0)
+				{
+					float bounce = Combine(col.Bounciness, fcol != null ? fcol.Bounciness : 0f);
+					v.y = -v.y * bounce;
+					if (v.y < bounceThreshold) v.y = 0f;
+				}
+				// sliding friction
+				float mu = Combine(col.Friction, fcol != null ? fcol.Friction : 0.6f);
+				Vector3 h = new Vector3(v.x, 0, v.z);
+				float hs = h.magnitude, dec = mu * Math.Abs(gravity.y) * dt;
+				if (hs > 0) { h = hs <= dec ? Vector3.zero : h * ((hs - dec) / hs); v.x = h.x; v.z = h.z; }
+				rb.velocity = v;
+
+				Pair p = new Pair { A = rb, B = floor.transform };
+				now.Add(p);
+				Vector3 point = new Vector3(rb.transform.position.x, top, rb.transform.position.z);
+				info[p] = new[]
+				{
+					new Collision { gameObject = floor, collider = fcol, rigidbody = floor.GetComponent<Rigidbody>(), relativeVelocity = impactVelocity,
+						contacts = new[] { new ContactPoint { point = point, normal = Vector3.up, thisCollider = col, otherCollider = fcol } } },
+					new Collision { gameObject = rb.gameObject, collider = col, rigidbody = rb, relativeVelocity = -impactVelocity,
+						contacts = new[] { new ContactPoint { point = point, normal = Vector3.down, thisCollider = fcol, otherCollider = col } } },
+				};
+			}
+
+			// bodies against bodies, as spheres
+			for (int i = 0; i < bodies.Count; i++)
+				for (int j = i + 1; j < bodies.Count; j++)
+				{
+					Rigidbody a = bodies[i], b = bodies[j];
+					if (a.isKinematic && b.isKinematic) continue;
+					if (a.CompareTag("bg") || b.CompareTag("bg")) continue;
+					if (!a.detectCollisions || !b.detectCollisions) continue;
+					if (a.transform.IsChildOf(b.transform) || b.transform.IsChildOf(a.transform)) continue;
+					Collider ca = SolidCollider(a.gameObject), cb = SolidCollider(b.gameObject);
+					if (ca == null || cb == null) continue;
+					Vector3 pa = ca.WorldCenter, pb = cb.WorldCenter, d = pb - pa;
+					float dist = d.magnitude, rsum = ca.BoundRadius + cb.BoundRadius;
+					if (dist >= rsum) continue;
+					Vector3 n = dist > 1e-6f ? d / dist : Vector3.up;
+					float ia = a.isKinematic ? 0f : 1f / Math.Max(1e-6f, a.mass), ib = b.isKinematic ? 0f : 1f / Math.Max(1e-6f, b.mass);
+					float pen = rsum - dist;
+					a.transform.position -= n * (pen * ia / (ia + ib));
+					b.transform.position += n * (pen * ib / (ia + ib));
+					Vector3 rel = b.velocity - a.velocity;
+					float vn = Vector3.Dot(rel, n);
+					if (vn < 0)
+					{
+						float e = Combine(ca.Bounciness, cb.Bounciness);
+						float jimp = -(1f + e) * vn / (ia + ib);
+						if (!a.isKinematic) a.velocity -= n * (jimp * ia);
+						if (!b.isKinematic) b.velocity += n * (jimp * ib);
+					}
+					Pair p = new Pair { A = a, B = b };
+					now.Add(p);
+					Vector3 point = pa + n * ca.BoundRadius;
+					info[p] = new[]
+					{
+						new Collision { gameObject = b.gameObject, collider = cb, rigidbody = b, relativeVelocity = rel,
+							contacts = new[] { new ContactPoint { point = point, normal = -n, thisCollider = ca, otherCollider = cb } } },
+						new Collision { gameObject = a.gameObject, collider = ca, rigidbody = a, relativeVelocity = -rel,
+							contacts = new[] { new ContactPoint { point = point, normal = n, thisCollider = cb, otherCollider = ca } } },
+					};
+				}
+
+			// messages: Enter / Stay / Exit on both sides
+			foreach (Pair p in now)
+			{
+				Collision[] ci = info[p];
+				string msg = s_Contacts.Contains(p) ? "OnCollisionStay" : "OnCollisionEnter";
+				Send(p.A.gameObject, msg, ci[0]);
+				Send(p.B.gameObject, msg, ci[1]);
+			}
+			foreach (Pair p in s_Contacts)
+			{
+				if (now.Contains(p)) continue;
+				if (!s_ContactInfo.TryGetValue(p, out Collision[] ci)) continue;
+				if (!Object.IsNull(p.A)) Send(p.A.gameObject, "OnCollisionExit", ci[0]);
+				if (!Object.IsNull(p.B)) Send(p.B.gameObject, "OnCollisionExit", ci[1]);
+			}
+			s_Contacts = now;
+			s_ContactInfo.Clear();
+			foreach (KeyValuePair<Pair, Collision[]> kv in info) s_ContactInfo[kv.Key] = kv.Value;
+
+			// triggers: bounds overlap, one side a trigger, one side with a rigidbody
+			HashSet<Pair> tnow = new HashSet<Pair>();
+			for (int i = 0; i < colliders.Count; i++)
+				for (int j = i + 1; j < colliders.Count; j++)
+				{
+					Collider a = colliders[i], b = colliders[j];
+					if (!a.isTrigger && !b.isTrigger) continue;
+					if (a.gameObject == b.gameObject) continue;
+					if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
+					if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
+					if (!a.bounds.Intersects(b.bounds)) continue;
+					tnow.Add(new Pair { A = a, B = b });
+				}
+			foreach (Pair p in tnow)
+			{
+				string msg = s_Triggers.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter";
+				Send(p.A.gameObject, msg, p.B);
+				Send(p.B.gameObject, msg, p.A);
+			}
+			foreach (Pair p in s_Triggers)
+			{
+				if (tnow.Contains(p) || Object.IsNull(p.A) || Object.IsNull(p.B)) continue;
+				Send(p.A.gameObject, "OnTriggerExit", p.B);
+				Send(p.B.gameObject, "OnTriggerExit", p.A);
+			}
+			s_Triggers = tnow;
+		}
+
+		static void Send(GameObject go, string msg, object arg)
+		{
+			if (Object.IsNull(go)) return;
+			foreach (Component c in go.m_Components.ToArray())
+				if (c is MonoBehaviour mb && !mb.IsDead && mb.m_Awake && mb.gameObject.activeInHierarchy)
+					EngineCore.Call(mb, msg, arg, true);
+		}
+
+		// distance from the body's position down to the bottom of its collider
+		static float BottomExtent(Rigidbody rb, Collider col)
+		{
+			if (col == null) return 0f;
+			float centerY = col.WorldCenter.y - rb.transform.position.y;
+			return col.WorldExtents.y - centerY;
+		}
+		static float FloorTop(GameObject f)
+		{
+			BoxCollider box = f.GetComponent<BoxCollider>();
+			if (box == null) return f.transform.position.y;
+			return box.WorldCenter.y + box.WorldExtents.y;
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { return Raycast(ray, out hit, maxDistance, DefaultRaycastLayers); }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
+		{
+			hit = new RaycastHit();
+			bool found = false;
+			foreach (GameObject go in EngineCore.ActiveObjects())
+			{
+				if (((1 << go.layer) & layerMask) == 0) continue;
+				foreach (Component c in go.m_Components)
+					if (c is Collider col && col.enabled && !col.isTrigger && col.Raycast(ray, out RaycastHit h, maxDistance) && (!found || h.distance < hit.distance))
+					{
+						hit = h; found = true;
+					}
+			}
+			return found;
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(new Ray(origin, direction), out RaycastHit h); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(new Ray(origin, direction), out RaycastHit h, maxDistance); }
+		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
+		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
+	}
+
+	public struct LayerMask
+	{
+		int m_Mask;
+		public int value { get { return m_Mask; } set { m_Mask = value; } }
+		public static implicit operator int(LayerMask m) { return m.m_Mask; }
+		public static implicit operator LayerMask(int i) { return new LayerMask { m_Mask = i }; }
+		public static int NameToLayer(string name) { return name == "Default" ? 0 : -1; }
+		public static string LayerToName(int layer) { return layer == 0 ? "Default" : ""; }
+		public static int GetMask(params string[] names) { int m = 0; foreach (string n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
+	}
+}
