@@ -58,6 +58,15 @@ public sealed class Game : IDisposable
 		throw new ArgumentException(typeName);
 	}
 
+	// A type inside this run, for reflection on the live objects (e.g. FindObjectsOfType).
+	public Type Type(string typeName)
+	{
+		foreach (Assembly a in m_Context.Assemblies)
+			if (a.GetType(typeName) is Type t)
+				return t;
+		throw new ArgumentException(typeName);
+	}
+
 	public void Dispose()
 	{
 		try { m_Runner.Run("quit"); } catch { }

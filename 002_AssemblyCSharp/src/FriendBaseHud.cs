@@ -188,6 +188,7 @@ public abstract class FriendBaseHud
 
 			m_KeyboardUse = false;
 			m_FriendCode = string.Empty;
+			m_keepFriendCode = m_FriendCode;
             break;
 		case EPhase.MAIN:
 			for (int i = 0; i < m_FriendTabAry.Length; i++) {
@@ -563,6 +564,7 @@ public abstract class FriendBaseHud
 			break;
 		case AndroidDialog.ECallBackMsg.PUSH_NO:
 			m_DialogResult = EDialogResult.PUSH_NO;
+			m_keepFriendCode = m_FriendCode;
 			break;
 		}
 		// Any dialog result returns to NONE, so the next finished keyboard input can open the

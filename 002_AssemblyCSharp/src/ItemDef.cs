@@ -64,8 +64,7 @@ public static class ItemDef
 		TOY = 1,
 		ALBUM = 2,
 		SNACK = ALBUM,
-		ITEMBOX_TOY,		// 3
-		NONE,				// 4
+		NONE,				// 3
 	}
 
 	/// <summary>

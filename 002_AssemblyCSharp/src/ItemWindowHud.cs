@@ -53,7 +53,7 @@ public class ItemWindowHud : ItemShopBaseHud
 				if(saveData.IsShopItemBuy(tmpId))
 				{
 					//タブの切り替えや、使用状況なども反映させる
-					bool itemUseFlag = !saveData.IsItemBoxItemUse(nowRoom, tmpId) && (i == (int)ItemDef.EType.ALBUM || !cannotUseItemFlag) && (i != (int)ItemDef.EType.ROOM || saveData.GetUsingToyNum(nowRoom) < ItemDef.USE_TOY_MAX_COUNT);
+					bool itemUseFlag = !saveData.IsItemBoxItemUse(nowRoom, tmpId) && (i != (int)ItemDef.EType.TOY || !cannotUseItemFlag) && (i != (int)ItemDef.EType.TOY || saveData.GetUsingToyNum(nowRoom) < ItemDef.USE_TOY_MAX_COUNT);
 					//または、部屋だった場合、currnetの場合はボタンを無効にする
 					bool isCurrentRoom = ItemDef.isRoomIdEqualItemDefId(nowRoom, tmpId);
 					// The current room can never be picked again.

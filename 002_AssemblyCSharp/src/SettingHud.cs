@@ -204,11 +204,9 @@ public class SettingHud : HudBase {
     {
       // ルームだけを持っている数
       int numHaveRoom = 0;
-      // This counts room-type ids in the range, not owned rooms, so the result is the same on
-      // every run and depends only on the item table.
-      for (ItemDef.EId no = ItemDef.EId.TOY_BLOCK_A; no < ItemDef.EId.EXTRA_BLOCK; ++no)
+      for (ItemDef.EId no = ItemDef.EId.TOY_BLOCK_A; no < ItemDef.EId.MAX; ++no)
       {
-        if (ItemDef.getType(no) == ItemDef.EType.ROOM)
+        if (ItemDef.getType(no) == ItemDef.EType.ROOM && saveData.IsShopItemBuy(no))
         {
           numHaveRoom += 1;
         }

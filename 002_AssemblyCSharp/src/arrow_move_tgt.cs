@@ -31,9 +31,7 @@ public class arrow_move_tgt : MonoBehaviour
 		// since the last LateUpdate.
 		if( reqflag_ == true){
 			setVisible(true);
-			// The requested position is added to the current one, so requests accumulate as
-			// offsets.
-			gameObject.GetComponent<Animation>().transform.position += position_;
+			gameObject.GetComponent<Animation>().transform.position = position_;
 			reqflag_=false;
 		} else {
 			setVisible(false);

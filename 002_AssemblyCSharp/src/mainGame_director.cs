@@ -245,7 +245,7 @@ public class mainGame_director : DirectorBase {
 				if( itemUse == false )
 					continue;
 
-				if( ItemDef.getType( (ItemDef.EId)i ) != ItemDef.EType.ITEMBOX_TOY )
+				if( ItemDef.getType( (ItemDef.EId)i ) != ItemDef.EType.TOY )
 					continue;
 
 				var toyType = ItemDef.getToyPosType( (ItemDef.EId)i );

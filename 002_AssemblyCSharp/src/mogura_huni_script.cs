@@ -104,7 +104,7 @@ public class mogura_huni_script : huni_script_base
         SaveData save_data = SystemManager.GetSaveData();
 
         // The player's own pet takes colour and scale from save data. A friend's pet is coloured
-        // only when mem_id_ is already set before start runs.
+        // when SetFriendParam finds its friend; the fillers keep the default colour.
         if (origin_)
         {
             color_no_ = huni_script_base.HuniColor.Default;
@@ -117,9 +117,9 @@ public class mogura_huni_script : huni_script_base
         }
         else
         {
+            SetFriendParam();
             if (mem_id_ != -1 )
             {
-                SetFriendParam();
 
 
 

@@ -173,6 +173,9 @@ namespace Host
 					sb.Append(" at ").Append(N(d.Rect.x)).Append(',').Append(N(d.Rect.y)).Append(' ').Append(N(d.Rect.width)).Append('x').Append(N(d.Rect.height));
 					if (d.Color.a < 1f)
 						sb.Append(" alpha ").Append(N(d.Color.a));
+					// a tint other than none (1) or Graphics.DrawTexture's none (0.5), e.g. a greyed button
+					if (!(d.Color.r == d.Color.g && d.Color.g == d.Color.b && (d.Color.r == 1f || d.Color.r == 0.5f)))
+						sb.Append(" rgb ").Append(N(d.Color.r)).Append(',').Append(N(d.Color.g)).Append(',').Append(N(d.Color.b));
 					sb.Append('\n');
 				}
 			sb.Append("ad banner: ").Append(NendUnityPlugin.AD.NendAdBanner.Shown ? "shown" : "hidden")

@@ -81,7 +81,7 @@ namespace Host
 		// the floor and walls tagged "bg" the pet bounces on, the director last.
 		static void Room()
 		{
-			GameObject cam = Camera("Main Camera", new Vector3(0f, 40f, -70f), 25f);
+			GameObject cam = Camera("Main Camera", new Vector3(0f, 20f, -45f), 25f);
 			cam.AddComponent<camera_script>().m_LightEnable = true;
 			Block("Floor", new Vector3(0f, -1f, 0f), new Vector3(200f, 2f, 200f));
 			Block("Wall_N", new Vector3(0f, 50f, 101f), new Vector3(200f, 100f, 2f));
@@ -89,6 +89,9 @@ namespace Host
 			Block("Wall_E", new Vector3(101f, 50f, 0f), new Vector3(2f, 100f, 200f));
 			Block("Wall_W", new Vector3(-101f, 50f, 0f), new Vector3(2f, 100f, 200f));
 			Add<mainGame_director>("mainGame_director");
+			// the developers' debug overlay (save delete, points), in debug runs only
+			if (Debug.isDebugBuild)
+				Add<debug_save>("debug_save");
 		}
 
 		// The whack-a-mole room: camera with mogura_camera_script over the board whose top

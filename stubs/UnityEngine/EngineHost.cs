@@ -27,6 +27,8 @@ namespace UnityEngine
 		public static List<DrawRecord> Drawn = new List<DrawRecord>();
 		// extra: every exception a script message or coroutine threw (Unity logs them and goes on)
 		public static List<Exception> Exceptions = new List<Exception>();
+		// extra: every Resources.Load path that gave null (no such file, or not of the type asked)
+		public static List<string> NullLoads = new List<string>();
 		// extra: seed of UnityEngine.Random after Reset
 		public static int RandomSeed = 1;
 
@@ -41,15 +43,23 @@ namespace UnityEngine
 			TouchScreenKeyboard.Reset();
 			Camera.Reset();
 			Physics.Reset();
+			AudioListener.volume = 1f;
+			AudioListener.pause = false;
 			Application.Reset();
 			Random.InitState(RandomSeed);
 			Drawn = new List<DrawRecord>();
 			Exceptions = new List<Exception>();
+			NullLoads = new List<string>();
 			QuitRequested = false;
 		}
 
 		// extra: load a scene at once (outside a frame), as the player does for the first scene
-		public static void LoadScene(string name) { EngineCore.LoadSceneNow(name); }
+		public static void LoadScene(string name)
+		{
+			// the editor's runtime has the code-page encodings (Shift_JIS) that .NET keeps apart
+			if (IsEditor) System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+			EngineCore.LoadSceneNow(name);
+		}
 		// extra: name of the active scene
 		public static string ActiveScene { get { return EngineCore.s_ActiveScene; } }
 
@@ -63,6 +73,7 @@ namespace UnityEngine
 			while (Time.s_FixedAccum >= fixedDt - 1e-5f && fixedDt > 0)
 			{
 				Time.s_FixedAccum -= fixedDt;
+				Time.s_FixedTime += fixedDt;
 				Time.s_InFixed = true;
 				EngineCore.RunMessage("FixedUpdate");
 				Physics.Simulate(fixedDt);

@@ -101,12 +101,6 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class RenderTexture : Texture
-	{
-		public RenderTexture(int w, int h, int depth) { m_Width = w; m_Height = h; }
-		public static RenderTexture active { get; set; }
-	}
-
 	public class Shader : Object
 	{
 		internal Shader(string name) { m_Name = name; }
@@ -190,17 +184,6 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class Mesh : Object
-	{
-		public Vector3[] vertices { get; set; } = new Vector3[0];
-		public Bounds bounds { get; set; }
-	}
-	public sealed class MeshFilter : Component
-	{
-		public Mesh mesh { get; set; }
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
-	}
-
 	public sealed class AssetBundle : Object
 	{
 		public Object mainAsset { get; internal set; }
@@ -261,13 +244,11 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			Object o = LoadAny(path);
-			if (o == null) return null;
-			if (systemTypeInstance != null && !systemTypeInstance.IsInstanceOfType(o)) return null;
+			if (o == null || systemTypeInstance != null && !systemTypeInstance.IsInstanceOfType(o)) { EngineHost.NullLoads.Add(path); return null; }
 			return o;
 		}
 		public static Object[] LoadAll(string path) { return new Object[0]; }
 		public static void UnloadAsset(Object o) { }
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 
 		static Object LoadAny(string path)
 		{

@@ -54,7 +54,6 @@ namespace UnityEngine
 		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public int cullingMask { get; set; } = -1;
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-		public RenderTexture targetTexture { get; set; }
 		public RenderingPath renderingPath { get; set; } = RenderingPath.UsePlayerSettings;
 		public bool useOcclusionCulling { get; set; } = true;
 		public bool hdr { get; set; }
@@ -96,21 +95,6 @@ namespace UnityEngine
 		}
 		public static int allCamerasCount { get { return allCameras.Length; } }
 
-		public Matrix4x4 worldToCameraMatrix
-		{
-			get { return Matrix4x4.Scale(new Vector3(1, 1, -1)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse; }
-		}
-		public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
-		public Matrix4x4 projectionMatrix
-		{
-			get
-			{
-				if (orthographic)
-					return Matrix4x4.Ortho(-orthographicSize * aspect, orthographicSize * aspect, -orthographicSize, orthographicSize, nearClipPlane, farClipPlane);
-				return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
-			}
-			set { }
-		}
 
 		// camera space: x right, y up, z forward (distance in front of the camera)
 		Vector3 ToLocal(Vector3 world) { return Quaternion.Inverse(transform.rotation) * (world - transform.position); }

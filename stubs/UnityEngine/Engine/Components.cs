@@ -79,10 +79,17 @@ namespace UnityEngine
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer
 	{
-		public Mesh sharedMesh { get; set; }
 		public Transform[] bones { get; set; } = new Transform[0];
 		public Transform rootBone { get; set; }
 		public bool updateWhenOffscreen { get; set; }
+		internal override void OnCloned(Dictionary<Object, Object> map)
+		{
+			base.OnCloned(map);
+			Transform[] b = new Transform[bones.Length];
+			for (int i = 0; i < b.Length; i++) b[i] = bones[i] != null && map.TryGetValue(bones[i], out Object o) ? (Transform)o : bones[i];
+			bones = b;
+			if (rootBone != null && map.TryGetValue(rootBone, out Object r)) rootBone = (Transform)r;
+		}
 	}
 
 	public enum LightType { Spot, Directional, Point, Area }
@@ -231,24 +238,6 @@ namespace UnityEngine
 		public void CrossFade(string animation) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
-		public AnimationState PlayQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers); }
-		public AnimationState PlayQueued(string animation, QueueMode queue)
-		{
-			if (queue == QueueMode.PlayNow || !isPlaying) Play(animation);
-			return this[animation];
-		}
-		public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return PlayQueued(animation); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return PlayQueued(animation, queue); }
-		public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
-		public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
-		public void Blend(string animation, float targetWeight, float fadeLength)
-		{
-			AnimationState st = this[animation];
-			if (st == null) return;
-			if (!st.m_Playing) { st.m_Playing = true; st.time = 0f; }
-			st.weight = targetWeight;
-		}
 		public void Stop() { foreach (AnimationState s in m_States) { s.m_Playing = false; s.time = 0f; } }
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.m_Playing = false; s.time = 0f; } }
 		public void Rewind() { foreach (AnimationState s in m_States) s.time = 0f; }
@@ -297,7 +286,12 @@ namespace UnityEngine
 			if (!m_Emitting && m_Time >= m_EmitEnd + startLifetime) m_Playing = false;
 		}
 		float m_EmitEnd;
-		void PlaySelf() { if (!m_Playing || m_Paused) { if (!m_Paused) m_Time = 0f; m_Playing = true; m_Emitting = true; } m_Paused = false; }
+		void PlaySelf()
+		{
+			if (!m_Playing) m_Time = 0f;
+			if (!m_Emitting) m_EmitEnd = 0f;
+			m_Playing = true; m_Emitting = true; m_Paused = false;
+		}
 		void ForTree(bool withChildren, Action<ParticleSystem> a)
 		{
 			if (!withChildren) { a(this); return; }
@@ -405,10 +399,7 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) m_OneShotEnds.Add(c.length); }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
-		public void SetCustomCurve(AudioSourceCurveType type, AnimationCurve curve) { }
-		public AnimationCurve GetCustomCurve(AudioSourceCurveType type) { return new AnimationCurve(); }
 	}
-	public enum AudioSourceCurveType { CustomRolloff, SpatialBlend, ReverbZoneMix, Spread }
 
 	public sealed class AudioListener : Behaviour
 	{
@@ -416,31 +407,4 @@ namespace UnityEngine
 		public static bool pause { get; set; }
 	}
 
-	public struct Keyframe
-	{
-		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
-	}
-	public sealed class AnimationCurve
-	{
-		public Keyframe[] keys { get; set; }
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-		public int length { get { return keys.Length; } }
-		public int AddKey(float time, float value) { List<Keyframe> l = new List<Keyframe>(keys) { new Keyframe(time, value) }; l.Sort((a, b) => a.time.CompareTo(b.time)); keys = l.ToArray(); return l.FindIndex(k => k.time == time); }
-		public float Evaluate(float t)
-		{
-			if (keys.Length == 0) return 0f;
-			if (t <= keys[0].time) return keys[0].value;
-			for (int i = 1; i < keys.Length; i++)
-				if (t <= keys[i].time)
-				{
-					float u = (t - keys[i - 1].time) / Math.Max(1e-6f, keys[i].time - keys[i - 1].time);
-					return Mathf.LerpUnclamped(keys[i - 1].value, keys[i].value, u);
-				}
-			return keys[keys.Length - 1].value;
-		}
-		public static AnimationCurve Linear(float ts, float vs, float te, float ve) { return new AnimationCurve(new Keyframe(ts, vs), new Keyframe(te, ve)); }
-		public static AnimationCurve EaseInOut(float ts, float vs, float te, float ve) { return Linear(ts, vs, te, ve); }
-	}
 }

@@ -221,8 +221,8 @@ namespace UnityEngine
 					mb.StopAllCoroutines();
 				}
 				c.EngineDestroy();
+				c.m_GameObject.m_Components.RemoveAll(x => ReferenceEquals(x, c));
 				c.m_Destroyed = true;
-				c.m_GameObject.m_Components.Remove(c);
 			}
 			else obj.m_Destroyed = true;
 		}
@@ -242,10 +242,10 @@ namespace UnityEngine
 				if (!(c is MonoBehaviour)) c.EngineDestroy();
 			}
 			foreach (Transform ch in go.transform.m_Children.ToArray()) DestroyGameObject(ch.gameObject);
-			MarkDestroyed(go);
 			Transform p = go.transform.m_Parent;
-			if (p != null) p.m_Children.Remove(go.transform);
-			s_Objects.Remove(go);
+			if ((object)p != null) p.m_Children.RemoveAll(x => ReferenceEquals(x, go.m_Transform));
+			s_Objects.RemoveAll(x => ReferenceEquals(x, go));
+			MarkDestroyed(go);
 		}
 
 		internal static void ProcessDestroyQueue()

@@ -134,30 +134,10 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 	}
 
-	public sealed class GUISkin : Object
-	{
-		public Font font { get; set; }
-		public GUIStyle box { get; set; } = new GUIStyle { name = "box" };
-		public GUIStyle label { get; set; } = new GUIStyle { name = "label" };
-		public GUIStyle textField { get; set; } = new GUIStyle { name = "textfield" };
-		public GUIStyle textArea { get; set; } = new GUIStyle { name = "textarea" };
-		public GUIStyle button { get; set; } = new GUIStyle { name = "button" };
-		public GUIStyle toggle { get; set; } = new GUIStyle { name = "toggle" };
-		public GUIStyle window { get; set; } = new GUIStyle { name = "window" };
-		public GUIStyle[] customStyles { get; set; } = new GUIStyle[0];
-		public GUIStyle GetStyle(string styleName) { return FindStyle(styleName) ?? new GUIStyle(); }
-		public GUIStyle FindStyle(string styleName)
-		{
-			foreach (GUIStyle s in new[] { box, label, textField, textArea, button, toggle, window }) if (s.name == styleName) return s;
-			foreach (GUIStyle s in customStyles) if (s != null && s.name == styleName) return s;
-			return null;
-		}
-	}
-
 	public static class GUI
 	{
-		static readonly GUISkin s_DefaultSkin = new GUISkin();
 		static readonly List<Vector2> s_Groups = new List<Vector2>();
+		static readonly List<Rect> s_Clips = new List<Rect>();   // each open group's screen rect (within its parent's): what lies wholly outside is not drawn
 		static List<DrawRecord> s_Batch = new List<DrawRecord>();
 
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
@@ -168,12 +148,11 @@ namespace UnityEngine
 		public static bool enabled { get; set; } = true;
 		public static bool changed { get; set; }
 		public static string tooltip { get; set; } = "";
-		public static GUISkin skin { get; set; } = s_DefaultSkin;
 
 		internal static void ResetState()
 		{
 			matrix = Matrix4x4.identity; color = backgroundColor = contentColor = Color.white; depth = 0; enabled = true; changed = false;
-			skin = s_DefaultSkin; s_Groups.Clear(); s_Batch = new List<DrawRecord>();
+s_Groups.Clear(); s_Clips.Clear(); s_Batch = new List<DrawRecord>();
 			Event.s_Current = null;
 		}
 		internal static void BeginFrame() { EngineHost.Drawn = new List<DrawRecord>(); }
@@ -181,7 +160,7 @@ namespace UnityEngine
 		internal static void BeginCall()
 		{
 			matrix = Matrix4x4.identity; color = backgroundColor = contentColor = Color.white; depth = 0; enabled = true; changed = false;
-			skin = s_DefaultSkin; s_Groups.Clear(); s_Batch = new List<DrawRecord>();
+s_Groups.Clear(); s_Clips.Clear(); s_Batch = new List<DrawRecord>();
 			Event.s_Current = new Event { type = EventType.Repaint, mousePosition = Input.touchCount > 0 ? new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y) : Vector2.zero };
 		}
 		internal static List<DrawRecord> EndCall() { Event.s_Current = null; List<DrawRecord> b = s_Batch; s_Batch = new List<DrawRecord>(); return b; }
@@ -204,7 +183,9 @@ namespace UnityEngine
 		internal static void Record(string kind, string content, Rect r, Color c)
 		{
 			if (!EngineCore.s_InOnGUI) return;
-			s_Batch.Add(new DrawRecord { Kind = kind, Content = content ?? "", Rect = ToScreen(r), Color = c });
+			Rect screen = ToScreen(r);
+			if (s_Clips.Count > 0 && !s_Clips[s_Clips.Count - 1].Overlaps(screen)) return;
+			s_Batch.Add(new DrawRecord { Kind = kind, Content = content ?? "", Rect = screen, Color = c });
 		}
 		static void RecordContent(GUIContent c, Rect r)
 		{
@@ -236,9 +217,6 @@ namespace UnityEngine
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return Button(position, image); }
 		public static bool Button(Rect position, GUIContent content) { Record("button", content == null ? "" : content.image != null && string.IsNullOrEmpty(content.text) ? content.image.name : content.text, position); return Released(position); }
 		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Button(position, content); }
-		public static bool RepeatButton(Rect position, string text) { Record("button", text, position); return enabled && Input.GetMouseButton(0) && ToScreen(position).Contains(Event.current != null ? Event.current.mousePosition : Vector2.zero); }
-		public static bool Toggle(Rect position, bool value, string text) { Record("button", text, position); return Released(position) ? !value : value; }
-		public static bool Toggle(Rect position, bool value, string text, GUIStyle style) { return Toggle(position, value, text); }
 
 		public static string TextArea(Rect position, string text) { Record("text", text, position); return text; }
 		public static string TextArea(Rect position, string text, int maxLength) { Record("text", text, position); return text; }
@@ -248,7 +226,6 @@ namespace UnityEngine
 		public static string TextField(Rect position, string text, int maxLength) { Record("text", text, position); return text; }
 		public static string TextField(Rect position, string text, GUIStyle style) { Record("text", text, position); return text; }
 		public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { Record("text", text, position); return text; }
-		public static string PasswordField(Rect position, string password, char maskChar) { Record("text", new string(maskChar, (password ?? "").Length), position); return password; }
 
 		public static void DrawTexture(Rect position, Texture image) { DrawTexture(position, image, ScaleMode.StretchToFill, true, 0f); }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { DrawTexture(position, image, scaleMode, true, 0f); }
@@ -271,13 +248,23 @@ namespace UnityEngine
 			return color;
 		}
 
-		public static void BeginGroup(Rect position) { s_Groups.Add(new Vector2(position.x, position.y)); }
+		public static void BeginGroup(Rect position)
+		{
+			Rect clip = ToScreen(position);
+			if (s_Clips.Count > 0)
+			{
+				Rect p = s_Clips[s_Clips.Count - 1];
+				clip = Rect.MinMaxRect(Math.Max(clip.xMin, p.xMin), Math.Max(clip.yMin, p.yMin), Math.Max(Math.Max(clip.xMin, p.xMin), Math.Min(clip.xMax, p.xMax)), Math.Max(Math.Max(clip.yMin, p.yMin), Math.Min(clip.yMax, p.yMax)));
+			}
+			s_Clips.Add(clip);
+			s_Groups.Add(new Vector2(position.x, position.y));
+		}
 		public static void BeginGroup(Rect position, string text) { Record("text", text, position); BeginGroup(position); }
 		public static void BeginGroup(Rect position, GUIStyle style) { BeginGroup(position); }
 		public static void BeginGroup(Rect position, GUIContent content) { BeginGroup(position); }
 		public static void BeginGroup(Rect position, string text, GUIStyle style) { BeginGroup(position, text); }
 		public static void BeginGroup(Rect position, GUIContent content, GUIStyle style) { BeginGroup(position); }
-		public static void EndGroup() { if (s_Groups.Count > 0) s_Groups.RemoveAt(s_Groups.Count - 1); }
+		public static void EndGroup() { if (s_Groups.Count > 0) s_Groups.RemoveAt(s_Groups.Count - 1); if (s_Clips.Count > 0) s_Clips.RemoveAt(s_Clips.Count - 1); }
 		public static void BeginClip(Rect position) { BeginGroup(position); }
 		public static void EndClip() { EndGroup(); }
 
@@ -327,6 +314,5 @@ namespace UnityEngine
 		{
 			if (texture != null) GUI.Record("texture", texture.name, screenRect, color);
 		}
-		public static void Blit(Texture source, RenderTexture dest) { }
 	}
 }

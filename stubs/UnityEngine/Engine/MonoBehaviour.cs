@@ -15,14 +15,6 @@ namespace UnityEngine
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
-	}
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_Owner;
@@ -41,7 +33,6 @@ namespace UnityEngine
 			if (m_Wait is WaitForSeconds) return Time.time >= m_WaitUntil - 1e-5f;
 			if (m_Wait is Coroutine c) return c.m_Done;
 			if (m_Wait is WWW w) return w.isDone;
-			if (m_Wait is AsyncOperation op) return op.isDone;
 			return true;
 		}
 
@@ -62,12 +53,11 @@ namespace UnityEngine
 				}
 				if (!more) { m_Stack.Pop(); continue; }
 				object cur = top.Current;
-				if (cur is IEnumerator nested && !(cur is CustomYieldInstruction)) { m_Stack.Push(nested); continue; }
-				if (cur is CustomYieldInstruction cy) { m_Stack.Push(cy); }
+				if (cur is IEnumerator nested) { m_Stack.Push(nested); continue; }
 				m_Wait = cur;
 				m_ResumeFrame = Time.frameCount + 1;
 				if (cur is WaitForSeconds ws) { m_WaitUntil = Time.time + ws.m_Seconds; m_ResumeFrame = Time.frameCount + 1; }
-				if (cur is Coroutine || cur is WWW || cur is AsyncOperation) m_ResumeFrame = Time.frameCount;
+				if (cur is Coroutine || cur is WWW) m_ResumeFrame = Time.frameCount;
 				if (cur is Coroutine waited && !waited.m_Done) (waited.m_Waiters ??= new List<Coroutine>()).Add(this);
 				return;
 			}

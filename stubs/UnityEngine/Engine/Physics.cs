@@ -76,30 +76,6 @@ namespace UnityEngine
 		}
 		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force), ForceMode.Force); }
 		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
-		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
-		public void AddTorque(Vector3 torque, ForceMode mode)
-		{
-			if (isKinematic) return;
-			switch (mode)
-			{
-				case ForceMode.Force: m_Torque += torque / Math.Max(1e-6f, mass); break;
-				case ForceMode.Acceleration: m_Torque += torque; break;
-				case ForceMode.Impulse: angularVelocity += torque / Math.Max(1e-6f, mass); break;
-				case ForceMode.VelocityChange: angularVelocity += torque; break;
-			}
-		}
-		public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.TransformDirection(torque)); }
-		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
-		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
-		public void AddExplosionForce(float force, Vector3 pos, float radius) { AddExplosionForce(force, pos, radius, 0f, ForceMode.Force); }
-		public void AddExplosionForce(float force, Vector3 pos, float radius, float up) { AddExplosionForce(force, pos, radius, up, ForceMode.Force); }
-		public void AddExplosionForce(float force, Vector3 pos, float radius, float up, ForceMode mode)
-		{
-			Vector3 d = position - pos + Vector3.up * up;
-			float dist = d.magnitude;
-			if (radius > 0 && dist > radius) return;
-			AddForce(d.normalized * force * (radius > 0 ? 1f - dist / radius : 1f), mode);
-		}
 		public void MovePosition(Vector3 p) { transform.position = p; }
 		public void MoveRotation(Quaternion q) { transform.rotation = q; }
 		public void Sleep() { m_Sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
@@ -174,18 +150,6 @@ namespace UnityEngine
 			Bounds b = bounds; Vector3 a = b.min, c = b.max;
 			return new Vector3(Mathf.Clamp(p.x, a.x, c.x), Mathf.Clamp(p.y, a.y, c.y), Mathf.Clamp(p.z, a.z, c.z));
 		}
-		public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
-		{
-			hit = new RaycastHit();
-			Vector3 oc = ray.origin - WorldCenter;
-			float r = BoundRadius, b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - r * r, disc = b * b - c;
-			if (disc < 0) return false;
-			float t = -b - (float)Math.Sqrt(disc);
-			if (t < 0) t = -b + (float)Math.Sqrt(disc);
-			if (t < 0 || t > maxDistance) return false;
-			hit.point = ray.GetPoint(t); hit.distance = t; hit.normal = (hit.point - WorldCenter).normalized; hit.collider = this;
-			return true;
-		}
 	}
 
 	public sealed class SphereCollider : Collider
@@ -227,7 +191,6 @@ namespace UnityEngine
 	}
 	public sealed class MeshCollider : Collider
 	{
-		public Mesh sharedMesh { get; set; }
 		public bool convex { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
 		internal override Vector3 WorldExtents
@@ -256,22 +219,10 @@ namespace UnityEngine
 		public Vector3 impulse { get; internal set; }
 	}
 
-	public struct RaycastHit
-	{
-		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
-		public float distance { get; set; }
-		public Collider collider { get; set; }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-	}
-
 	public static class Physics
 	{
 		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 		public static float bounceThreshold { get; set; } = 2f;
-		public const int DefaultRaycastLayers = -5;
-		public const int IgnoreRaycastLayer = 4;
 
 		sealed class Pair : IEquatable<Pair>
 		{
@@ -324,49 +275,48 @@ namespace UnityEngine
 
 			HashSet<Pair> now = new HashSet<Pair>();
 			Dictionary<Pair, Collision[]> info = new Dictionary<Pair, Collision[]>();
-			// floor contact
+			// contact with the static "bg" objects: a BoxCollider is a box (axis-aligned), anything else the plane y = position.y
 			foreach (Rigidbody rb in bodies)
 			{
 				if (rb.isKinematic || !rb.detectCollisions) continue;
 				Collider col = SolidCollider(rb.gameObject);
 				if (col == null) continue;
-				float bottomExt = BottomExtent(rb, col);
-				float bottom = rb.transform.position.y - bottomExt;
-				GameObject floor = null; float top = float.NegativeInfinity;
 				foreach (GameObject f in floors)
 				{
 					if (f == rb.gameObject || rb.transform.IsChildOf(f.transform)) continue;
-					float t = FloorTop(f);
-					if (t <= prevBottom[rb] + 0.5f && t > top) { top = t; floor = f; }
-				}
-				if (floor == null || bottom > top + 0.01f) continue;
-				Vector3 v = rb.velocity;
-				Vector3 impactVelocity = v;
-				Collider fcol = SolidCollider(floor);
-				if (bottom < top) rb.transform.position += new Vector3(0, top - bottom, 0);
-				if (v.y < 0)
-				{
-					float bounce = Combine(col.Bounciness, fcol != null ? fcol.Bounciness : 0f);
-					v.y = -v.y * bounce;
-					if (v.y < bounceThreshold) v.y = 0f;
-				}
-				// sliding friction
-				float mu = Combine(col.Friction, fcol != null ? fcol.Friction : 0.6f);
-				Vector3 h = new Vector3(v.x, 0, v.z);
-				float hs = h.magnitude, dec = mu * Math.Abs(gravity.y) * dt;
-				if (hs > 0) { h = hs <= dec ? Vector3.zero : h * ((hs - dec) / hs); v.x = h.x; v.z = h.z; }
-				rb.velocity = v;
+					if (!StaticContact(rb, col, f, prevBottom[rb], out Vector3 n, out float depth, out Vector3 point)) continue;
+					Vector3 v = rb.velocity;
+					Vector3 impactVelocity = v;
+					Collider fcol = SolidCollider(f);
+					if (depth > 0) rb.transform.position += n * depth;
+					float vn = Vector3.Dot(v, n);
+					if (vn < 0)
+					{
+						float bounce = Combine(col.Bounciness, fcol != null ? fcol.Bounciness : 0f);
+						float outSpeed = -vn * bounce;
+						if (outSpeed < bounceThreshold) outSpeed = 0f;
+						v += n * (outSpeed - vn);
+					}
+					if (n.y > 0.7f)
+					{
+						// sliding friction on the ground
+						float mu = Combine(col.Friction, fcol != null ? fcol.Friction : 0.6f);
+						Vector3 h = new Vector3(v.x, 0, v.z);
+						float hs = h.magnitude, dec = mu * Math.Abs(gravity.y) * dt;
+						if (hs > 0) { h = hs <= dec ? Vector3.zero : h * ((hs - dec) / hs); v.x = h.x; v.z = h.z; }
+					}
+					rb.velocity = v;
 
-				Pair p = new Pair { A = rb, B = floor.transform };
-				now.Add(p);
-				Vector3 point = new Vector3(rb.transform.position.x, top, rb.transform.position.z);
-				info[p] = new[]
-				{
-					new Collision { gameObject = floor, collider = fcol, rigidbody = floor.GetComponent<Rigidbody>(), relativeVelocity = impactVelocity,
-						contacts = new[] { new ContactPoint { point = point, normal = Vector3.up, thisCollider = col, otherCollider = fcol } } },
-					new Collision { gameObject = rb.gameObject, collider = col, rigidbody = rb, relativeVelocity = -impactVelocity,
-						contacts = new[] { new ContactPoint { point = point, normal = Vector3.down, thisCollider = fcol, otherCollider = col } } },
-				};
+					Pair p = new Pair { A = rb, B = f.transform };
+					now.Add(p);
+					info[p] = new[]
+					{
+						new Collision { gameObject = f, collider = fcol, rigidbody = f.GetComponent<Rigidbody>(), relativeVelocity = impactVelocity,
+							contacts = new[] { new ContactPoint { point = point, normal = n, thisCollider = col, otherCollider = fcol } } },
+						new Collision { gameObject = rb.gameObject, collider = col, rigidbody = rb, relativeVelocity = -impactVelocity,
+							contacts = new[] { new ContactPoint { point = point, normal = -n, thisCollider = fcol, otherCollider = col } } },
+					};
+				}
 			}
 
 			// bodies against bodies, as spheres
@@ -471,44 +421,54 @@ namespace UnityEngine
 			float centerY = col.WorldCenter.y - rb.transform.position.y;
 			return col.WorldExtents.y - centerY;
 		}
-		static float FloorTop(GameObject f)
+		const float Skin = 0.01f;
+		// Contact normal (pointing from the static object to the body), penetration depth and point.
+		static bool StaticContact(Rigidbody rb, Collider col, GameObject f, float prevBottom, out Vector3 n, out float depth, out Vector3 point)
 		{
+			n = Vector3.up; depth = 0; point = Vector3.zero;
+			Vector3 c = col.WorldCenter, e = col.WorldExtents;
 			BoxCollider box = f.GetComponent<BoxCollider>();
-			if (box == null) return f.transform.position.y;
-			return box.WorldCenter.y + box.WorldExtents.y;
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { return Raycast(ray, out hit, maxDistance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
-		{
-			hit = new RaycastHit();
-			bool found = false;
-			foreach (GameObject go in EngineCore.ActiveObjects())
+			if (box == null || !box.enabled)
 			{
-				if (((1 << go.layer) & layerMask) == 0) continue;
-				foreach (Component c in go.m_Components)
-					if (c is Collider col && col.enabled && !col.isTrigger && col.Raycast(ray, out RaycastHit h, maxDistance) && (!found || h.distance < hit.distance))
-					{
-						hit = h; found = true;
-					}
+				// the floor plane: only when the body comes from above
+				float top = f.transform.position.y, bottom = c.y - e.y;
+				if (prevBottom < top - 0.5f || bottom > top + Skin) return false;
+				depth = top - bottom; point = new Vector3(c.x, top, c.z);
+				return true;
 			}
-			return found;
+			Vector3 bc = box.WorldCenter, be = box.WorldExtents, bmin = bc - be, bmax = bc + be;
+			if (col is SphereCollider)
+			{
+				float r = e.x;
+				Vector3 q = new Vector3(Mathf.Clamp(c.x, bmin.x, bmax.x), Mathf.Clamp(c.y, bmin.y, bmax.y), Mathf.Clamp(c.z, bmin.z, bmax.z));
+				Vector3 d = c - q;
+				float dist = d.magnitude;
+				if (dist > r + Skin) return false;
+				if (dist > 1e-5f) { n = d / dist; depth = r - dist; point = q; return true; }
+				// centre inside the box: fall through to the box test
+			}
+			Vector3 amin = c - e, amax = c + e;
+			float px = Math.Min(amax.x - bmin.x, bmax.x - amin.x), py = Math.Min(amax.y - bmin.y, bmax.y - amin.y), pz = Math.Min(amax.z - bmin.z, bmax.z - amin.z);
+			if (px < -Skin || py < -Skin || pz < -Skin) return false;
+			if (prevBottom >= bmax.y - 0.05f || (py <= px && py <= pz))
+			{
+				n = c.y >= bc.y ? Vector3.up : Vector3.down;
+				depth = n.y > 0 ? bmax.y - amin.y : amax.y - bmin.y;
+			}
+			else if (px <= pz)
+			{
+				n = c.x >= bc.x ? Vector3.right : Vector3.left;
+				depth = n.x > 0 ? bmax.x - amin.x : amax.x - bmin.x;
+			}
+			else
+			{
+				n = c.z >= bc.z ? Vector3.forward : Vector3.back;
+				depth = n.z > 0 ? bmax.z - amin.z : amax.z - bmin.z;
+			}
+			point = c - Vector3.Scale(n, e);
+			return true;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(new Ray(origin, direction), out RaycastHit h); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(new Ray(origin, direction), out RaycastHit h, maxDistance); }
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
+
 	}
 
-	public struct LayerMask
-	{
-		int m_Mask;
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
-		public static implicit operator int(LayerMask m) { return m.m_Mask; }
-		public static implicit operator LayerMask(int i) { return new LayerMask { m_Mask = i }; }
-		public static int NameToLayer(string name) { return name == "Default" ? 0 : -1; }
-		public static string LayerToName(int layer) { return layer == 0 ? "Default" : ""; }
-		public static int GetMask(params string[] names) { int m = 0; foreach (string n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
-	}
 }

@@ -99,7 +99,11 @@ namespace UnityEngine
 			}
 		}
 		public static string temporaryCachePath { get { return persistentDataPath; } }
-		public static string dataPath { get { return EngineHost.ResourcesPath ?? ""; } }
+		// the Assets folder: the parent of the Resources folder
+		public static string dataPath
+		{
+			get { return string.IsNullOrEmpty(EngineHost.ResourcesPath) ? "" : (Path.GetDirectoryName(EngineHost.ResourcesPath.TrimEnd('/', '\\')) ?? ""); }
+		}
 		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 		public static string loadedLevelName { get { return EngineCore.s_ActiveScene; } }
 		public static int loadedLevel { get { return 0; } }
@@ -139,13 +143,6 @@ namespace UnityEngine
 		public static void Break() { }
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
-	}
 }
 
 namespace UnityEngine.SceneManagement
@@ -172,7 +169,6 @@ namespace UnityEngine.SceneManagement
 			if (index >= 0 && index < BuildScenes.Count) LoadScene(BuildScenes[index]);
 			else Debug.LogError("Scene with build index " + index + " couldn't be loaded");
 		}
-		public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new AsyncOperation(); }
 		public static Scene GetActiveScene() { return new Scene { m_Name = EngineCore.s_ActiveScene }; }
 		public static int sceneCount { get { return 1; } }
 	}
