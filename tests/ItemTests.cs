@@ -115,7 +115,7 @@ public class ItemTests
 		Assert.Equal(60f, (float)Find(g, "toy_02_block_c(Clone)").transform.position.x, 1);
 	}
 
-	[Fact(Skip = "blocked by the pet model's placement, see the issue 9 report")]
+	[Fact]
 	public void SnackInUseIsEatenAndItsColourSaved()
 	{
 		using var g = Start(0, "SNACK_BANANA");

@@ -39,13 +39,13 @@ public class RoomTests
 
 	// The screen point (tap coordinates, origin top left) of the pet's top, the part a finger
 	// catches from any side, plus an offset.
-	static string At(Game game, float dx = 0, float dy = 0, float up = 4f)
+	static string At(Game game, float dx = 0, float dy = 0, float up = 9f)
 	{
 		dynamic p = Top(game, up);
 		return (int)Math.Round((float)p.x + dx) + " " + (int)Math.Round(320 - (float)p.y + dy);
 	}
 
-	static dynamic Top(Game game, float up = 4f)
+	static dynamic Top(Game game, float up = 9f)
 	{
 		dynamic pos = Pet(game).transform.position;
 		return Camera(game).WorldToScreenPoint((dynamic)Activator.CreateInstance(game.Type("UnityEngine.Vector3"), (float)pos.x, (float)pos.y + up, (float)pos.z));
@@ -175,8 +175,11 @@ public class RoomTests
 		using var game = Room();
 		Wake(game);
 		Assert.InRange(Timer(game, "active_timer_"), 165f, 171f);
-		game.Run("frames " + (int)(Timer(game, "active_timer_") * 30 + 300));
+		// left alone it turns sad after 30 s, and sad for 30 s it gives up its awake time
+		for (int i = 0; i < 200 && Mood(game) != "Sleep"; i++)
+			game.Run("frames 30");
 		Assert.Equal("Sleep", Mood(game));
+		Assert.Equal(0f, Timer(game, "active_timer_"));
 		Assert.Contains("info_panel", game.Screen());
 		// asleep less than 60 s: the first tap only grumbles, the second wakes it angry with 40 s
 		game.Run("frames 90\ntap " + At(game) + "\nframes 5");

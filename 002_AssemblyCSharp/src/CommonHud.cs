@@ -1,4 +1,5 @@
 using UnityEngine;
+using EAnmLst = Score.EAnmLst;	// the "Hud/common" layout's anims, shared with the score
 
 /// <summary>
 /// The HUD shared by every screen: the score of points and the system, back, sound and camera
@@ -16,38 +17,6 @@ public class CommonHud : HudBase, ICommonHud
 		SOUND,
 		SYS,
 		TWEET,
-	}
-
-	/// <summary>
-	/// Animation numbers of the "Hud/common" layout, the same list as Score.cs uses. OFF is the
-	/// button at rest and ON the button pressed, except for the sound button, whose two pictures
-	/// show whether sound is on or off.
-	/// </summary>
-	private enum EAnmLst
-	{
-		POSITION,
-		BTN_SYSTEM_OFF,
-		BTN_SYSTEM_ON,
-		BTN_BACK_OFF,
-		BTN_BACK_ON,
-		BTN_SOUND_ON,
-		BTN_SOUND_OFF,
-		BTN_CAM_OFF,
-		BTN_CAM_ON,
-		ONPU,
-		NUMBER_0,
-		NUMBER_1,
-		NUMBER_2,
-		NUMBER_3,
-		NUMBER_4,
-		NUMBER_5,
-		NUMBER_6,
-		NUMBER_7,
-		NUMBER_8,
-		NUMBER_9,
-		SCORE_BG,
-		NUMBER_EFF,
-		SCORE_BG_EFF
 	}
 
 	/// <summary>

@@ -49,7 +49,7 @@ public class Score : HudBase
         NUMBER_X000,
     }
 
-    private enum EAnmLst
+    internal enum EAnmLst
     {
         POSITION,
         BTN_SYSTEM_OFF,
