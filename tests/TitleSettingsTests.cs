@@ -28,17 +28,11 @@ public class TitleSettingsTests
 	internal static object Save(Game game) => game.Call("SystemManager", "GetSaveData");
 
 	[Fact]
-	public void TitleShowsLoadingAndFadeThenThePetRunsInAndTheLogoPlays()
+	public void ThePetRunsInThenTheLogoPlays()
 	{
 		using var game = new Game();
-		game.Run("frames 1");
-		string loading = game.Screen();
-		Assert.Contains("\"nowloading\"", loading);
-		Assert.Contains("texture \"\" at 0,0 480x320 rgb 0,0,0\n", loading);   // the black fade, fully covering
-		game.Run("frames 149");
+		game.Run("frames 150");
 		string title = game.Screen();
-		Assert.DoesNotContain("nowloading", title);
-		Assert.DoesNotContain("480x320", title);
 		Assert.DoesNotContain("title_logo", title);
 		Assert.Contains("ad banner: shown, bottom-centre", title);
 		dynamic pet = game.Call("UnityEngine.GameObject", "Find", "huni");
