@@ -152,10 +152,8 @@ public static class ItemDef
 	private const int NO_MSG_SHOP = (int)shopMessage.ELabels.MAX;			// no such line: empty text
 	private const int NO_MSG_DESC = (int)itemDescMessage.ELabels.MAX;		// no such line: empty text
 
-	// Per item (EId order): shop name, shop price, item description.
-	// There are fewer room and album labels than rooms and albums, so the rooms and the album
-	// that come after the last label of their own kind use labels of items that no list shows
-	// (the snacks SNACK_01..05 and the dharuma TOY_08); no two listed items share a label.
+	// Per item (EId order): shop name, shop price, item description. Each item has its own
+	// labels, named after it; the album that is never listed or sold has none.
 	private static readonly int[,] s_m_aMsg =
 	{
 		{ (int)shopMessage.ELabels.TOY_01,	(int)shopMessage.ELabels.TOY_01_PRICE,	(int)itemDescMessage.ELabels.TOY_01_DESC },	// TOY_BLOCK_A
@@ -170,12 +168,12 @@ public static class ItemDef
 		{ (int)shopMessage.ELabels.TOY_10,	(int)shopMessage.ELabels.TOY_10_PRICE,	(int)itemDescMessage.ELabels.TOY_10_DESC },	// TOY_ICE_GLASS
 		{ (int)shopMessage.ELabels.TOY_11,	(int)shopMessage.ELabels.TOY_11_PRICE,	(int)itemDescMessage.ELabels.TOY_11_DESC },	// TOY_GOLF
 		{ (int)shopMessage.ELabels.TOY_12,	(int)shopMessage.ELabels.TOY_12_PRICE,	(int)itemDescMessage.ELabels.TOY_12_DESC },	// TOY_NAME_SEAL
-		{ (int)shopMessage.ELabels.SNACK_08,	NO_MSG_SHOP,							(int)itemDescMessage.ELabels.HUNI_05_DESC },	// TOY_ALBUM_A (not sold)
+		{ NO_MSG_SHOP,							NO_MSG_SHOP,							NO_MSG_DESC },									// TOY_ALBUM_A (not sold)
 		{ (int)shopMessage.ELabels.HUNI_01,	(int)shopMessage.ELabels.HUNI_01_PRICE,	(int)itemDescMessage.ELabels.HUNI_01_DESC },	// TOY_ALBUM_B
 		{ (int)shopMessage.ELabels.HUNI_02,	(int)shopMessage.ELabels.HUNI_02_PRICE,	(int)itemDescMessage.ELabels.HUNI_02_DESC },	// TOY_ALBUM_C
 		{ (int)shopMessage.ELabels.HUNI_03,	(int)shopMessage.ELabels.HUNI_03_PRICE,	(int)itemDescMessage.ELabels.HUNI_03_DESC },	// TOY_ALBUM_D
 		{ (int)shopMessage.ELabels.HUNI_04,	(int)shopMessage.ELabels.HUNI_04_PRICE,	(int)itemDescMessage.ELabels.HUNI_04_DESC },	// TOY_ALBUM_E
-		{ (int)shopMessage.ELabels.TOY_08,	(int)shopMessage.ELabels.TOY_08_PRICE,	(int)itemDescMessage.ELabels.TOY_08_DESC },	// TOY_ALBUM_F
+		{ (int)shopMessage.ELabels.HUNI_05,	(int)shopMessage.ELabels.HUNI_05_PRICE,	(int)itemDescMessage.ELabels.HUNI_05_DESC },	// TOY_ALBUM_F
 		{ (int)shopMessage.ELabels.SNACK_01,	(int)shopMessage.ELabels.SNACK_01_PRICE,	(int)itemDescMessage.ELabels.SNACK_01_DESC },	// SNACK_BANANA
 		{ (int)shopMessage.ELabels.SNACK_02,	(int)shopMessage.ELabels.SNACK_02_PRICE,	(int)itemDescMessage.ELabels.SNACK_02_DESC },	// SNACK_DAIFUKU
 		{ (int)shopMessage.ELabels.SNACK_03,	(int)shopMessage.ELabels.SNACK_03_PRICE,	(int)itemDescMessage.ELabels.SNACK_03_DESC },	// SNACK_PEACH
@@ -189,11 +187,11 @@ public static class ItemDef
 		{ (int)shopMessage.ELabels.ROOM_03,	(int)shopMessage.ELabels.ROOM_03_PRICE,	(int)itemDescMessage.ELabels.ROOM_03_DESC },	// ROOM_SPORT
 		{ (int)shopMessage.ELabels.ROOM_04,	(int)shopMessage.ELabels.ROOM_04_PRICE,	(int)itemDescMessage.ELabels.ROOM_04_DESC },	// ROOM_REST
 		{ (int)shopMessage.ELabels.ROOM_05,	(int)shopMessage.ELabels.ROOM_05_PRICE,	(int)itemDescMessage.ELabels.ROOM_05_DESC },	// ROOM_WORKSHOP
-		{ (int)shopMessage.ELabels.SNACK_01,	(int)shopMessage.ELabels.SNACK_01_PRICE,	(int)itemDescMessage.ELabels.SNACK_01_DESC },	// ROOM_GYM
-		{ (int)shopMessage.ELabels.SNACK_02,	(int)shopMessage.ELabels.SNACK_02_PRICE,	(int)itemDescMessage.ELabels.SNACK_02_DESC },	// ROOM_MUSIC
-		{ (int)shopMessage.ELabels.SNACK_03,	(int)shopMessage.ELabels.SNACK_03_PRICE,	(int)itemDescMessage.ELabels.SNACK_03_DESC },	// ROOM_LIBRARY
-		{ (int)shopMessage.ELabels.SNACK_04,	(int)shopMessage.ELabels.SNACK_04_PRICE,	(int)itemDescMessage.ELabels.SNACK_04_DESC },	// ROOM_EVENT
-		{ (int)shopMessage.ELabels.SNACK_05,	(int)shopMessage.ELabels.SNACK_05_PRICE,	(int)itemDescMessage.ELabels.SNACK_05_DESC },	// ROOM_WHACK_A_MOLE
+		{ (int)shopMessage.ELabels.ROOM_06,	(int)shopMessage.ELabels.ROOM_06_PRICE,	(int)itemDescMessage.ELabels.ROOM_06_DESC },	// ROOM_GYM
+		{ (int)shopMessage.ELabels.ROOM_07,	(int)shopMessage.ELabels.ROOM_07_PRICE,	(int)itemDescMessage.ELabels.ROOM_07_DESC },	// ROOM_MUSIC
+		{ (int)shopMessage.ELabels.ROOM_08,	(int)shopMessage.ELabels.ROOM_08_PRICE,	(int)itemDescMessage.ELabels.ROOM_08_DESC },	// ROOM_LIBRARY
+		{ (int)shopMessage.ELabels.ROOM_09,	(int)shopMessage.ELabels.ROOM_09_PRICE,	(int)itemDescMessage.ELabels.ROOM_09_DESC },	// ROOM_EVENT
+		{ (int)shopMessage.ELabels.ROOM_10,	(int)shopMessage.ELabels.ROOM_10_PRICE,	(int)itemDescMessage.ELabels.ROOM_10_DESC },	// ROOM_WHACK_A_MOLE
 		{ (int)shopMessage.ELabels.ROOM_00,	NO_MSG_SHOP,							(int)itemDescMessage.ELabels.ROOM_00_DESC },	// ROOM_HANI_LOVER
 		{ NO_MSG_SHOP,							NO_MSG_SHOP,							NO_MSG_DESC },									// RND
 	};

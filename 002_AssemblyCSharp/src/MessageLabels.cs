@@ -109,6 +109,11 @@ public static class itemDescMessage
 		ROOM_04_DESC,
 		ROOM_05_DESC,
 		BUTTON_SOLD_OUT,
+		ROOM_06_DESC,
+		ROOM_07_DESC,
+		ROOM_08_DESC,
+		ROOM_09_DESC,
+		ROOM_10_DESC,
 		MAX,
 	}
 }
@@ -187,6 +192,18 @@ public static class shopMessage
 		ROOM_03_PRICE,
 		ROOM_04_PRICE,
 		ROOM_05_PRICE,
+		ROOM_06,
+		ROOM_07,
+		ROOM_08,
+		ROOM_09,
+		ROOM_10,
+		ROOM_06_PRICE,
+		ROOM_07_PRICE,
+		ROOM_08_PRICE,
+		ROOM_09_PRICE,
+		ROOM_10_PRICE,
+		HUNI_05,
+		HUNI_05_PRICE,
 		MAX,
 	}
 }

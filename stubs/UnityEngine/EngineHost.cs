@@ -60,8 +60,6 @@ namespace UnityEngine
 			if (IsEditor) System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
 			EngineCore.LoadSceneNow(name);
 		}
-		// extra: name of the active scene
-		public static string ActiveScene { get { return EngineCore.s_ActiveScene; } }
 
 		public static void Step()
 		{

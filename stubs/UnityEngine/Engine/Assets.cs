@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine API (UnityEngine.Resources, TextAsset, Texture, Texture2D, Material, Shader, Font,
-// AudioClip, Mesh, WWW, AssetBundle): assets read from the host's Resources folder (formats in the shared spec).
+// AudioClip, WWW, AssetBundle): assets read from the host's Resources folder (formats in the shared spec).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -11,8 +11,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		byte[] m_Bytes;
-		public TextAsset() { m_Bytes = new byte[0]; }
-		public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
 		internal TextAsset(string name, byte[] bytes) { m_Name = name; m_Bytes = bytes; }
 		public string text
 		{
@@ -22,30 +20,22 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(m_Bytes, start, m_Bytes.Length - start);
 			}
 		}
-		public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }
 		public override string ToString() { return text; }
 	}
 
 	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, BGRA32 = 14 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
 
 	public class Texture : Object
 	{
 		internal int m_Width, m_Height;
 		public virtual int width { get { return m_Width; } set { m_Width = value; } }
 		public virtual int height { get { return m_Height; } set { m_Height = value; } }
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode { get; set; }
-		public int anisoLevel { get; set; } = 1;
-		public float mipMapBias { get; set; }
 	}
 
 	public class Texture2D : Texture
 	{
 		Color[] m_Pixels;
 		public TextureFormat format { get; private set; }
-		public int mipmapCount { get { return 1; } }
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
@@ -66,12 +56,7 @@ namespace UnityEngine
 			x = Mathf.Clamp(x, 0, m_Width - 1); y = Mathf.Clamp(y, 0, m_Height - 1);
 			return Pixels[y * m_Width + x];
 		}
-		public Color[] GetPixels() { return (Color[])Pixels.Clone(); }
-		public void SetPixels(Color[] colors) { if (colors != null && colors.Length == Pixels.Length) Array.Copy(colors, m_Pixels, colors.Length); }
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-		public bool Resize(int w, int h) { m_Width = w; m_Height = h; m_Pixels = null; return true; }
 		// No renderer: the screen reads back as black.
 		public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, true); }
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
@@ -80,7 +65,6 @@ namespace UnityEngine
 				for (int x = 0; x < (int)source.width; x++)
 					SetPixel(destX + x, destY + y, Color.black);
 		}
-		public byte[] EncodeToPNG() { return PlaceholderPng(); }
 		public bool LoadImage(byte[] data)
 		{
 			if (!ReadPngSize(data, out int w, out int h)) return false;
@@ -105,7 +89,6 @@ namespace UnityEngine
 	{
 		internal Shader(string name) { m_Name = name; }
 		public static Shader Find(string name) { return name == null ? null : new Shader(name); }
-		public static int PropertyToID(string name) { return name == null ? 0 : name.GetHashCode(); }
 	}
 
 	public class Material : Object
@@ -134,62 +117,34 @@ namespace UnityEngine
 		public int renderQueue { get; set; } = 2000;
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get; set; }
-		public Vector2 mainTextureScale { get; set; } = Vector2.one;
 		public void SetColor(string name, Color c) { m_Colors[name] = c; }
 		public Color GetColor(string name) { return m_Colors.TryGetValue(name, out Color c) ? c : new Color(0, 0, 0, 0); }
 		public void SetFloat(string name, float v) { m_Floats[name] = v; }
-		public float GetFloat(string name) { return m_Floats.TryGetValue(name, out float v) ? v : 0f; }
-		public void SetInt(string name, int v) { m_Floats[name] = v; }
-		public int GetInt(string name) { return (int)GetFloat(name); }
 		public void SetTexture(string name, Texture t) { m_Textures[name] = t; }
 		public Texture GetTexture(string name) { return m_Textures.TryGetValue(name, out Texture t) ? t : null; }
-		public void SetVector(string name, Vector4 v) { m_Colors[name] = new Color(v.x, v.y, v.z, v.w); }
-		public Vector4 GetVector(string name) { return GetColor(name); }
-		public bool HasProperty(string name) { return m_Colors.ContainsKey(name) || m_Floats.ContainsKey(name) || m_Textures.ContainsKey(name); }
-		public void CopyPropertiesFromMaterial(Material m)
-		{
-			m_Colors = new Dictionary<string, Color>(m.m_Colors);
-			m_Floats = new Dictionary<string, float>(m.m_Floats);
-			m_Textures = new Dictionary<string, Texture>(m.m_Textures);
-		}
 	}
 
 	public class Font : Object
 	{
 		internal string m_Chars;   // null: every character except control characters
-		public Font() { }
 		public Font(string name) { m_Name = name; }
 		public bool HasCharacter(char c)
 		{
 			if (m_Chars == null) return !char.IsControl(c);
 			return m_Chars.IndexOf(c) >= 0;
 		}
-		public bool dynamic { get { return true; } }
-		public int fontSize { get { return 16; } }
-		public Material material { get; set; }
 	}
 
 	public class AudioClip : Object
 	{
 		internal float m_Length = 1f;
 		public float length { get { return m_Length; } }
-		public int samples { get { return (int)(m_Length * frequency); } }
-		public int channels { get { return 1; } }
-		public int frequency { get { return 44100; } }
-		public bool isReadyToPlay { get { return true; } }
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-		{
-			return new AudioClip { m_Name = name, m_Length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
-		}
 	}
 
 	public sealed class AssetBundle : Object
 	{
 		public Object mainAsset { get; internal set; }
 		public void Unload(bool unloadAllLoadedObjects) { }
-		public Object Load(string name) { return null; }
-		public Object LoadAsset(string name) { return null; }
 	}
 
 	// Only local files are read; any other URL finishes at once with an error (nothing is contacted).
@@ -215,7 +170,6 @@ namespace UnityEngine
 		}
 		public string url { get; private set; }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 		public string error { get; private set; }
 		public byte[] bytes { get { return m_Bytes; } }
 		public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
@@ -229,9 +183,7 @@ namespace UnityEngine
 			}
 		}
 		public AssetBundle assetBundle { get { return error == null ? new AssetBundle() : null; } }
-		public AudioClip audioClip { get { return new AudioClip(); } }
 		public void Dispose() { }
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
 	}
 
 	public static class Resources
@@ -247,8 +199,6 @@ namespace UnityEngine
 			if (o == null || systemTypeInstance != null && !systemTypeInstance.IsInstanceOfType(o)) { EngineHost.NullLoads.Add(path); return null; }
 			return o;
 		}
-		public static Object[] LoadAll(string path) { return new Object[0]; }
-		public static void UnloadAsset(Object o) { }
 
 		static Object LoadAny(string path)
 		{

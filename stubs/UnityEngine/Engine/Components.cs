@@ -13,36 +13,21 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 extents;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
-		public bool Contains(Vector3 p)
-		{
-			Vector3 a = min, b = max;
-			return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
-		}
 		public bool Intersects(Bounds o)
 		{
 			Vector3 a = min, b = max, c = o.min, d = o.max;
 			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
 		}
-		public void Encapsulate(Vector3 p) { Vector3 a = Vector3.Min(min, p), b = Vector3.Max(max, p); center = (a + b) * 0.5f; extents = (b - a) * 0.5f; }
 		public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
 	}
-
-	public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
 
 	public class Renderer : Component
 	{
 		internal Material[] m_Shared = new Material[0];
 		internal bool m_Instanced;
 		public bool enabled { get; set; } = true;
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-		public bool castShadows { get; set; } = true;
-		public bool receiveShadows { get; set; } = true;
-		public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
-		public int sortingOrder { get; set; }
-		public int lightmapIndex { get; set; } = -1;
 		internal override void OnCloned(Dictionary<Object, Object> map) { m_Shared = (Material[])m_Shared.Clone(); m_Instanced = false; }
 
 		public Material sharedMaterial
@@ -57,11 +42,6 @@ namespace UnityEngine
 			get { Instance(); return m_Shared.Length > 0 ? m_Shared[0] : null; }
 			set { sharedMaterial = value; m_Instanced = true; }
 		}
-		public Material[] materials
-		{
-			get { Instance(); return (Material[])m_Shared.Clone(); }
-			set { sharedMaterials = value; m_Instanced = true; }
-		}
 		void Instance()
 		{
 			if (m_Instanced) return;
@@ -74,14 +54,12 @@ namespace UnityEngine
 					m_Shared[i] = m;
 				}
 		}
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer
 	{
 		public Transform[] bones { get; set; } = new Transform[0];
 		public Transform rootBone { get; set; }
-		public bool updateWhenOffscreen { get; set; }
 		internal override void OnCloned(Dictionary<Object, Object> map)
 		{
 			base.OnCloned(map);
@@ -93,35 +71,22 @@ namespace UnityEngine
 	}
 
 	public enum LightType { Spot, Directional, Point, Area }
-	public enum LightShadows { None, Hard, Soft }
-	public enum LightRenderMode { Auto, ForcePixel, ForceVertex }
 
 	public sealed class Light : Behaviour
 	{
 		public LightType type { get; set; } = LightType.Point;
-		public Color color { get; set; } = Color.white;
-		public float intensity { get; set; } = 1f;
 		public float range { get; set; } = 10f;
 		public float spotAngle { get; set; } = 30f;
-		public float shadowStrength { get; set; } = 1f;
-		public LightShadows shadows { get; set; }
 		public int cullingMask { get; set; } = -1;
-		public LightRenderMode renderMode { get; set; }
-		public float bounceIntensity { get; set; } = 1f;
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum AnimationBlendMode { Blend, Additive }
-	public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers, BasedOnClipBounds, BasedOnUserBounds }
 
 	public sealed class AnimationClip : Object
 	{
 		public float length { get; set; } = 1f;
-		public float frameRate { get; set; } = 30f;
 		public WrapMode wrapMode { get; set; }
-		public bool legacy { get; set; } = true;
 	}
 
 	public sealed class AnimationState
@@ -132,13 +97,9 @@ namespace UnityEngine
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
 		public float length { get { return clip != null ? clip.length : 0f; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
-		public float normalizedSpeed { get { return length > 0 ? speed / length : 0f; } set { speed = value * length; } }
 		public WrapMode wrapMode { get; set; }
-		public bool enabled { get { return m_Playing; } set { m_Playing = value; } }
 		public float weight { get; set; } = 1f;
 		public int layer { get; set; }
-		public AnimationBlendMode blendMode { get; set; }
 		internal bool Loops
 		{
 			get
@@ -157,9 +118,6 @@ namespace UnityEngine
 		internal List<AnimationState> m_States = new List<AnimationState>();
 		public AnimationClip clip { get; set; }
 		public bool playAutomatically { get; set; } = true;
-		public WrapMode wrapMode { get; set; }
-		public bool animatePhysics { get; set; }
-		public AnimationCullingType cullingType { get; set; }
 
 		internal override void OnCloned(Dictionary<Object, Object> map)
 		{
@@ -206,7 +164,6 @@ namespace UnityEngine
 			get { foreach (AnimationState s in m_States) if (s.name == name) return s; return null; }
 		}
 		public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
-		public int GetClipCount() { return m_States.Count; }
 		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
 		public void AddClip(AnimationClip c, string newName)
 		{
@@ -215,15 +172,10 @@ namespace UnityEngine
 			m_States.Add(new AnimationState { name = newName, clip = c });
 			if (clip == null) clip = c;
 		}
-		public void AddClip(AnimationClip c, string newName, int firstFrame, int lastFrame) { AddClip(c, newName); }
 		public void RemoveClip(string name) { m_States.RemoveAll(s => s.name == name); }
-		public void RemoveClip(AnimationClip c) { m_States.RemoveAll(s => s.clip == c); }
 
-		public bool isPlaying { get { foreach (AnimationState s in m_States) if (s.m_Playing) return true; return false; } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.m_Playing; }
 
-		public bool Play() { return clip != null && Play(clip.name); }
-		public bool Play(PlayMode mode) { return Play(); }
 		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
 		public bool Play(string animation, PlayMode mode)
 		{
@@ -237,16 +189,9 @@ namespace UnityEngine
 		}
 		public void CrossFade(string animation) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
-		public void Stop() { foreach (AnimationState s in m_States) { s.m_Playing = false; s.time = 0f; } }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.m_Playing = false; s.time = 0f; } }
-		public void Rewind() { foreach (AnimationState s in m_States) s.time = 0f; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
-		public void Sample() { }
 	}
 
 	public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
-	public enum ParticleSystemSimulationSpace { Local, World, Custom }
 
 	public sealed class ParticleSystem : Component
 	{
@@ -257,24 +202,8 @@ namespace UnityEngine
 		public bool playOnAwake { get; set; } = true;
 		public float startDelay { get; set; }
 		public float startLifetime { get; set; } = 5f;
-		public float startSpeed { get; set; } = 5f;
-		public float startSize { get; set; } = 1f;
-		public float startRotation { get; set; }
-		public Color startColor { get; set; } = Color.white;
-		public float gravityModifier { get; set; }
 		public float playbackSpeed { get; set; } = 1f;
-		public float emissionRate { get; set; } = 10f;
-		public bool enableEmission { get; set; } = true;
-		public int maxParticles { get; set; } = 1000;
-		public ParticleSystemSimulationSpace simulationSpace { get; set; }
-		public float time { get { return m_Time; } set { m_Time = value; } }
-		public int particleCount { get { return m_Emitting ? (int)Math.Min(maxParticles, emissionRate * Math.Min(m_Time, startLifetime)) : 0; } }
 		public bool isPlaying { get { return m_Playing && !m_Paused; } }
-		public bool isPaused { get { return m_Paused; } }
-		public bool isStopped { get { return !m_Playing && !m_Paused; } }
-		public bool isEmitting { get { return m_Playing && m_Emitting; } }
-		public bool IsAlive() { return IsAlive(true); }
-		public bool IsAlive(bool withChildren) { return m_Playing; }
 
 		internal override void EngineAwake() { if (playOnAwake) PlaySelf(); }
 		internal override void EngineUpdate(float dt)
@@ -311,33 +240,13 @@ namespace UnityEngine
 				else if (p.m_Emitting) { p.m_Emitting = false; p.m_EmitEnd = p.m_Time; }
 			});
 		}
-		public void Pause() { Pause(true); }
-		public void Pause(bool withChildren) { ForTree(withChildren, p => { if (p.m_Playing) p.m_Paused = true; }); }
-		public void Clear() { Clear(true); }
-		public void Clear(bool withChildren) { }
-		public void Emit(int count) { if (!m_Playing) { m_Playing = true; m_Emitting = false; m_EmitEnd = m_Time = 0f; } }
-		public void Simulate(float t) { Simulate(t, true, true); }
-		public void Simulate(float t, bool withChildren, bool restart) { if (restart) m_Time = 0f; m_Time += t; }
 	}
 
 	public class ParticleEmitter : Component
 	{
-		public bool emit { get; set; } = true;
-		public bool enabled { get; set; } = true;
-		public float minSize { get; set; } = 0.1f;
-		public float maxSize { get; set; } = 0.1f;
-		public float minEnergy { get; set; } = 3f;
-		public float maxEnergy { get; set; } = 3f;
-		public float minEmission { get; set; } = 50f;
-		public float maxEmission { get; set; } = 50f;
-		public int particleCount { get { return emit ? 1 : 0; } }
-		public void Emit() { }
-		public void Emit(int count) { }
-		public void ClearParticles() { }
 	}
 
 	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
-	public enum AudioVelocityUpdateMode { Auto, Fixed, Dynamic }
 
 	public sealed class AudioSource : Behaviour
 	{
@@ -349,22 +258,7 @@ namespace UnityEngine
 		public bool playOnAwake { get; set; } = true;
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
-		public bool mute { get; set; }
-		public float panStereo { get; set; }
-		public float pan { get; set; }
-		public float spatialBlend { get; set; }
-		public int priority { get; set; } = 128;
-		public float minDistance { get; set; } = 1f;
-		public float maxDistance { get; set; } = 500f;
-		public float dopplerLevel { get; set; } = 1f;
-		public float spread { get; set; }
-		public bool bypassEffects { get; set; }
-		public bool ignoreListenerVolume { get; set; }
-		public bool ignoreListenerPause { get; set; }
 		public AudioRolloffMode rolloffMode { get; set; }
-		public AudioVelocityUpdateMode velocityUpdateMode { get; set; }
-		public float time { get { return m_Time; } set { m_Time = value; } }
-		public int timeSamples { get { return (int)(m_Time * 44100); } set { m_Time = value / 44100f; } }
 		public bool isPlaying { get { return (m_Playing && !m_Paused) || m_OneShotEnds.Count > 0; } }
 
 		internal override void OnCloned(Dictionary<Object, Object> map) { m_OneShotEnds = new List<float>(); m_Playing = m_Paused = false; }
@@ -389,16 +283,8 @@ namespace UnityEngine
 			}
 		}
 		public void Play() { if (m_Paused) { m_Paused = false; return; } m_Playing = clip != null; m_Time = 0f; }
-		public void Play(ulong delay) { Play(); }
-		public void PlayDelayed(float delay) { Play(); }
-		public void PlayScheduled(double time) { Play(); }
 		public void Stop() { m_Playing = false; m_Paused = false; m_Time = 0f; m_OneShotEnds.Clear(); }
 		public void Pause() { if (m_Playing) m_Paused = true; }
-		public void UnPause() { m_Paused = false; }
-		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-		public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) m_OneShotEnds.Add(c.length); }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
 	}
 
 	public sealed class AudioListener : Behaviour

@@ -67,20 +67,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static Type FindType(string name)
-		{
-			Type t = typeof(EngineCore).Assembly.GetType("UnityEngine." + name);
-			if (t != null) return t;
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type[] types;
-				try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types; }
-				foreach (Type x in types)
-					if (x != null && (x.Name == name || x.FullName == name) && typeof(Component).IsAssignableFrom(x)) return x;
-			}
-			return null;
-		}
-
 		// ---------- messages ----------
 		internal static MethodInfo FindMethod(Type type, string name, int argCount)
 		{

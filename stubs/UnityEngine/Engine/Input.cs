@@ -6,7 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum TouchType { Direct, Indirect, Stylus }
 
 	public struct Touch
 	{
@@ -19,19 +18,11 @@ namespace UnityEngine
 		public TouchPhase phase { get; set; }
 		public float pressure { get; set; }
 		public float maximumPossiblePressure { get; set; }
-		public TouchType type { get; set; }
-		public float radius { get; set; }
 	}
 
 	public sealed class Gyroscope
 	{
 		public bool enabled { get; set; }
-		public Quaternion attitude { get { return Quaternion.identity; } }
-		public Vector3 rotationRate { get { return Vector3.zero; } }
-		public Vector3 rotationRateUnbiased { get { return Vector3.zero; } }
-		public Vector3 gravity { get { return Vector3.zero; } }
-		public Vector3 userAcceleration { get { return Vector3.zero; } }
-		public float updateInterval { get; set; }
 	}
 
 	public enum KeyCode
@@ -130,18 +121,13 @@ namespace UnityEngine
 		}
 
 		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool simulateMouseWithTouches { get; set; } = true;
-		public static bool touchSupported { get { return true; } }
 		public static int touchCount { get { return s_HasTouch ? 1 : 0; } }
-		public static Touch[] touches { get { return s_HasTouch ? new[] { s_Touch } : new Touch[0]; } }
 		public static Touch GetTouch(int index)
 		{
 			if (!s_HasTouch || index != 0) throw new ArgumentException("Index out of bounds.");
 			return s_Touch;
 		}
 		public static Vector3 mousePosition { get { return s_Mouse; } }
-		public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
-		public static bool mousePresent { get { return false; } }
 		public static bool GetMouseButton(int button) { return button == 0 && s_HasTouch && s_Touch.phase != TouchPhase.Ended && s_Touch.phase != TouchPhase.Canceled; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_HasTouch && s_Touch.phase == TouchPhase.Began; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_HasTouch && s_Touch.phase == TouchPhase.Ended; }
@@ -150,22 +136,9 @@ namespace UnityEngine
 			if (axisName == "Fire1") return GetMouseButton(0) ? 1f : 0f;
 			return 0f;
 		}
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-		public static bool GetButton(string buttonName) { return GetAxis(buttonName) != 0f; }
-		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && GetMouseButtonDown(0); }
-		public static bool GetButtonUp(string buttonName) { return buttonName == "Fire1" && GetMouseButtonUp(0); }
 		public static bool GetKey(KeyCode key) { return s_KeysHeld.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
-		public static bool GetKey(string name) { return Enum.TryParse(name, true, out KeyCode k) && GetKey(k); }
-		public static bool GetKeyDown(string name) { return Enum.TryParse(name, true, out KeyCode k) && GetKeyDown(k); }
-		public static bool GetKeyUp(string name) { return Enum.TryParse(name, true, out KeyCode k) && GetKeyUp(k); }
-		public static bool anyKey { get { return s_KeysHeld.Count > 0 || s_HasTouch; } }
-		public static bool anyKeyDown { get { return s_KeysDown.Count > 0 || GetMouseButtonDown(0); } }
-		public static string inputString { get { return ""; } }
 		public static Gyroscope gyro { get { return s_Gyro; } }
-		public static Vector3 acceleration { get { return Vector3.zero; } }
-		public static bool compensateSensors { get; set; } = true;
 	}
 
 	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
@@ -178,7 +151,7 @@ namespace UnityEngine
 		internal static void HostDone() { if (s_Open != null) { s_Open.m_Done = true; s_Open.m_Active = false; s_Open = null; } }
 
 		string m_Text;
-		bool m_Active, m_Done, m_Canceled;
+		bool m_Active, m_Done;
 		public TouchScreenKeyboard(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder)
 		{
 			m_Text = text ?? "";
@@ -206,10 +179,5 @@ namespace UnityEngine
 			}
 		}
 		public bool done { get { return m_Done; } }
-		public bool wasCanceled { get { return m_Canceled; } }
-		public static bool visible { get { return s_Open != null; } }
-		public static bool isSupported { get { return true; } }
-		public static bool hideInput { get; set; }
-		public static Rect area { get { return s_Open != null ? new Rect(0, Screen.height / 2, Screen.width, Screen.height / 2) : new Rect(); } }
 	}
 }

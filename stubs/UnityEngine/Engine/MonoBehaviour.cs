@@ -13,12 +13,9 @@ namespace UnityEngine
 		internal float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_Owner;
-		internal string m_MethodName;
 		internal IEnumerator m_Routine;
 		internal Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal bool m_Done;
@@ -88,9 +85,6 @@ namespace UnityEngine
 		internal List<Coroutine> m_Coroutines = new List<Coroutine>();
 		internal List<EngineCore.PendingInvoke> m_Invokes = new List<EngineCore.PendingInvoke>();
 
-		public bool useGUILayout { get; set; } = true;
-		public static void print(object message) { Debug.Log(message); }
-
 		internal override void OnCloned(Dictionary<Object, Object> map)
 		{
 			m_Awake = false; m_Started = false;
@@ -108,41 +102,7 @@ namespace UnityEngine
 			if (c.m_Done) m_Coroutines.Remove(c);
 			return c;
 		}
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo m = EngineCore.FindMethod(GetType(), methodName, value != null ? 1 : 0);
-			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-			{
-				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-				return null;
-			}
-			IEnumerator e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null);
-			Coroutine c = StartCoroutine(e);
-			if (c != null) c.m_MethodName = methodName;
-			return c;
-		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_MethodName == methodName) Stop(c);
-		}
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Routine == routine) Stop(c);
-		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) Stop(routine); }
 		public void StopAllCoroutines() { foreach (Coroutine c in m_Coroutines.ToArray()) Stop(c); }
 		void Stop(Coroutine c) { m_Coroutines.Remove(c); c.Finish(); }
-
-		public void Invoke(string methodName, float time) { m_Invokes.Add(new EngineCore.PendingInvoke { Method = methodName, At = Time.time + time, Repeat = -1 }); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			m_Invokes.Add(new EngineCore.PendingInvoke { Method = methodName, At = Time.time + time, Repeat = repeatRate });
-		}
-		public void CancelInvoke() { m_Invokes.Clear(); }
-		public void CancelInvoke(string methodName) { m_Invokes.RemoveAll(i => i.Method == methodName); }
-		public bool IsInvoking() { return m_Invokes.Count > 0; }
-		public bool IsInvoking(string methodName) { return m_Invokes.Exists(i => i.Method == methodName); }
 	}
 }

@@ -7,23 +7,12 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	[Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute
 	{
 		public Type m_Type0;
-		public RequireComponent(Type t) { m_Type0 = t; }
 	}
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string t) { } }
 
 	public class Object
 	{
@@ -33,7 +22,6 @@ namespace UnityEngine
 		internal string m_Name = "";
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
-		public HideFlags hideFlags { get; set; }
 		public int GetInstanceID() { return m_InstanceId; }
 		internal virtual bool IsDead { get { return m_Destroyed; } }
 		internal static bool IsNull(Object o) { return (object)o == null || o.IsDead; }
@@ -56,13 +44,6 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			EngineCore.QueueDestroy(obj, t);
 		}
-		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			if (IsNull(obj)) return;
-			EngineCore.DestroyNow(obj);
-		}
-		public static void DestroyObject(Object obj) { Destroy(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
@@ -72,21 +53,7 @@ namespace UnityEngine
 		}
 
 		public static Object Instantiate(Object original) { return EngineCore.Instantiate(original, null, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return EngineCore.Instantiate(original, null, true, position, rotation);
-		}
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-		{
-			return EngineCore.Instantiate(original, parent, true, position, rotation);
-		}
-		public static Object Instantiate(Object original, Transform parent) { return EngineCore.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			return (T)Instantiate((Object)original, position, rotation);
-		}
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
 
 		public static Object FindObjectOfType(Type type)
 		{
@@ -95,7 +62,6 @@ namespace UnityEngine
 					if (type.IsInstanceOfType(c) && !(c is Behaviour b && !b.enabled)) return c;
 			return null;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> l = new List<Object>();
@@ -106,12 +72,6 @@ namespace UnityEngine
 					if (type.IsInstanceOfType(c)) l.Add(c);
 			}
 			return l.ToArray();
-		}
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			Object[] a = FindObjectsOfType(typeof(T)); T[] r = new T[a.Length];
-			for (int i = 0; i < a.Length; i++) r[i] = (T)a[i];
-			return r;
 		}
 
 		// Deep-copy hook for engine components (called on the clone after MemberwiseClone).
@@ -149,8 +109,6 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
 		public bool CompareTag(string t) { return m_Tag == t; }
-		public bool isStatic { get; set; }
-		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy
 		{
 			get
@@ -160,19 +118,6 @@ namespace UnityEngine
 					if (!t.m_GameObject.m_ActiveSelf) return false;
 				return true;
 			}
-		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-		public void SetActive(bool value)
-		{
-			if (m_ActiveSelf == value) return;
-			bool wasActive = activeInHierarchy;
-			m_ActiveSelf = value;
-			bool nowActive = activeInHierarchy;
-			if (wasActive != nowActive) EngineCore.ActivationChanged(this, nowActive);
-		}
-		public void SetActiveRecursively(bool value)
-		{
-			foreach (Transform t in m_Transform.GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(value);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -188,13 +133,6 @@ namespace UnityEngine
 			if (activeInHierarchy) EngineCore.AwakeComponent(c);
 			return c;
 		}
-		// Unity 4 form AddComponent("TypeName")
-		public Component AddComponent(string className)
-		{
-			Type t = EngineCore.FindType(className);
-			return t == null ? null : AddComponent(t);
-		}
-
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type)
 		{
@@ -207,40 +145,11 @@ namespace UnityEngine
 				if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
 			return null;
 		}
-		public T[] GetComponents<T>() { return m_Transform.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return m_Transform.GetComponents(type); }
-		public T GetComponentInChildren<T>() { return m_Transform.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return m_Transform.GetComponentInChildren<T>(includeInactive); }
 		public Component GetComponentInChildren(Type t) { return m_Transform.GetComponentInChildren(t); }
 		public T[] GetComponentsInChildren<T>() { return m_Transform.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_Transform.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type t) { return m_Transform.GetComponentsInChildren(t, false); }
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return m_Transform.GetComponentsInChildren(t, includeInactive); }
-		public T GetComponentInParent<T>() { return m_Transform.GetComponentInParent<T>(); }
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			bool found = EngineCore.SendMessageTo(this, methodName, value);
-			if (!found && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
 
 		public static GameObject Find(string name) { return EngineCore.FindObject(name); }
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in EngineCore.ActiveObjects()) if (go.m_Tag == tag) return go;
-			return null;
-		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> l = new List<GameObject>();
-			foreach (GameObject go in EngineCore.ActiveObjects()) if (go.m_Tag == tag) l.Add(go);
-			return l.ToArray();
-		}
 	}
 
 	public class Component : Object
@@ -260,26 +169,6 @@ namespace UnityEngine
 
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-		public T[] GetComponents<T>()
-		{
-			List<T> l = new List<T>();
-			foreach (Component c in m_GameObject.m_Components) if (!c.m_Destroyed && c is T t) l.Add(t);
-			return l.ToArray();
-		}
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> l = new List<Component>();
-			foreach (Component c in m_GameObject.m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) l.Add(c);
-			return l.ToArray();
-		}
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			T[] a = GetComponentsInChildren<T>(includeInactive);
-			return a.Length > 0 ? a[0] : default(T);
-		}
 		public Component GetComponentInChildren(Type t)
 		{
 			Component[] a = GetComponentsInChildren(t, false);
@@ -292,7 +181,6 @@ namespace UnityEngine
 			Collect(transform, includeInactive, c => { if (c is T t) l.Add(t); });
 			return l.ToArray();
 		}
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> l = new List<Component>();
@@ -317,10 +205,6 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
 	}
 
 	public class Behaviour : Component
@@ -337,6 +221,5 @@ namespace UnityEngine
 					EngineCore.EnabledChanged(this, value);
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
 	}
 }

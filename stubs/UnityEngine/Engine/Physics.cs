@@ -1,5 +1,5 @@
-// Stand-in of the Unity engine API (UnityEngine.Rigidbody, Collider, SphereCollider, BoxCollider, CapsuleCollider,
-// MeshCollider, PhysicMaterial, Collision, ContactPoint, Physics). Physics is not rebuilt: bodies integrate velocity
+// Stand-in of the Unity engine API (UnityEngine.Rigidbody, Collider, SphereCollider, BoxCollider,
+// PhysicMaterial, Collision, ContactPoint, Physics). Physics is not rebuilt: bodies integrate velocity
 // and gravity each fixed step, stand on the floor (objects tagged "bg"), push each other apart as spheres, and the
 // collision and trigger messages are sent as Unity sends them.
 using System;
@@ -7,16 +7,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
 	[Flags]
 	public enum RigidbodyConstraints
 	{
 		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
 		FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
 	}
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
-	public enum PhysicMaterialCombine { Average = 0, Multiply = 1, Minimum = 2, Maximum = 3 }
 
 	public sealed class PhysicMaterial : Object
 	{
@@ -24,9 +20,6 @@ namespace UnityEngine
 		public PhysicMaterial(string name) { m_Name = name; }
 		public float bounciness { get; set; }
 		public float dynamicFriction { get; set; } = 0.6f;
-		public float staticFriction { get; set; } = 0.6f;
-		public PhysicMaterialCombine bounceCombine { get; set; }
-		public PhysicMaterialCombine frictionCombine { get; set; }
 		internal PhysicMaterial Copy() { PhysicMaterial m = (PhysicMaterial)ShallowClone(); m.m_Name = name + " (Instance)"; return m; }
 	}
 
@@ -40,49 +33,10 @@ namespace UnityEngine
 		public float angularDrag { get; set; } = 0.05f;
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
-		public bool freezeRotation
-		{
-			get { return (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
-			set { constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation; }
-		}
 		public RigidbodyConstraints constraints { get; set; }
 		public bool detectCollisions { get; set; } = true;
-		public RigidbodyInterpolation interpolation { get; set; }
-		public CollisionDetectionMode collisionDetectionMode { get; set; }
 		public float maxAngularVelocity { get; set; } = 7f;
-		public float sleepThreshold { get; set; } = 0.005f;
-		public Vector3 centerOfMass { get; set; }
-		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
-		public Vector3 inertiaTensor { get; set; } = Vector3.one;
-		public int solverIterations { get; set; } = 6;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		bool m_Sleeping;
-
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
-		public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			if (isKinematic) return;
-			m_Sleeping = false;
-			switch (mode)
-			{
-				case ForceMode.Force: m_Force += force / Math.Max(1e-6f, mass); break;
-				case ForceMode.Acceleration: m_Force += force; break;
-				case ForceMode.Impulse: velocity += force / Math.Max(1e-6f, mass); break;
-				case ForceMode.VelocityChange: velocity += force; break;
-			}
-		}
-		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force), ForceMode.Force); }
-		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion q) { transform.rotation = q; }
-		public void Sleep() { m_Sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { m_Sleeping = false; }
-		public bool IsSleeping() { return m_Sleeping; }
-		public Vector3 GetPointVelocity(Vector3 p) { return velocity + Vector3.Cross(angularVelocity, p - worldCenterOfMass); }
-		public void SetDensity(float d) { }
 
 		internal void Integrate(float dt, Vector3 gravity)
 		{
@@ -117,7 +71,6 @@ namespace UnityEngine
 		internal bool m_MaterialInstanced;
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
-		public float contactOffset { get; set; } = 0.01f;
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 		public PhysicMaterial sharedMaterial { get { return m_Material; } set { m_Material = value; m_MaterialInstanced = false; } }
 		public PhysicMaterial material
@@ -145,11 +98,6 @@ namespace UnityEngine
 		internal Vector3 WorldCenter { get { return transform.TransformPoint(LocalCenter); } }
 		internal virtual float BoundRadius { get { Vector3 e = WorldExtents; return (e.x + e.y + e.z) / 3f; } }
 		public Bounds bounds { get { return new Bounds(WorldCenter, WorldExtents * 2f); } }
-		public Vector3 ClosestPointOnBounds(Vector3 p)
-		{
-			Bounds b = bounds; Vector3 a = b.min, c = b.max;
-			return new Vector3(Mathf.Clamp(p.x, a.x, c.x), Mathf.Clamp(p.y, a.y, c.y), Mathf.Clamp(p.z, a.z, c.z));
-		}
 	}
 
 	public sealed class SphereCollider : Collider
@@ -171,33 +119,6 @@ namespace UnityEngine
 			get { Vector3 s = transform.lossyScale; return new Vector3(Math.Abs(s.x * size.x), Math.Abs(s.y * size.y), Math.Abs(s.z * size.z)) * 0.5f; }
 		}
 	}
-	public sealed class CapsuleCollider : Collider
-	{
-		public float radius { get; set; } = 0.5f;
-		public float height { get; set; } = 2f;
-		public int direction { get; set; } = 1;
-		public Vector3 center { get; set; }
-		internal override Vector3 LocalCenter { get { return center; } }
-		internal override Vector3 WorldExtents
-		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				Vector3 e = new Vector3(radius, radius, radius);
-				e[direction] = Math.Max(radius, height * 0.5f);
-				return new Vector3(Math.Abs(s.x * e.x), Math.Abs(s.y * e.y), Math.Abs(s.z * e.z));
-			}
-		}
-	}
-	public sealed class MeshCollider : Collider
-	{
-		public bool convex { get; set; }
-		public Vector3 size { get; set; } = Vector3.one;
-		internal override Vector3 WorldExtents
-		{
-			get { Vector3 s = transform.lossyScale; return new Vector3(Math.Abs(s.x * size.x), Math.Abs(s.y * size.y), Math.Abs(s.z * size.z)) * 0.5f; }
-		}
-	}
 
 	public struct ContactPoint
 	{
@@ -205,7 +126,6 @@ namespace UnityEngine
 		public Vector3 normal { get; internal set; }
 		public Collider thisCollider { get; internal set; }
 		public Collider otherCollider { get; internal set; }
-		public float separation { get; internal set; }
 	}
 
 	public class Collision
@@ -213,10 +133,8 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Collider collider { get; internal set; }
 		public Rigidbody rigidbody { get; internal set; }
-		public Transform transform { get { return gameObject == null ? null : gameObject.transform; } }
 		public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
 		public Vector3 relativeVelocity { get; internal set; }
-		public Vector3 impulse { get; internal set; }
 	}
 
 	public static class Physics
