@@ -3,19 +3,17 @@ using Xunit;
 // Issue 8: the HUD every screen shares (score, system, back and sound buttons).
 public class CommonHudTests
 {
-	static object Save(Game game) => TitleSettingsTests.Save(game);
-
 	[Fact]
 	public void RoomScoreShowsTheSavedPointsAndFollowsThem()
 	{
 		using var game = new Game();
 		game.Run("frames 150");
-		TitleSettingsTests.Do(Save(game), "SetScore", 305);
+		TitleSettingsTests.Do(game.SaveData(), "SetScore", 305);
 		game.Run("tap 240 168\nframes 150");
 		string room = game.Screen();
 		Assert.Contains("\"num_3\" at 234,8", room);
 		Assert.Contains("\"num_5\" at 286,8", room);
-		TitleSettingsTests.Do(Save(game), "SetScore", 9999);
+		TitleSettingsTests.Do(game.SaveData(), "SetScore", 9999);
 		game.Run("frames 90");
 		Assert.Contains("\"num_9\" at 208,8", game.Screen());
 	}
@@ -25,7 +23,7 @@ public class CommonHudTests
 	{
 		using var game = new Game();
 		game.Run("frames 150");
-		TitleSettingsTests.Do(Save(game), "ShopItemBuy", 7);
+		TitleSettingsTests.Do(game.SaveData(), "ShopItemBuy", 7);
 		Assert.Contains("[scene] setting", game.Run("tap 240 168\nframes 150\ntap 444 24\nframes 60"));
 		Assert.Contains("\"btn_back_off\" at 4,4", game.Screen());
 		foreach (string button in new[] { "140 88", "140 148", "340 88" })   // friends, shop, item window

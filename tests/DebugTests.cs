@@ -18,7 +18,7 @@ public class DebugTests
 	{
 		using var game = new Game(debug: true);
 		game.Run(ToRoom);
-		dynamic save = game.Call("SystemManager", "GetSaveData");
+		dynamic save = game.SaveData();
 		save.SetHuniName("Tama");
 		string room = game.Screen();
 		Assert.Contains("button  \"Add 2000 Pt\" at 0,90 100x60", room);

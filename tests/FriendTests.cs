@@ -131,7 +131,7 @@ public class FriendTests
 		string list = game.Screen();
 		Assert.Equal(2, list.Split('\n').Count(l => l.Contains("\"friend_check_on\"")));
 		Assert.Contains("texture \"friend_check_off\" at 104,197", list);
-		short[] shown = (short[])((dynamic)game.Call("SystemManager", "GetSaveData")).GetDisplayFriendAll();
+		short[] shown = (short[])game.SaveData().GetDisplayFriendAll();
 		Assert.Equal(new short[] { 9, 8 }, shown);
 
 		game.Run(OpenInvite + "\ntap 176 162\nframes 10");

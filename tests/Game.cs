@@ -47,15 +47,22 @@ public sealed class Game : IDisposable
 	public string Screen() => (string)m_Runner.Screen();
 
 	// Calls a static member of a type inside this run (the game's or a stand-in's).
-	public object Call(string typeName, string method, params object[] args)
+	public object Call(string typeName, string method, params object[] args) =>
+		Type(typeName).GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+
+	// The game's save data in this run.
+	public dynamic SaveData() => Call("SystemManager", "GetSaveData");
+
+	// A value of an enum inside this run, e.g. EnumValue("ItemDef+EId", "TOY_BLOCK_A").
+	public object EnumValue(string typeName, string name) => Enum.Parse(Type(typeName), name);
+
+	// A field of a live object, private and inherited ones included.
+	public static object Field(object o, string name)
 	{
-		foreach (Assembly a in m_Context.Assemblies)
-		{
-			Type t = a.GetType(typeName);
-			if (t != null)
-				return t.GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
-		}
-		throw new ArgumentException(typeName);
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+			if (t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) is FieldInfo f)
+				return f.GetValue(o);
+		throw new ArgumentException(name);
 	}
 
 	// A type inside this run, for reflection on the live objects (e.g. FindObjectsOfType).

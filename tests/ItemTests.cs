@@ -11,11 +11,8 @@ public class ItemTests
 	const string UseOrBuy = "frames 30\ntap 240 244\nframes 150";
 	const string RoomsTab = "tap 332 88\nframes 30";
 
-	static dynamic Save(Game g) => g.Call("SystemManager", "GetSaveData");
-	static dynamic E(Game g, string type, string name) =>
-		Enum.Parse(((object)Save(g)).GetType().Assembly.GetType("ItemDef+" + type), name);
-	static dynamic Id(Game g, string name) => E(g, "EId", name);
-	static dynamic Room(Game g, string name) => E(g, "ERoomId", name);
+	static dynamic Id(Game g, string name) => g.EnumValue("ItemDef+EId", name);
+	static dynamic Room(Game g, string name) => g.EnumValue("ItemDef+ERoomId", name);
 	static dynamic Find(Game g, string name) => g.Call("UnityEngine.GameObject", "Find", name);
 
 	// A new game at the title, with the given items bought and points.
@@ -23,9 +20,9 @@ public class ItemTests
 	{
 		var g = new Game();
 		g.Run("frames 150");
-		Save(g).SetScore(score);
+		g.SaveData().SetScore(score);
 		foreach (string b in bought)
-			Save(g).ShopItemBuy(Id(g, b));
+			g.SaveData().ShopItemBuy(Id(g, b));
 		return g;
 	}
 
@@ -50,8 +47,8 @@ public class ItemTests
 		Assert.Contains("\"Buy\"", g.Screen());
 		g.Run("tap 240 244\nframes 30");
 		Assert.Contains("\"Sold Out\"", g.Screen());
-		Assert.Equal(20, (int)Save(g).GetScore());
-		Assert.True((bool)Save(g).IsShopItemBuy(Id(g, "TOY_BLOCK_A")));
+		Assert.Equal(20, (int)g.SaveData().GetScore());
+		Assert.True((bool)g.SaveData().IsShopItemBuy(Id(g, "TOY_BLOCK_A")));
 		// the other tabs list the rooms and the albums
 		g.Run("tap 36 24\nframes 30\n" + RoomsTab);
 		Assert.Contains("\"Salon\"", g.Screen());
@@ -68,11 +65,11 @@ public class ItemTests
 		Assert.Contains("\"Salon\"", g.Screen());
 		Assert.DoesNotContain("\"Gym\"", g.Screen());	// not bought
 		Assert.Contains("[scene] room_salon", g.Run("tap 200 125\n" + UseOrBuy));
-		Assert.Equal(Room(g, "ROOM_SALON"), (object)Save(g).GetActiveRoomId());
+		Assert.Equal(Room(g, "ROOM_SALON"), (object)g.SaveData().GetActiveRoomId());
 		Assert.Null(Find(g, "toy_00_block_a(Clone)"));
 		g.Run(ToItems + "\ntap 140 88\nframes 30\ntap 200 125\n" + UseOrBuy);
 		Assert.NotNull(Find(g, "toy_00_block_a(Clone)"));
-		Assert.True((bool)Save(g).IsItemBoxItemUse(Room(g, "ROOM_SALON"), Id(g, "TOY_BLOCK_A")));
+		Assert.True((bool)g.SaveData().IsItemBoxItemUse(Room(g, "ROOM_SALON"), Id(g, "TOY_BLOCK_A")));
 		// the broom puts it away
 		g.Run(ToSettings + "\ntap 340 148\nframes 150");
 		Assert.Null(Find(g, "toy_00_block_a(Clone)"));
@@ -95,11 +92,11 @@ public class ItemTests
 	{
 		using var g = Start(0, "ROOM_SALON", "TOY_BLOCK_A", "TOY_BLOCK_B", "TOY_BLOCK_C", "TOY_BLOCK_D", "TOY_BLOCK_E", "TOY_BLOCK_F");
 		foreach (string b in new[] { "TOY_BLOCK_A", "TOY_BLOCK_B", "TOY_BLOCK_C", "TOY_BLOCK_D", "TOY_BLOCK_E" })
-			Save(g).ItemBoxItemUse(Room(g, "ROOM_SHOP"), Id(g, b));
+			g.SaveData().ItemBoxItemUse(Room(g, "ROOM_SHOP"), Id(g, b));
 		g.Run(ToRoom + "\n" + ToItems + "\ntap 140 88\nframes 30\ntap 404 254\nframes 30\ntap 404 254\nframes 30");
 		g.Run("tap 200 257\nframes 30");	// the star block, sixth toy
 		Assert.DoesNotContain("\"Use\"", g.Screen());
-		Assert.False((bool)Save(g).IsItemBoxItemUse(Room(g, "ROOM_SHOP"), Id(g, "TOY_BLOCK_F")));
+		Assert.False((bool)g.SaveData().IsItemBoxItemUse(Room(g, "ROOM_SHOP"), Id(g, "TOY_BLOCK_F")));
 		Assert.Contains("[scene] room_salon", g.Run(RoomsTab + "\ntap 200 125\n" + UseOrBuy));
 	}
 
@@ -108,7 +105,7 @@ public class ItemTests
 	{
 		using var g = Start(0);
 		foreach (string b in new[] { "TOY_BLOCK_A", "TOY_BLOCK_B", "TOY_BLOCK_C" })
-			Save(g).ItemBoxItemUse(Room(g, "ROOM_SHOP"), Id(g, b));
+			g.SaveData().ItemBoxItemUse(Room(g, "ROOM_SHOP"), Id(g, b));
 		g.Run("tap 240 168\nframes 120");
 		Assert.Equal(-20f, (float)Find(g, "toy_00_block_a(Clone)").transform.position.x, 1);
 		Assert.Equal(20f, (float)Find(g, "toy_01_block_b(Clone)").transform.position.x, 1);
@@ -119,13 +116,13 @@ public class ItemTests
 	public void SnackInUseIsEatenAndItsColourSaved()
 	{
 		using var g = Start(0, "SNACK_BANANA");
-		Save(g).ItemBoxItemUse(Room(g, "ROOM_SHOP"), Id(g, "SNACK_BANANA"));
+		g.SaveData().ItemBoxItemUse(Room(g, "ROOM_SHOP"), Id(g, "SNACK_BANANA"));
 		g.Run(ToRoom);
 		Assert.NotNull(Find(g, "oyatsu_01_banana(Clone)"));
 		g.Run("frames 600");
 		Assert.Null(Find(g, "oyatsu_01_banana(Clone)"));
-		Assert.Equal(4, (int)Save(g).GetHuniColor());	// banana: yellow
-		Assert.False((bool)Save(g).IsShopItemBuy(Id(g, "SNACK_BANANA")));
-		Assert.False((bool)Save(g).IsItemBoxItemUse(Room(g, "ROOM_SHOP"), Id(g, "SNACK_BANANA")));
+		Assert.Equal(4, (int)g.SaveData().GetHuniColor());	// banana: yellow
+		Assert.False((bool)g.SaveData().IsShopItemBuy(Id(g, "SNACK_BANANA")));
+		Assert.False((bool)g.SaveData().IsItemBoxItemUse(Room(g, "ROOM_SHOP"), Id(g, "SNACK_BANANA")));
 	}
 }

@@ -21,21 +21,11 @@ public class RoomTests
 		return find.Invoke(null, new object[] { game.Type(type) });
 	}
 
-	static object Field(object o, string name)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType) {
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (f != null)
-				return f.GetValue(o);
-		}
-		throw new ArgumentException(name);
-	}
-
 	static dynamic Pet(Game game) => Find(game, "huni_script");
-	static string Mood(Game game) => Field(Pet(game), "emotion_").ToString();
-	static float Timer(Game game, string name) => Convert.ToSingle(Field(Field(Pet(game), name), "val_"));
+	static string Mood(Game game) => Game.Field(Pet(game), "emotion_").ToString();
+	static float Timer(Game game, string name) => Convert.ToSingle(Game.Field(Game.Field(Pet(game), name), "val_"));
 	static dynamic Camera(Game game) => game.Type("UnityEngine.Camera").GetProperty("main").GetValue(null);
-	static int Score(Game game) => ((dynamic)game.Call("SystemManager", "GetSaveData")).GetScore();
+	static int Score(Game game) => game.SaveData().GetScore();
 
 	// The screen point (tap coordinates, origin top left) of the pet's top, the part a finger
 	// catches from any side, plus an offset.
@@ -129,7 +119,7 @@ public class RoomTests
 	public void TheScoreStopsAt9999()
 	{
 		using var game = Room();
-		((dynamic)game.Call("SystemManager", "GetSaveData")).SetScore(9998);
+		game.SaveData().SetScore(9998);
 		Wake(game);
 		Pat(game, 12);
 		game.Run("frames 3");

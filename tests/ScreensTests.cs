@@ -43,7 +43,7 @@ public class ScreensTests
 		using var game = new Game();
 		string output = game.Run("frames 150");
 		// owned: a toy (the Items button needs one) and the whack-a-mole room
-		dynamic save = game.Call("SystemManager", "GetSaveData");
+		dynamic save = game.SaveData();
 		foreach (string id in new[] { "TOY_BLOCK_A", "ROOM_WHACK_A_MOLE" })
 			save.GetType().GetMethod("ShopItemBuy").Invoke(save, new[] { Enum.Parse(game.Type("ItemDef+EId"), id) });
 		Assert.Contains("\"Play\"", game.Screen());

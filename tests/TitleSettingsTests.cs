@@ -25,8 +25,6 @@ public class TitleSettingsTests
 		throw new MissingMethodException(method);
 	}
 
-	internal static object Save(Game game) => game.Call("SystemManager", "GetSaveData");
-
 	[Fact]
 	public void ThePetRunsInThenTheLogoPlays()
 	{
@@ -58,7 +56,7 @@ public class TitleSettingsTests
 	{
 		using var game = new Game();
 		game.Run("frames 150");
-		Do(Save(game), "ShopItemBuy", 7);
+		Do(game.SaveData(), "ShopItemBuy", 7);
 		game.Run(ToSettings.Substring("frames 150\n".Length));
 		string settings = game.Screen();
 		Assert.Contains("text    \"Items\" at 250,64", settings);   // its own label (SettingHud.cs:245)
@@ -87,7 +85,7 @@ public class TitleSettingsTests
 		}
 		using var game = new Game();
 		game.Run("frames 150");
-		object save = Save(game);
+		object save = game.SaveData();
 		Do(save, "ItemBoxItemUse", 0, 7);
 		Do(save, "ItemBoxItemUse", 0, 20);
 		game.Run(ToSettings.Substring("frames 150\n".Length));
@@ -112,7 +110,7 @@ public class TitleSettingsTests
 		Assert.Contains("\"Remove Ads\"", s);
 		Assert.Contains("ad banner: shown", s);
 		Assert.Contains("ad banner: shown, top-centre", game.Run("key back\nframes 60\nscreen"));
-		Assert.False((bool)Do(Save(game), "IsPurchaseItemBuy", 0));
+		Assert.False((bool)Do(game.SaveData(), "IsPurchaseItemBuy", 0));
 	}
 
 	[Fact]
@@ -124,7 +122,7 @@ public class TitleSettingsTests
 			game.Run(ToSettings);
 			game.Call("jp.co.teldanor.iab.GoogleIABPlugin", "MarkPurchasedForTest", "hide_ad");
 			game.Run("tap 275 204\nframes 30");
-			Assert.True((bool)Do(Save(game), "IsPurchaseItemBuy", 0));
+			Assert.True((bool)Do(game.SaveData(), "IsPurchaseItemBuy", 0));
 			Assert.Contains("ad banner: hidden, top-centre", game.Run("key back\nframes 60\nscreen"));
 			game.Run("frames 60\ntap 444 24\nframes 60");
 			string settings = game.Screen();
@@ -144,7 +142,7 @@ public class TitleSettingsTests
 		game.Call("jp.co.teldanor.iab.GoogleIABPlugin", "MarkPurchasedForTest", "hide_ad");
 		game.Run("frames 150");
 		Assert.Contains("ad banner: hidden", game.Screen());
-		Assert.True((bool)Do(Save(game), "IsPurchaseItemBuy", 0));
+		Assert.True((bool)Do(game.SaveData(), "IsPurchaseItemBuy", 0));
 		game.Run("tap 240 168\nframes 150\ntap 444 24\nframes 60");
 		Assert.DoesNotContain("Remove Ads", game.Screen());
 	}
@@ -155,7 +153,7 @@ public class TitleSettingsTests
 		string dir = Game.NewSaveDir();
 		using var first = new Game(dir);
 		first.Run("frames 150\ntap 444 296\nframes 2");   // sound off
-		object save = Save(first);
+		object save = first.SaveData();
 		Do(save, "SetScore", 1234);
 		Do(save, "SetHuniName", "Pochi");
 		Do(save, "SetHuniColor", 2);
@@ -171,7 +169,7 @@ public class TitleSettingsTests
 		{
 			second.Run("frames 150");
 			Assert.Contains("\"btn_sound_off\"", second.Screen());
-			object s2 = Save(second);
+			object s2 = second.SaveData();
 			Assert.Equal(0f, (float)Do(s2, "GetBGMVolume"));
 			Assert.Equal(0f, (float)Do(s2, "GetSEVolume"));
 			Assert.Equal(2, (int)Do(s2, "GetHuniColor"));
@@ -190,12 +188,12 @@ public class TitleSettingsTests
 		Do(save, "SetScore", 77);
 		first.Call("UnityEngine.EngineHost", "Pause", true);
 		using (var third = new Game(dir))
-			Assert.Equal(77, (int)Do(Save(third), "GetScore"));
+			Assert.Equal(77, (int)Do(third.SaveData(), "GetScore"));
 
 		Do(save, "SetScore", 55);
 		first.Run("quit");
 		using var fourth = new Game(dir);
-		Assert.Equal(55, (int)Do(Save(fourth), "GetScore"));
+		Assert.Equal(55, (int)Do(fourth.SaveData(), "GetScore"));
 	}
 
 	[Fact]
@@ -207,7 +205,7 @@ public class TitleSettingsTests
 			// toy 7 bought (1) and in use (16) as an old save kept it; loading marks it seen (4)
 			File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), $"i\tVer\t{ver}\ni\tItem7\t17\n");
 			using var game = new Game(dir);
-			object save = Save(game);
+			object save = game.SaveData();
 			Assert.True((bool)Do(save, "IsShopItemBuy", 7));
 			Assert.Equal(ver < 3, (bool)Do(save, "IsItemBoxItemUse", 0, 7));
 			game.Run("quit");

@@ -9,8 +9,6 @@ using Xunit;
 // tapping the pets where the camera shows them.
 public class WhackAMoleTests
 {
-	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-
 	const string Play = "tap 240 168\nframes 150";
 	const string Settings = "tap 444 24\nframes 90";
 	const string BuyInShop = "tap 140 148\nframes 90\ntap 332 88\nframes 30\n"
@@ -19,22 +17,18 @@ public class WhackAMoleTests
 		+ "tap 200 257\nframes 30\ntap 240 244\nframes 30\ntap 36 24\nframes 30\ntap 36 24\nframes 90";
 	const string UseInItemWindow = "tap 340 88\nframes 90\ntap 332 88\nframes 30\ntap 200 125\nframes 30\ntap 240 244\nframes 60";
 
-	static dynamic Save(Game game) => game.Call("SystemManager", "GetSaveData");
-
 	static void Invoke(Game game, string method, params object[] args) =>
-		((object)Save(game)).GetType().GetMethod(method).Invoke(Save(game), args);
-
-	static object Id(Game game, string type, string name) => Enum.Parse(game.Type(type), name);
+		((object)game.SaveData()).GetType().GetMethod(method).Invoke(game.SaveData(), args);
 
 	// At the title: points and a toy (the settings' Items button wants an item other than a
 	// room), set through the game's SaveData.
 	static void Prepare(Game game, int score, bool ownRoom)
 	{
 		game.Run("frames 150");
-		Save(game).SetScore(score);
-		Invoke(game, "ShopItemBuy", Id(game, "ItemDef+EId", "TOY_BLOCK_A"));
+		game.SaveData().SetScore(score);
+		Invoke(game, "ShopItemBuy", game.EnumValue("ItemDef+EId", "TOY_BLOCK_A"));
 		if (ownRoom)
-			Invoke(game, "ShopItemBuy", Id(game, "ItemDef+EId", "ROOM_WHACK_A_MOLE"));
+			Invoke(game, "ShopItemBuy", game.EnumValue("ItemDef+EId", "ROOM_WHACK_A_MOLE"));
 	}
 
 	static string Enter(Game game) => game.Run(Play + "\n" + Settings + "\n" + UseInItemWindow);
@@ -43,23 +37,21 @@ public class WhackAMoleTests
 		((Array)game.Type("UnityEngine.Object").GetMethod("FindObjectsOfType", new[] { typeof(Type) })
 			.Invoke(null, new object[] { game.Type("mogura_huni_script") })).Cast<object>().ToArray();
 
-	static object Get(object pet, string field) => pet.GetType().GetField(field, Any).GetValue(pet);
+	static string State(object pet) => Game.Field(pet, "state_").ToString();
 
-	static string State(object pet) => Get(pet, "state_").ToString();
-
-	static bool Up(object pet) => State(pet) == "Wait" || State(pet) == "Appear" && (bool)Get(pet, "tap_enable_");
+	static bool Up(object pet) => State(pet) == "Wait" || State(pet) == "Appear" && (bool)Game.Field(pet, "tap_enable_");
 
 	// Up, or about to pop up within the two frames a tap takes.
 	static bool Rising(object pet) => State(pet) is "Appear" or "Wait" or "Tap"
-		|| State(pet) == "AppearWait" && float.Parse(Get(pet, "timer_").ToString()) > 0.25f;
+		|| State(pet) == "AppearWait" && float.Parse(Game.Field(pet, "timer_").ToString()) > 0.25f;
 
 	// Taps the pet's centre where the camera shows it (host coordinates: origin top left).
 	static int Tap(Game game, dynamic pet)
 	{
 		dynamic s = ((dynamic)game.Call("UnityEngine.Camera", "get_main")).WorldToScreenPoint(pet.transform.position);
-		int before = Save(game).GetScore();
+		int before = game.SaveData().GetScore();
 		game.Run($"tap {(int)Math.Round((float)s.x)} {(int)Math.Round(320 - (float)s.y)}");
-		return Save(game).GetScore() - before;
+		return game.SaveData().GetScore() - before;
 	}
 
 	// The number the common HUD's score shows (digit textures "num_N", highest digit leftmost).
@@ -76,7 +68,7 @@ public class WhackAMoleTests
 			Prepare(game, 3500, false);
 			string output = game.Run(Play + "\n" + Settings + "\n" + BuyInShop + "\n" + UseInItemWindow);
 			Assert.Contains("[scene] moguraGame", output);
-			Assert.Equal(500, Save(game).GetScore());
+			Assert.Equal(500, game.SaveData().GetScore());
 
 			var seen = new HashSet<string>();
 			int taps = 0;
@@ -92,7 +84,7 @@ public class WhackAMoleTests
 			}
 			Assert.Equal(5, taps);
 			Assert.Superset(new HashSet<string> { "Hide", "AppearWait", "Appear" }, seen);
-			score = Save(game).GetScore();
+			score = game.SaveData().GetScore();
 			Assert.InRange(score, 505, 515);
 			game.Run("frames 30");
 			Assert.Equal(score, HudScore(game.Screen()));
@@ -100,7 +92,7 @@ public class WhackAMoleTests
 		using (var again = new Game(dir))
 		{
 			again.Run("frames 150");
-			Assert.Equal(score, (int)Save(again).GetScore());
+			Assert.Equal(score, (int)again.SaveData().GetScore());
 		}
 	}
 
@@ -155,7 +147,7 @@ public class WhackAMoleTests
 		using (var game = new Game(dir))
 		{
 			Prepare(game, 0, true);
-			Invoke(game, "SetActiveRoomId", Id(game, "ItemDef+ERoomId", "ROOM_SALON"));
+			Invoke(game, "SetActiveRoomId", game.EnumValue("ItemDef+ERoomId", "ROOM_SALON"));
 			Assert.Contains("[scene] room_salon", game.Run(Play));
 			Assert.Contains("[scene] moguraGame", game.Run(Settings + "\n" + UseInItemWindow));
 			// Within the run the active room is whack-a-mole: the settings' back button returns there.
@@ -178,17 +170,17 @@ public class WhackAMoleTests
 			Type color = first.Type("UnityEngine.Color");
 			Invoke(first, "SetHuniBaseColorRGB", Activator.CreateInstance(color, 1f, 0f, 0f, 1f));
 			first.Call("Common.GlobalWork", "SetUserFriendCodeData");
-			Save(first).SetFriendCode(0, (string)first.Call("Common.GlobalWork", "GetUserFriendCode"));
-			Save(first).DisplayFriend(0);
+			first.SaveData().SetFriendCode(0, (string)first.Call("Common.GlobalWork", "GetUserFriendCode"));
+			first.SaveData().DisplayFriend(0);
 			Invoke(first, "SetHuniBaseColorRGB", Activator.CreateInstance(color, 1f, 1f, 1f, 1f));
 		}
 		using var game = new Game(dir);
 		game.Run("frames 150");
 		Enter(game);
-		object[] others = Pets(game).Where(p => !(bool)Get(p, "origin_")).ToArray();
+		object[] others = Pets(game).Where(p => !(bool)Game.Field(p, "origin_")).ToArray();
 		Assert.Equal(2, others.Length);
-		dynamic friend = others.Single(p => (int)Get(p, "mem_id_") == 0);
-		dynamic filler = others.Single(p => (int)Get(p, "mem_id_") == -1);
+		dynamic friend = others.Single(p => (int)Game.Field(p, "mem_id_") == 0);
+		dynamic filler = others.Single(p => (int)Game.Field(p, "mem_id_") == -1);
 		Assert.True(friend.HuniColorBaseRGB.g < 0.1f);
 		Assert.Equal(1f, (float)filler.HuniColorBaseRGB.g);
 	}
