@@ -147,11 +147,7 @@ public class CommonHud : HudBase, ICommonHud
 	/// </summary>
 	public void InitMoguraGame()
 	{
-		initParts();
-
-		DrawChangeBtn(EPush.SYS, true);
-		DrawChangeBtn(EPush.TWEET, true);
-		DrawChangeScore(true);
+		InitMainGame();
 	}
 
 	/// <summary>

@@ -43,17 +43,15 @@ public class DrawInputText : MonoBehaviour
 			return;
 		}
 
-		if (Input.touchCount == 0 || Input.GetTouch(0).phase != TouchPhase.Began || !m_Text.GetVisibleFlag())
+		InputManager input = SystemManager.GetInputManager();
+		if (!input.IsTrigger(EInputCode.DECISION) || !m_Text.GetVisibleFlag())
 		{
 			return;
 		}
 
-		// The text's rectangle is on the base screen; the touch is in screen pixels with the
-		// origin at the bottom left.
-		Vector2 pos	= Input.GetTouch(0).position;
-		pos.y		= Screen.height - pos.y;
+		// The text's rectangle is on the base screen; the touch is in screen pixels.
 		Rect rect	= Utility.RectMultiMatrix4x4(m_Text.GetRect(), SystemManager.GetScreenReteMatrix());
-		if (rect.Contains(pos))
+		if (rect.Contains(input.GetTouchStartPosition()))
 		{
 			m_Keyboard = TouchScreenKeyboard.Open(m_Text.GetString());
 		}
