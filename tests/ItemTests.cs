@@ -108,8 +108,19 @@ public class ItemTests
 			g.SaveData().ItemBoxItemUse(Room(g, "ROOM_SHOP"), Id(g, b));
 		g.Run("tap 240 168\nframes 120");
 		Assert.Equal(-20f, (float)Find(g, "toy_00_block_a(Clone)").transform.position.x, 1);
-		Assert.Equal(20f, (float)Find(g, "toy_01_block_b(Clone)").transform.position.x, 1);
-		Assert.Equal(60f, (float)Find(g, "toy_02_block_c(Clone)").transform.position.x, 1);
+		Assert.Equal(0f, (float)Find(g, "toy_01_block_b(Clone)").transform.position.x, 1);
+		Assert.Equal(20f, (float)Find(g, "toy_02_block_c(Clone)").transform.position.x, 1);
+	}
+
+	[Fact]
+	public void StarAndHeartBlocksUsedFromTheItemWindowStandInTheRoom()
+	{
+		using var g = Start(0, "TOY_BLOCK_F", "TOY_BLOCK_G");
+		g.Run(ToRoom + "\n" + ToItems + "\ntap 140 88\nframes 30\ntap 200 125\n" + UseOrBuy);
+		Assert.NotNull(Find(g, "toy_09_block_f(Clone)"));
+		g.Run(ToItems + "\ntap 140 88\nframes 30\ntap 200 169\n" + UseOrBuy);
+		Assert.Equal(-10f, (float)Find(g, "toy_09_block_f(Clone)").transform.position.x, 1);
+		Assert.Equal(10f, (float)Find(g, "toy_10_block_g(Clone)").transform.position.x, 1);
 	}
 
 	[Fact]
@@ -124,5 +135,18 @@ public class ItemTests
 		Assert.Equal(4, (int)g.SaveData().GetHuniColor());	// banana: yellow
 		Assert.False((bool)g.SaveData().IsShopItemBuy(Id(g, "SNACK_BANANA")));
 		Assert.False((bool)g.SaveData().IsItemBoxItemUse(Room(g, "ROOM_SHOP"), Id(g, "SNACK_BANANA")));
+	}
+
+	[Fact]
+	public void JumboDonutInUseInAnOlderSaveIsEatenAndThePetGrows()
+	{
+		string dir = Game.NewSaveDir();
+		System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "PlayerPrefs.txt"), "i\tVer\t2\ni\tItem24\t17\n");
+		using var g = new Game(dir);
+		g.Run(ToRoom);
+		Assert.NotNull(Find(g, "oyatsu_08_jumbo_donut(Clone)"));
+		g.Run("frames 900");
+		Assert.Null(Find(g, "oyatsu_08_jumbo_donut(Clone)"));
+		Assert.Equal(4, (int)g.SaveData().GetHuniScale());
 	}
 }

@@ -88,10 +88,8 @@ public class mainGame_director : DirectorBase {
 		Quaternion rotate = new Quaternion(0, 0, 0,0 );
 		if (type == ItemDef.EToyPosType.CENTER) {
 			float spacing = 20.0f;
-			// This is the full span between the first and last center toy, stepped per index. With
-			// three toys, 40 apart, the indexes land at -20, 20 and 60.
 			float half_width = (float) (centerToyCount - 1) * spacing ;
-			pos.Set (centerToyIndex * half_width - half_width * 0.5f, 0.0f, 0.0f);
+			pos.Set (centerToyIndex * spacing - half_width * 0.5f, 0.0f, 0.0f);
 			centerToyIndex ++;
 		} else {
 			float radius = 0.0f;
@@ -287,6 +285,8 @@ public class mainGame_director : DirectorBase {
 				case ItemDef.EId.TOY_SPOON			: CreateToy( id, 6,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
 				case ItemDef.EId.TOY_ICE_GLASS		: CreateToy( id, 7,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
 				case ItemDef.EId.TOY_GOLF			: CreateToy( id, 8,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_F		: CreateToy( id, 9,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_G		: CreateToy( id, 10, ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
 				}
 			}
 
