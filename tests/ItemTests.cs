@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Xunit;
 
 // Issue 9: the shop, the item window, rooms, toys and snacks (ItemDef and its callers).
@@ -141,7 +142,7 @@ public class ItemTests
 	public void JumboDonutInUseInAnOlderSaveIsEatenAndThePetGrows()
 	{
 		string dir = Game.NewSaveDir();
-		System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "PlayerPrefs.txt"), "i\tVer\t2\ni\tItem24\t17\n");
+		File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), "i\tVer\t2\ni\tItem24\t17\n");
 		using var g = new Game(dir);
 		g.Run(ToRoom);
 		Assert.NotNull(Find(g, "oyatsu_08_jumbo_donut(Clone)"));

@@ -196,9 +196,16 @@ public static class ItemDef
 		{ NO_MSG_SHOP,							NO_MSG_SHOP,							NO_MSG_DESC },									// RND
 	};
 
-	private static bool isItem(EId id)
+	/// <summary>
+	/// Column of the item's row in s_m_aMsg; none for a value that is no item.
+	/// </summary>
+	private static int getMsg(EId id, int column, int none)
 	{
-		return 0 <= (int)id && (int)id < (int)EId.MAX;
+		if (0 <= (int)id && (int)id < (int)EId.MAX)
+		{
+			return s_m_aMsg[(int)id, column];
+		}
+		return none;
 	}
 
 	/// <summary>
@@ -302,11 +309,7 @@ public static class ItemDef
 	/// </summary>
 	public static int getItemNameMsgID(EId id)
 	{
-		if (!isItem(id))
-		{
-			return NO_MSG_SHOP;
-		}
-		return s_m_aMsg[(int)id, 0];
+		return getMsg(id, 0, NO_MSG_SHOP);
 	}
 
 	/// <summary>
@@ -314,11 +317,7 @@ public static class ItemDef
 	/// </summary>
 	public static int getItemPriceMsgID(EId id)
 	{
-		if (!isItem(id))
-		{
-			return NO_MSG_SHOP;
-		}
-		return s_m_aMsg[(int)id, 1];
+		return getMsg(id, 1, NO_MSG_SHOP);
 	}
 
 	/// <summary>
@@ -326,10 +325,6 @@ public static class ItemDef
 	/// </summary>
 	public static int getItemDescriptionMsgID(EId id)
 	{
-		if (!isItem(id))
-		{
-			return NO_MSG_DESC;
-		}
-		return s_m_aMsg[(int)id, 2];
+		return getMsg(id, 2, NO_MSG_DESC);
 	}
 }

@@ -38,7 +38,7 @@ namespace Host
 				break;
 			default:
 				// Room scenes, named by ItemDef.getSceneName; the whack-a-mole room has its own director.
-				if (name == ItemDef.getSceneName(ItemDef.ERoomId.ROOM_WHACK_A_MOLE) as string)
+				if (name == ItemDef.getSceneName(ItemDef.ERoomId.ROOM_WHACK_A_MOLE))
 					MoguraRoom();
 				else
 					Room();
