@@ -147,6 +147,7 @@ public class FriendTests
 		{
 			game.Run(ToFriends + "\n" + OpenInvite + "\n" + Enter(Code("Pip")) + "\n" + Invite + "\n" + Row(0, 336) + "\nframes 20");
 			Assert.Contains("\"Say goodbye to Pip?\"", game.Screen());
+			Assert.Equal(1, Count(game.Screen(), "Pip"));   // the pressed row, drawn in front
 			game.Run("tap 320 236\nframes 30");
 			Assert.Equal(1, Count(game.Screen(), "Pip"));
 			game.Run(Row(0, 336) + "\nframes 20\ntap 160 236\nframes 30");
@@ -157,6 +158,17 @@ public class FriendTests
 			again.Run(ToFriends);
 			Assert.Equal(0, Count(again.Screen(), "Pip"));
 		}
+	}
+
+	[Fact]
+	public void FriendWindowSceneListsTheFriends()
+	{
+		using var game = new Game();
+		game.Run(ToFriends + "\n" + OpenInvite + "\n" + Enter(Code("Pip")) + "\n" + Invite + "\n" + Back);
+		game.Type("SystemManager").GetMethod("ChangeScene", new[] { typeof(string) }).Invoke(null, new object[] { "friendWindow" });
+		Assert.Contains("[scene] friendWindow", game.Run("frames 90"));
+		Assert.Equal(1, Count(game.Screen(), "Pip"));
+		Assert.Contains("[scene] setting", game.Run(Back));
 	}
 
 	[Fact]

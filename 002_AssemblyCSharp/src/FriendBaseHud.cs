@@ -141,10 +141,8 @@ public abstract class FriendBaseHud
 	{
 		GameObject FriendListTextParamObj = GameObject.Find ("FriendListTextParam");
 		FriendListTextParam Param = FriendListTextParamObj.GetComponent<FriendListTextParam> ();
-		if(getModeID() == FriendListHud.EMode.FRIEND)
-		{	// 対象のHud座標
-			m_baseHud.SetTextParam (Param,friendMessage.ELabels.DESC_FRIEND);
-		}
+		// 対象のHud座標
+		m_baseHud.SetTextParam (Param,friendMessage.ELabels.DESC_FRIEND);
 		m_baseHud.Init ();
 		foreach (FriendListHud view in m_FriendTabAry) {
 			view.SetTextParam (Param);

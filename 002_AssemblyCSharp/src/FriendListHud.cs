@@ -659,15 +659,10 @@ public class FriendListHud : HudBase
 		// フレンド情報の割り当て
 		m_FriendAry = new Friend[m_frienNum];
 
-		// Rows are created only in FRIEND mode. In other modes the array holds nulls, and load and
-		// init would fail on them.
 		for( int ii=0; ii < m_FriendAry.Length; ++ii )
 		{
 			// フレンドリスト
-			if( m_mode == EMode.FRIEND )
-			{
-				m_FriendAry[ii] = new Friend( ListFriendData[ii] );
-			}
+			m_FriendAry[ii] = new Friend( ListFriendData[ii] );
 		}
 	}	
 	
@@ -1098,7 +1093,7 @@ public class FriendListHud : HudBase
 				// もし選択されていない友達であったなら
 				if( !data.bSelect )
 				{
-					friend.NoSelect();
+					friend.UpdateFriendDraw();
 				}	
 			}
 		}
@@ -1348,7 +1343,7 @@ public class FriendListHud : HudBase
 		m_vSavePos = m_FriendAry[ listNo ].GetPos();
 		m_vSaveOffset = m_FriendAry[ listNo ].GetOffsetPos();
 
-		m_FriendAry[ listNo ].EnableDrawFront( false );
+		m_FriendAry[ listNo ].EnableDrawFront( true );
 	}
 
 	// Listの押下オブジェクトの位置を退避
@@ -1361,7 +1356,7 @@ public class FriendListHud : HudBase
 		m_vSavePos = m_FriendAry[ listNo ].GetPos();
 		m_vSaveOffset = m_FriendAry[ listNo ].GetOffsetPos();
 
-		m_FriendAry[ listNo ].EnableDrawFront( false );
+		m_FriendAry[ listNo ].EnableDrawFront( true );
 	}
 
 	// Listの押下オブジェクトを元に戻す

@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class FriendWindowDirectore : DirectorBase
 {
-	private ItemWindowHud	m_hud;
+	private FriendWindowHud	m_hud;
 
 	//**********************************************
 	//毎回作るのがイヤだから１回で作れるように
 	//**********************************************
 	protected override void awake() {
-		m_hud = new ItemWindowHud();
+		m_hud = new FriendWindowHud();
 		SystemManager.GetAd().AdSetPos( AdManager.EPosType.LANDSCAPE_BOTTOM_CEN );
 	}
 
@@ -84,12 +84,12 @@ public class FriendWindowDirectore : DirectorBase
 	protected override bool pushAndroidBackButton() {
 
 		//サブウインドウOPEN状態なら排出状態を解除する
-		ItemShopBaseHud.EStep nowStep = m_hud.GetNowStep();
+		FriendBaseHud.EStep nowStep = m_hud.GetNowStep();
 		// A back press with a subwindow open only returns to the main step. Otherwise it leaves
 		// for the settings scene.
-		if( nowStep == ItemShopBaseHud.EStep.SUBWINDOW ){
+		if( nowStep == FriendBaseHud.EStep.INVITE_WINDOW || nowStep == FriendBaseHud.EStep.REMOVE_WINDOW ){
 			//排出状態解除
-			m_hud.RequestChagePhase( ItemShopBaseHud.EStep.MAIN );
+			m_hud.RequestChagePhase( FriendBaseHud.EStep.MAIN );
 		}
 		//通常状態なら設定にもどる
 		else{

@@ -33,7 +33,7 @@ namespace Host
 				Add<FriendDirectore>("FriendDirectore");
 				break;
 			case "friendWindow":
-				Add<ItemListTextParam>("ItemListTextParam");
+				Add<FriendListTextParam>("FriendListTextParam");
 				Add<FriendWindowDirectore>("FriendWindowDirectore");
 				break;
 			default:
