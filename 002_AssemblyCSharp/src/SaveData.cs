@@ -194,9 +194,7 @@ public class SaveData
 			m_i_aryPurcahse[i]	= (ushort)PlayerPrefs.GetInt( m_kPurchase + i , 0 );
 		}
 
-		// The array is sized from the stored FriendMax. Save and AddFriend loop up to
-		// m_iFriendMax, so if SetFriendMax raises the count after this point, those loops index
-		// past the end of the array until the next Load.
+		// The array is sized from the stored FriendMax; SetFriendMax resizes it with the count.
 		m_s_aryFriendCode		=  new string[m_iFriendMax];
 
 		for( int i = 0; i < m_iFriendMax; i++ )
@@ -205,7 +203,7 @@ public class SaveData
 		}
 
 		// The display slots are sized from the stored DispFriendMax, and -1 marks an empty slot.
-		// SetDispFriendMax does not resize the array.
+		// SetDispFriendMax resizes the array with the count.
 		m_i_aryDispFriend		=  new short[m_iDispFriendMax];
 
 		for( int i = 0; i < m_iDispFriendMax; i++ )
@@ -1167,6 +1165,11 @@ public class SaveData
 	//----------------------------------------------------
 	public void SetDispFriendMax(int val)
 	{
+		Array.Resize( ref m_i_aryDispFriend, val );
+		for( int i = m_iDispFriendMax; i < val; i++ )
+		{
+			m_i_aryDispFriend[i] = -1;
+		}
 		m_iDispFriendMax = val;
 	}
 
@@ -1187,6 +1190,11 @@ public class SaveData
 	//----------------------------------------------------
 	public void SetFriendMax(int val)
 	{
+		Array.Resize( ref m_s_aryFriendCode, val );
+		for( int i = m_iFriendMax; i < val; i++ )
+		{
+			m_s_aryFriendCode[i] = string.Empty;
+		}
 		m_iFriendMax = val;
 	}
 
