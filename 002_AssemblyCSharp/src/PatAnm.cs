@@ -291,6 +291,7 @@ public class PatAnm : DrawObj
 		{
 				m_iAnimNo	 = m_PatData.frame[m_iFrame].usNextAnim;
 				m_iFrame	 = m_PatData.anim[m_iAnimNo].usFrameNo;
+				return;
 		}
 		//今のフレーム番号を保存
 		int				preFrame;
@@ -489,9 +490,17 @@ public class PatAnm : DrawObj
 				{
 						 m_DrawObj.SetFlipU( i , true );
 				}
+				else
+				{
+						 m_DrawObj.SetFlipU( i , false );
+				}
 				if( ( nowSpriteState.ucFlip & ( byte )EPatSpriteFlipFlag.V ) != 0 )
 				{
 						m_DrawObj.SetFlipV( i , true );
+				}
+				else
+				{
+						m_DrawObj.SetFlipV( i , false );
 				}
 				
 				//サイズの設定
@@ -543,7 +552,7 @@ public class PatAnm : DrawObj
 		
 		// A large delta can cross several frames in a single update; the loop keeps going until
 		// the time becomes positive or the animation stops.
-		while( m_fTime <= 0 )
+		while( m_fTime <= 0 && m_bStop == false )
 		{
 			setNextFrame();
 			//リピート　ならば　ループが入っていることを確認。　かつ。　ウェイトが１の開始フレームを判定。　
@@ -556,8 +565,8 @@ public class PatAnm : DrawObj
 			
 			m_fWait	 = getFrameWait( m_PatData.frame[m_iFrame] );
 			m_fTime	+= m_fWait;
-			// Clamps the time so a zero wait cannot leave it negative forever; it then exits only
-			// when the time becomes positive.
+			// Clamps the time so a zero wait cannot leave it negative forever; it then exits when
+			// the time becomes positive or the animation has stopped on its last frame.
 			if( m_fTime < 0 )
 				m_fTime = 0;
 		}

@@ -6,6 +6,7 @@ public class PatAnmGroup : DrawObj
 	public			PatAnmGroup()
 	{
 		m_iGroupNo				 = -1;
+		m_PatAnm				 = new PatAnm[0];
 	}
 	
 	
@@ -117,11 +118,11 @@ public class PatAnmGroup : DrawObj
 		
 		int				iNum	 = 0;				//グループ内で使用している	オブジェクト数の総数を保存する
 		
-		// groupList is indexed from 0 rather than from an offset for this group, so every group
-		// reads the first usNumList entries.
+		// This group's entries in groupList start at its usListNo.
+		int				iList	 = m_PatData.group[m_iGroupNo].usListNo;
 		for( int i = 0 ; i < m_PatData.group[m_iGroupNo].usNumList ; i++ )
 		{
-			iNum	+= m_PatData.groupList[i].usNumObj;
+			iNum	+= m_PatData.groupList[iList+i].usNumObj;
 		}
 		
 		
@@ -134,12 +135,12 @@ public class PatAnmGroup : DrawObj
 		for( int i = 0 ; i < m_PatData.group[m_iGroupNo].usNumList ; i++ )
 		{
 			//グループに登録されたオブジェクトの数
-			for( int j = 0 ; j < ( int )m_PatData.groupList[i].usNumObj ; j++ )
+			for( int j = 0 ; j < ( int )m_PatData.groupList[iList+i].usNumObj ; j++ )
 			{
 				m_PatAnm[iCnt]				 = new PatAnm();
 				m_PatAnm[iCnt].SetData(	 m_PatData 
 										,m_PatData.groupObj[
-																( m_PatData.groupList[i].usObjNo + j	)
+																( m_PatData.groupList[iList+i].usObjNo + j	)
 															].usAnimNo
 									);
 				iCnt++;
