@@ -319,8 +319,8 @@ public abstract class HudBase
 		}
 		public virtual	bool IsAnimationEnd()
 		{
-			// This returns true while the animation is running, the same as IsAnimation.
-			return	IsAnimation() ? true : false;
+			// This returns true once the animation has stopped, the opposite of IsAnimation.
+			return	IsAnimation() ? false : true;
 		}
 		public virtual void SetAnimationNo(int iNo)
 		{}
@@ -1156,8 +1156,8 @@ public abstract class HudBase
 			}
 
 			// Recycling stops once the top index reaches m_iNumList - m_iNumDrawItem, the last
-			// entry that still fills every drawn row.
-			if (bTopMove == true && (m_iNumList - m_iNumDrawItem) != m_iTopNo)
+			// entry that still fills every drawn row; a list with fewer entries never recycles.
+			if (bTopMove == true && (m_iNumList - m_iNumDrawItem) > m_iTopNo)
 			{
 				Item warkItem = m_ItemTop;
 				m_ItemTop	= m_ItemTop.m_Next;
@@ -1215,8 +1215,7 @@ public abstract class HudBase
 					vWarkPos.y	= m_vBasePos.y;
 				}
 			}
-			else
-			if ((m_iNumList - m_iNumDrawItem) == m_iTopNo)
+			if ((m_iNumList - m_iNumDrawItem) <= m_iTopNo)
 			{
 				if (vWarkPos.x < m_vBasePos.x)
 				{
@@ -1319,10 +1318,20 @@ public abstract class HudBase
 			}
 
 			m_iNumList	= iItemListNum;
-			// Changing the entry count returns the list to the top and refills every row on the
-			// next Update.
+			// Changing the entry count returns the list to the top, with the first item at the
+			// base position and every row back on its own slot's entry and ID, and refills every
+			// row on the next Update.
 			m_iTopNo	= 0;
 			m_bInit		= false;
+			for (int ii = 0; ii < m_ItemList.Count; ++ii)
+			{
+				m_ItemList[ii].m_Obj.SetID(s_m_uiDisplayListFlag | ((uint)ii << 8) | (uint)ii);
+			}
+			if (0 < m_ItemList.Count)
+			{
+				m_ItemTop	= m_ItemList[0];
+				m_ItemTop.m_Obj.SetPosition(m_vBasePos);
+			}
 		}
 	};
 
