@@ -109,16 +109,16 @@ public class DrawTexture : DrawObj
 			//左右反転
 			if (m_bFlipU)
 			{
-				// Flipping overwrites the clipped UV from calcDrawRect with the full m_UV range,
-				// so the UV clipping is dropped when flipping is on.
-				uv.x = m_UV.x + m_UV.width;
-				uv.width = -m_UV.width;
+				// Flipping mirrors the clipped UV from calcDrawRect inside the m_UV range, so the
+				// part cut off one side of the rect is cut off the other side of the texture.
+				uv.x = m_UV.x + m_UV.x + m_UV.width - uv.x;
+				uv.width = -uv.width;
 			}
 			//上下反転
 			if (m_bFlipV)
 			{
-				uv.y = m_UV.y + m_UV.height;
-				uv.height = -m_UV.height;
+				uv.y = m_UV.y + m_UV.y + m_UV.height - uv.y;
+				uv.height = -uv.height;
 			}
 
 			// The screen-rate matrix is applied after the object's own matrix, so m_Rect and

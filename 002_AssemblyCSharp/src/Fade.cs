@@ -113,8 +113,9 @@ public class Fade : DrawObj
 		
 		m_Color = color;
 		
-		// The tint is stored in the texture and is also applied through GUI.color when drawing.
-		m_Texture.SetPixel( 0, 0, m_Color );
+		// The texture keeps only the colour's alpha; the tint is applied through GUI.color when
+		// drawing.
+		m_Texture.SetPixel( 0, 0, new Color( 1f, 1f, 1f, m_Color.a ) );
 		m_Texture.Apply();
 
 		// A zero or negative time starts the screen fully covered at once.
