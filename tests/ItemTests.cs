@@ -43,6 +43,9 @@ public class ItemTests
 		// the green block (150) is dearer than the 120 points: greyed, a tap opens nothing
 		g.Run("tap 200 257\nframes 30");
 		Assert.DoesNotContain("\"Buy\"", g.Screen());
+		// back during the Buy press closes the pop-up without buying; its button works again
+		g.Run("tap 200 125\nframes 30\ntap 240 244\nframes 1\ntap 36 24\nframes 30");
+		Assert.Equal(120, (int)g.SaveData().GetScore());
 		// the red block (100) is bought: price paid, sold out, saved as bought
 		g.Run("tap 200 125\nframes 30");
 		Assert.Contains("\"Buy\"", g.Screen());

@@ -183,13 +183,14 @@ public class CommonSubWindow : HudBase
         }
         break;
 
-      // Entering the main phase clears the sold-out state and the push flags and restores the
-      // buy/use label.
+      // Entering the main phase clears the sold-out state, the push flags and a press cut short by
+      // closing the pop-up, and restores the buy/use label.
       case EPhase.MAIN_IN:
         m_phase = EPhase.MAIN;
         m_bPushBuy = false;
         m_bPushUse = false;
         m_bSoldOut = false;
+        m_bBtnAnim = false;
 
         initButtonMsgID();
         break;

@@ -349,11 +349,12 @@ public abstract class ItemShopBaseHud
 				//ユーザーに保存してもらうため、はにに名前シールのダイヤログ表示する
 				m_keepHuniName = m_Keyboard.text;
 				
-				// The first frame shows the confirmation dialog; a later done frame while a dialog
-				// is still showing saves without waiting for the answer.
+				// The first frame shows the confirmation dialog and ends the name entry, so the
+				// done flag still set on later frames does not save before the answer.
 				if( m_DialogPhase == EDialogPhase.NONE )
 				{
 					m_Keyboard.active = false;//キーボード呼び出し者が閉じる。
+					keyboardHide();
 
 					string someone = SystemManager.GetSystemMessageNo( 9 );//ハニー
 					m_Dialog.Show( someone, m_keepHuniName );
