@@ -13,6 +13,9 @@ public class CommonHudTests
 		string room = game.Screen();
 		Assert.Contains("\"num_3\" at 234,8", room);
 		Assert.Contains("\"num_5\" at 286,8", room);
+		TitleSettingsTests.Do(game.SaveData(), "SetScore", 304);   // one point less rolls down too
+		game.Run("frames 90");
+		Assert.Contains("\"num_4\" at 286,8", game.Screen());
 		TitleSettingsTests.Do(game.SaveData(), "SetScore", 9999);
 		game.Run("frames 90");
 		Assert.Contains("\"num_9\" at 208,8", game.Screen());

@@ -376,13 +376,11 @@ public class Score : HudBase
         int	addScore = score - m_score;
         if (addScore < 0)
         {
-            // A drop below zero is clamped to exactly reaching zero; this path returns before the
-            // step and the m_bEffNumber flag are set, so no roll starts from it.
+            // A drop below zero is clamped to exactly reaching zero, and rolls there like any drop.
             int minusScore = m_score + addScore;
             if(minusScore < 0)
             {
-                m_plusScore = -m_score;
-                return true;
+                addScore = -m_score;
             }
         }
 
@@ -392,9 +390,9 @@ public class Score : HudBase
         // The roll is meant to last 50 frames at 60 fps, scaled to the target rate; at 30 fps that
         // is 25 frames.
         float fCountTime = 50.0f / (60 / (float)Application.targetFrameRate);
-        // Step per frame in fixed point (times 2^4 = 16), rounded up: adding 100 over 50 frames
-        // gives 32, i.e. 2 points per frame.
-        m_drawPlusScore = (int)Mathf.CeilToInt((float)m_plusScore / fCountTime * (float)Math.Pow(2.0f, 4.0f));
+        // Step per frame in fixed point (times 2^4 = 16), rounded away from zero: adding 100 over
+        // 50 frames gives 32, i.e. 2 points per frame, and a drop of 1 still steps by -1.
+        m_drawPlusScore = (int)Mathf.CeilToInt(Math.Abs((float)m_plusScore) / fCountTime * (float)Math.Pow(2.0f, 4.0f)) * Math.Sign(m_plusScore);
 
         m_bEffNumber = true;
 
