@@ -184,4 +184,30 @@ public class WhackAMoleTests
 		Assert.True(friend.HuniColorBaseRGB.g < 0.1f);
 		Assert.Equal(1f, (float)filler.HuniColorBaseRGB.g);
 	}
+
+	[Fact]
+	public void AFriendShownOnlyInTheSecondSlotLeavesNoSlotEmptyAndNoPetUnheld()
+	{
+		string dir = Game.NewSaveDir();
+		using (var first = new Game(dir))
+		{
+			Prepare(first, 0, true);
+			first.Call("Common.GlobalWork", "SetUserFriendCodeData");
+			string code = (string)first.Call("Common.GlobalWork", "GetUserFriendCode");
+			first.SaveData().SetFriendCode(0, code);
+			first.SaveData().SetFriendCode(1, code);
+			// both shown, then the first hidden: its display slot is empty, the second holds friend 1
+			first.SaveData().DisplayFriend(0);
+			first.SaveData().DisplayFriend(1);
+			first.SaveData().NotDisplayFriend(0);
+		}
+		using var game = new Game(dir);
+		game.Run("frames 150");
+		Enter(game);
+		object director = ((Array)game.Type("UnityEngine.Object").GetMethod("FindObjectsOfType", new[] { typeof(Type) })
+			.Invoke(null, new object[] { game.Type("moguraGame_director") })).GetValue(0);
+		object[] slots = ((Array)Game.Field(director, "huni_friend_")).Cast<object>().ToArray();
+		Assert.All(slots, Assert.NotNull);
+		Assert.All(Pets(game).Where(p => !(bool)Game.Field(p, "origin_")), p => Assert.Contains(p, slots));
+	}
 }

@@ -98,8 +98,8 @@ public class moguraGame_director : DirectorBase {
 			huni_.Origin = true;
 		}
 
-		// friendNum counts the friends placed, but they fill slots by index, so the fill-up loop
-		// below goes by that count.
+		// friendNum counts the friends placed; they fill slots by index, so the fill-up loop below
+		// fills every slot still empty.
 		int friendNum = 0;
 		// フレンンズ配置
 		short[] friend_dispFriend = SystemManager.GetSaveData().GetDisplayFriendAll();
@@ -125,7 +125,8 @@ public class moguraGame_director : DirectorBase {
 			}
 		}
 
-		for (int i = friendNum; i < disp_friend_max; i++) {
+		for (int i = 0; i < disp_friend_max; i++) {
+			if (huni_friend_ [i] != null) continue;
 			// ハニー(マジメ)配置 + 初期化
 			Object obj = null;
 			obj = SystemManager.GetIO().GetObj(EResource.MODEL, 0);

@@ -85,6 +85,7 @@ public class mogura_huni_script : huni_script_base
     };
 
     FaceType current_face_no_ = FaceType.Normal;
+    Material face_material_;
     bool is_tap_succeed_ = false;
     int tap_count_ = 0;
 
@@ -677,6 +678,13 @@ public class mogura_huni_script : huni_script_base
             // with the new face.
             SetColorCMY(rend.material, false);
         }
+
+        // The copy made for the previous face is on no renderer any more.
+        if (face_material_ != null)
+        {
+            Destroy(face_material_);
+        }
+        face_material_ = material;
     }
 
     void ChangeFace(FaceType no)
@@ -1145,6 +1153,7 @@ public class mogura_huni_script : huni_script_base
         // 15 in 100 appearances are feints that drop straight back without becoming tappable.
         if (rd < FEINT_RATE)
         {
+            is_tap_succeed_ = false;
             ChangeState(State.Back);
         }
         else
