@@ -57,7 +57,9 @@ public class DebugTests
 			string text = File.ReadAllText(Path.Combine(dir, "Assets", "Src", "Hud", "CommonHudParameter.cs"), Encoding.GetEncoding("Shift_JIS"));
 			Assert.StartsWith("using UnityEngine;\n\npublic static class CommonHudParameter {\n\tpublic static TextParameter[]\tm_Common = new TextParameter[ 1 ] {\n", text);
 			Assert.Contains("TextAnchor.LowerLeft, 1, 2, ", text);
-			Assert.EndsWith("true ),\n\t};\n}", text);
+			Assert.Contains("true ),\n\t};\n\tpublic static TextParameter[]\tm_GameInfo = new TextParameter[ 2 ] {\n", text);
+			Assert.Contains("\tpublic static TextParameter[]\tm_HuniName = new TextParameter[ 2 ] {\n", text);
+			Assert.EndsWith("\t};\n}", text);
 		} finally {
 			Directory.SetCurrentDirectory(cwd);
 			Directory.Delete(dir, true);

@@ -212,4 +212,16 @@ public class TitleSettingsTests
 			Assert.Contains(ver < 3 ? "i\tItem7\t5\n" : "i\tItem7\t21\n", File.ReadAllText(Path.Combine(dir, "PlayerPrefs.txt")));
 		}
 	}
+
+	[Fact]
+	public void ASecondAdManagerOnASceneObjectGoesAndTheBannerStays()
+	{
+		using var game = new Game();
+		game.Run("frames 150");
+		dynamic go = Activator.CreateInstance(game.Type("UnityEngine.GameObject"), "AdManager");
+		go.AddComponent(game.Type("AdManager"));
+		game.Run("frames 2");
+		Assert.Null(game.Call("UnityEngine.GameObject", "Find", "AdManager"));
+		Assert.Contains("ad banner: shown, bottom-centre", game.Screen());
+	}
 }

@@ -71,7 +71,10 @@ public partial class AdManager : MonoBehaviour, IAdManager
 			Debug.Log("AdManager Start");
 		}
         //初回時に広告を表示しない
-        nendAd.Hide();
+        if (s_m_instance == this)
+        {
+            nendAd.Hide();
+        }
 	}
 /// <summary>
 /// テスト表示用
@@ -81,10 +84,15 @@ public partial class AdManager : MonoBehaviour, IAdManager
 	}
 	/// <summary>
 	/// インスタンスが破棄される際に呼ばれる
+	/// Only the kept instance touches the shared banner here and in Start; a copy destroyed in
+	/// Awake leaves it alone.
 	/// </summary>
 	public void OnDestroy()
 	{
-        nendAd.Destroy();
+        if (s_m_instance == this)
+        {
+            nendAd.Destroy();
+        }
 	}
     /// <summary>
     /// 広告表示

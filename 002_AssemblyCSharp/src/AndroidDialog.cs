@@ -83,12 +83,13 @@ public partial class AndroidDialog : MonoBehaviour {
 
         string str1 = string.Copy(title);
         string str2 = string.Copy(message);
-        AndroidJavaClass player = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject activity = player.GetStatic<AndroidJavaObject>("currentActivity");
-
-        // The activity is fetched fresh on each call; the answer comes back later through
-        // callBack.
-        activity.Call("ShowDialog", str1, str2);
+        using (AndroidJavaClass player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject activity = player.GetStatic<AndroidJavaObject>("currentActivity"))
+        {
+            // The activity is fetched fresh on each call; the answer comes back later through
+            // callBack.
+            activity.Call("ShowDialog", str1, str2);
+        }
 	}
 	//コールバック用関数をセットする
 	public void SetCallBack( CallBackAndroidDialog cb )

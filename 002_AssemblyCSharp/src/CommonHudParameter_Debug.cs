@@ -54,7 +54,7 @@ public class CommonHudParameterDebug : HudParameter
 	public new void OnDestroy()
 	{
 		// Writes only in the editor and only when m_bSave was set at runtime; the generated file
-		// holds only m_Common, so m_GameInfo and m_HuniName do not appear in it.
+		// holds m_Common as edited here, and m_GameInfo and m_HuniName as they are.
 		if ( Application.isEditor && m_bSave)
 		{
 
@@ -66,6 +66,8 @@ public class CommonHudParameterDebug : HudParameter
 
 			Writer.Write( "public static class CommonHudParameter {\n" );
 			outputParameter( ref Writer , m_Common		, "m_Common" );
+			outputParameter( ref Writer , CommonHudParameter.m_GameInfo	, "m_GameInfo" );
+			outputParameter( ref Writer , CommonHudParameter.m_HuniName	, "m_HuniName" );
 
 
 			Writer.Write( "}" );

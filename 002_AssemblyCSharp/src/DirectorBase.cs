@@ -122,8 +122,9 @@ public class DirectorBase : MonoBehaviour
 	//--------------------------------------------------------------------------
 	public void Start()
 	{
-		// Disables this component after the first frame, so the Update, LateUpdate and FixedUpdate
-		// messages stop unless something re-enables it.
+		StartCoroutine( coroutine() );
+		// SystemTask calls Update, LateUpdate and FixedUpdate itself, so the engine's own messages
+		// are turned off; the coroutine keeps running while the component is disabled.
 		enabled	= false;
 	}
 
@@ -185,8 +186,8 @@ public class DirectorBase : MonoBehaviour
 			break;
 
 		case EMode.CREATE_OBJ_WAIT:
-			// Waits until the queued delegates have run. Nothing shown starts coroutine(), which
-			// is what clears this list.
+			// Waits until coroutine(), started in Start, has run the queued delegates and cleared
+			// this list.
 			if( 0 < m_delegateList.Count )
 			{
 				break;

@@ -10,6 +10,7 @@ public class SoundBgm : MonoBehaviour
 	private float		m_fTime ;
 	private float		m_fTotalTime;
 	private int			m_iFade	;
+	private float		m_fVolume;
 
 	//--------------------------------------------------------------------------
 	public	void	Awake()
@@ -34,14 +35,14 @@ public class SoundBgm : MonoBehaviour
 			float	fVol	= m_Audio.volume;
 			if( m_iFade == 1 ){
 				//  fade in
-				fVol	*= ( 1.0f - fPer );
+				fVol	= m_fVolume * ( 1.0f - fPer );
 			}
 			else{
 				//  fade out
 				fVol	*= fPer;
 			}
-			// This scales the current volume every frame rather than interpolating from a fixed
-			// start, so the curve compounds over the fade.
+			// The fade in rises from zero to the volume last set; the fade out scales the
+			// current volume every frame, so its curve compounds over the fade.
 			m_Audio.volume	= fVol;
 
 			// Time.deltaTimeを減算したら負の値になる可能性があるので、ガードを挟む。
@@ -116,6 +117,7 @@ public class SoundBgm : MonoBehaviour
 	public	void	SetVolume( float vol )
 	{
 		m_Audio.volume	= vol;
+		m_fVolume		= vol;
 	}
 
 	//--------------------------------------------------------------------------

@@ -179,6 +179,7 @@ public class SoundManager
 		loopSe.audio			= obj.gameObject.AddComponent< AudioSource >();
 		loopSe.audio.clip		= getSEResource(seId);
 		loopSe.audio.loop		= true;
+		loopSe.audio.volume		= m_SEVolume;
 		loopSe.audio.Play();
 		// ここは IDをシングルトン化したいのでstaticメンバーに置いています。
 		loopSe.uiId				= ++s_m_uiId;
@@ -217,11 +218,12 @@ public class SoundManager
 	//! 後更新（ステップ中に作られたSEを消すのでライフサイクルで遅い更新に）
 	public	void	LateUpdate()
 	{
-		// Stops entries that got no request this frame, then drops them from the list. Their
-		// GameObjects are not destroyed here.
+		// Stops entries that got no request this frame, destroys their GameObjects, then drops
+		// them from the list.
 		foreach( var loopSE in m_LoopSeList ){
 			if( loopSE.refcnt == 0 && loopSE.audio != null ){
 				loopSE.audio.Stop();
+				Object.Destroy( loopSE.audio.gameObject );
 			}
 		}
 

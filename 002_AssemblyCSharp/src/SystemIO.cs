@@ -314,9 +314,9 @@ private struct SDownLoadObj
 		return null;
 	}
 
-	public String GetBinary(EResource categoryId,uint uiObjId)
+	public byte[] GetBinary(EResource categoryId,uint uiObjId)
 	{
-		return GetText((uint)categoryId | uiObjId);
+		return GetBinary((uint)categoryId | uiObjId);
 	}
 	
 	public byte[] GetBinary(uint uiId)
@@ -369,12 +369,15 @@ private struct SDownLoadObj
 	
 	public void Release(uint uiId)
 	{
+		bool bReleased = false;
+
 		for(int lp=0;lp<m_Resource.Count;lp++)
 		{
 			if(m_Resource[lp].uiId == uiId)
 			{
 				releaseData(m_Resource[lp]);
 				m_Resource.Remove(m_Resource[lp]);
+				bReleased = true;
 				break;
 			}
 		}
@@ -383,7 +386,10 @@ private struct SDownLoadObj
 		{
 			if(m_ResidentResource[lp].uiId == uiId)
 			{
-				releaseData(m_ResidentResource[lp]);
+				if(!bReleased)
+				{
+					releaseData(m_ResidentResource[lp]);
+				}
 				m_ResidentResource.Remove(m_ResidentResource[lp]);
 				break;
 			}
@@ -512,6 +518,8 @@ private struct SDownLoadObj
 							break;
 						}
 					}
+
+					www.Dispose();
 				break;
 			}
 
@@ -557,8 +565,10 @@ private struct SDownLoadObj
 	{
 		while(true)
 		{
-			foreach(SDownLoadObj obj in m_DownLoadList)
+			for(int lp=0;lp<m_DownLoadList.Count;lp++)
 			{
+				SDownLoadObj obj = m_DownLoadList[lp];
+
 				if(File.Exists(obj.savePath))
 				{
 					if(Debug.isDebugBuild)
@@ -602,6 +612,8 @@ private struct SDownLoadObj
 					{
 						Directory.CreateDirectory(saveDir);
 					}
+
+					File.WriteAllBytes(obj.savePath, www.bytes);
 
 					www.assetBundle.Unload(true);
 

@@ -33,7 +33,7 @@ public class SystemTask : MonoBehaviour
 		
 		m_ActiveDirector = null;
 		m_bChangeScene = false;
-		m_iInitLoadStep = 1;
+		m_iInitLoadStep = 0;
 		
 		SystemManager.SetSystemMessage(SystemManager.GetMessageManager().GetSystemData());
 		SystemManager.GetHudManager().LoadImmediate(EResourceHud.LOADING);

@@ -204,11 +204,15 @@ public partial class Twitter : MonoBehaviour, ITwitter
 	{
 		yield return new WaitForSeconds( waitSecond );
     
-		// The dialog opens only if RequestShowDialog was called during the wait; otherwise the
-		// queued screenshot stays until the next showTweetDialog.
+		// The dialog opens here if RequestShowDialog was called during the wait; otherwise the
+		// wait ends and the queued screenshot stays until the next RequestShowDialog opens it.
 		if( m_State == EState.REQUEST_SHOW_DIALOG )
 		{
 			showTweetDialog();			
+		}
+		else if( m_State == EState.REQUEST_SCREENSHOT_ADD )
+		{
+			m_State = EState.NORMAL;
 		}
 	}
 
