@@ -4,7 +4,7 @@ using System.Reflection;
 using Xunit;
 
 // The room (mainGame): touching the pet, points, walking, info panel, sleep, name label, camera,
-// tweet, settings and back.
+// tweet, settings and back; the pet's camera search and snacks, slow frames among them.
 public class RoomTests
 {
 	// From the title into the room, the HUD ready and the sleeping pet landed.
@@ -23,6 +23,7 @@ public class RoomTests
 
 	static dynamic Pet(Game game) => Find(game, "huni_script");
 	static string Mood(Game game) => Game.Field(Pet(game), "emotion_").ToString();
+	static string State(Game game) => Game.Field(Pet(game), "state_").ToString();
 	static float Timer(Game game, string name) => Convert.ToSingle(Game.Field(Game.Field(Pet(game), name), "val_"));
 	static dynamic Camera(Game game) => game.Type("UnityEngine.Camera").GetProperty("main").GetValue(null);
 	static int Score(Game game) => game.SaveData().GetScore();
@@ -66,6 +67,28 @@ public class RoomTests
 	{
 		game.Run("tap " + At(game) + "\nframes 300");
 		Assert.Equal("Plesure", Mood(game));
+	}
+
+	// From the title into the room with a banana in use, then the given frames.
+	static Game RoomWithSnack(int frames = 160)
+	{
+		var game = new Game();
+		game.Run("frames 150");
+		dynamic banana = game.EnumValue("ItemDef+EId", "SNACK_BANANA");
+		game.SaveData().ShopItemBuy(banana);
+		dynamic shop = game.EnumValue("ItemDef+ERoomId", "ROOM_SHOP");
+		game.SaveData().ItemBoxItemUse(shop, banana);
+		game.Run("tap 240 168\nframes " + frames);
+		return game;
+	}
+
+	// One frame ten times as long as the others: a third of a second, the longest the engine allows.
+	static void SlowFrame(Game game)
+	{
+		PropertyInfo scale = game.Type("UnityEngine.Time").GetProperty("timeScale");
+		scale.SetValue(null, 10f);
+		game.Run("frames 1");
+		scale.SetValue(null, 1f);
 	}
 
 	[Fact]
@@ -229,5 +252,42 @@ public class RoomTests
 		game.Run("tap 240 168\nframes 150");
 		Assert.Equal("Plesure", Mood(game));
 		Assert.NotEqual(0f, Timer(game, "active_timer_"));
+	}
+
+	[Fact]
+	public void ASlowFrameWhileThePetTurnsStillEndsTheTurn()
+	{
+		// turned away from the camera, the woken pet turns to look for it and, not finding it, sleeps
+		using (var game = Room()) {
+			game.Run("hold 10 90 20\nframes 10");
+			game.Run("tap " + At(game) + "\nframes 54");
+			Assert.Equal("RotToTgt", State(game));
+			SlowFrame(game);
+			game.Run("frames 150");
+			Assert.Equal("Sleep", Mood(game));
+		}
+		// pushed off its snack, the pet turns back to it and eats it
+		using (var game = RoomWithSnack()) {
+			game.Run("drag " + At(game) + " " + At(game, 60) + " 10\nframes 8");
+			Assert.Equal("RotToTgtNormal", State(game));
+			SlowFrame(game);
+			game.Run("frames 300");
+			Assert.Null(Find(game, "huni_oyatsu"));
+		}
+	}
+
+	[Fact]
+	public void ASnackThatStartsWhileAResourceIsLoadingIsEatenAndGone()
+	{
+		using var game = RoomWithSnack(0);
+		for (int i = 0; i < 300 && Find(game, "huni_oyatsu") == null; i++)
+			game.Run("frames 1");
+		// the snack is placed; a resource request is still pending when it starts next frame
+		dynamic io = game.Call("SystemManager", "GetIO");
+		dynamic local = game.EnumValue("EResourceDataType", "LOCAL");
+		io.RequestLoad(0xFFFFu, "Model/huni/huni", local);
+		string output = game.Run("frames 600");
+		Assert.Null(Find(game, "huni_oyatsu"));
+		Assert.DoesNotContain("[exception]", output);
 	}
 }

@@ -10,12 +10,12 @@ public class BeachBall : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	
+		m_PrevY = Mathf.Max(m_PrevY, transform.position.y);
 	}
 
 	void OnCollisionEnter(Collision collision) {
-		// The ball's height change since the previous contact decides whether it has settled;
-		// below 0.1 units it is treated as resting.
+		// The height of the last bounce (its highest point since the previous contact) decides
+		// whether it has settled; below 0.1 units it is treated as resting.
 		float dist = m_PrevY - transform.position.y;
 		if(Mathf.Abs(dist)<0.1f) {
 			// Zeroing bounciness keeps it at rest after it settles.

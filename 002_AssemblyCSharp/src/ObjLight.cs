@@ -21,7 +21,7 @@ public class ObjLight : MonoBehaviour {
 	}
 	public void SetDirection( Vector3 vPosition )
 	{
-		transform.rotation	= Quaternion.FromToRotation( transform.forward, vPosition );
+		transform.rotation	= Quaternion.FromToRotation( transform.forward, vPosition ) * transform.rotation;
 	}
 
 	//--------------

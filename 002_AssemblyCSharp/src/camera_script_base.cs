@@ -104,7 +104,7 @@ public class camera_script_base : MonoBehaviour
         m_instance = this;
     }
 
-    public void Destroy()
+    public void OnDestroy()
     {
         m_Camera = null;
         m_instance = null;

@@ -128,8 +128,11 @@ public class huni_oyatsu : MonoBehaviour
             SystemManager.GetSaveData().ItemBoxItemNoUse(SystemManager.GetSaveData().GetActiveRoomId(), this.id_);
             SystemManager.GetSoundManager().PlaySE(ESEId.SEID_015);
 			
-			// Assumes Start created the shadow.
-			shadow_.End();
+			// Start leaves the snack without a shadow while a resource request is pending.
+			if(shadow_ != null)
+			{
+				shadow_.End();
+			}
 			GameObject.Destroy(this.gameObject);
 		}
 	}

@@ -935,6 +935,7 @@ public class huni_script : huni_script_base
 		Renderer[] temp = GetComponentsInChildren<Renderer>();
 		foreach (Renderer rend in temp) {
 			if (rend.CompareTag ("face") == true) {
+				Destroy (rend.material);
 				rend.material = temp_material;
 			}
 			this.SetColorCMY (rend.material, false);
@@ -1786,6 +1787,7 @@ public class huni_script : huni_script_base
 				this.PlayEffect (EffectType.Exclamation);
 				this.PlaySE (ESEId.SEID_009_a);
 				this.ChangeEmotion (Emotion.Normal);
+				this.seek_camera_state_ = 0;
 				ChangeState (State.SeekCamera);
 				this.active_timer_ = (CTimer)active_timer_max_;
 				
@@ -2405,10 +2407,10 @@ public class huni_script : huni_script_base
 	{			
 		ChangeMotion ("rea_00_00_loop");			
 		CalcInput ();
-		// Here r starts at 0, so the turn only completes on a frame whose deltaTime covers the
-		// time still left before 0.5.
+		// Dividing deltaTime by the time left makes the turn end at 0.5. After that, r stays 1 and
+		// the rotation snaps to the target.
 		float timer = 0.5f - (float)timer_;
-		float r = 0.0f;
+		float r = 1.0f;
 		if (timer > 0.0f) {		
 			r = Time.deltaTime / timer;
 			if (r > 1.0f) {
@@ -2435,7 +2437,7 @@ public class huni_script : huni_script_base
 		ChangeMotion ("rea_00_00_loop");			
 		CalcInput ();
 		float timer = 0.5f - (float)timer_;
-		float r = 0.0f;
+		float r = 1.0f;
 		if (timer > 0.0f) {		
 			r = Time.deltaTime / timer;
 			if (r > 1.0f) {

@@ -222,9 +222,10 @@ public class huni_script_base
 		color_no_ = color_no;
 		
 		Renderer[] rbs =  GetComponentsInChildren<Renderer>();
+		AddColorCMY();
 		foreach (Renderer rb in rbs)
 		{
-			SetColorCMY(rb.material , true );
+			SetColorCMY(rb.material , false );
 		}
 	}
 
@@ -298,6 +299,10 @@ public class huni_script_base
 	protected void SetColor( Color base_col , Color ref_col , Color ambi_col )
 	{
 		Debug.Log("Set Color");
+
+		huni_color_base_rgb = base_col;
+		huni_color_ref_rgb = ref_col;
+		huni_color_ambi_rgb = ambi_col;
 
 		// 色が0ならデフォルト
 		if( color_no_ == huni_script_base.HuniColor.Default ){
@@ -783,7 +788,7 @@ public class huni_script_base
 			}
 		}
 
-		if( Vector3.Distance( original, select.position_ ) > 15.0f ){
+		if( select == null || Vector3.Distance( original, select.position_ ) > 15.0f ){
 			return null;
 		}
 		return select;

@@ -85,7 +85,7 @@ public class mainGame_director : DirectorBase {
 		
 		ItemDef.EToyPosType type = ItemDef.getToyPosType(id);
 		Vector3 pos = new Vector3(0, 0, 0);
-		Quaternion rotate = new Quaternion(0, 0, 0,0 );
+		Quaternion rotate = new Quaternion(0, 0, 0,1 );
 		if (type == ItemDef.EToyPosType.CENTER) {
 			float spacing = 20.0f;
 			float half_width = (float) (centerToyCount - 1) * spacing ;
