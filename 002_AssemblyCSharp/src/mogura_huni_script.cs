@@ -85,7 +85,6 @@ public class mogura_huni_script : huni_script_base
     };
 
     FaceType current_face_no_ = FaceType.Normal;
-    Material face_material_;
     bool is_tap_succeed_ = false;
     int tap_count_ = 0;
 
@@ -672,19 +671,13 @@ public class mogura_huni_script : huni_script_base
         {
             if (rend.CompareTag("face"))
             {
+                Destroy(rend.material);
                 rend.material = material;
             }
             // Every child renderer is retinted, not only the face, so body colours stay in step
             // with the new face.
             SetColorCMY(rend.material, false);
         }
-
-        // The copy made for the previous face is on no renderer any more.
-        if (face_material_ != null)
-        {
-            Destroy(face_material_);
-        }
-        face_material_ = material;
     }
 
     void ChangeFace(FaceType no)
