@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Singleton plugin component; Start creates the native ad once, and only Android builds reach the
-/// host.
+/// The lower-case members drive the Android host's own ad through AndroidBinder; only Android
+/// builds reach the host.
 /// </summary>
 public partial class AdManager :MonoBehaviour, IAdManager
 {

@@ -20,8 +20,8 @@ public static partial class AndroidBinder
 		if (Application.platform != RuntimePlatform.Android ) {
 			return; 
 		}
-		// 0 selects bottom and 1 selects top in the host's AdSetPos.
-		m_activity.Call ( "AdSetPos", 0 ); 
+		// The host's AdSetPos takes the eAdPosType number, as AdSetPos does.
+		m_activity.Call ( "AdSetPos", (int)eAdPosType.Bottom ); 
 	}
 
 	public static void AdSetPosTop ()
@@ -29,6 +29,6 @@ public static partial class AndroidBinder
 		if (Application.platform != RuntimePlatform.Android ) {
 			return; 
 		}
-		m_activity.Call ( "AdSetPos", 1 ); 
+		m_activity.Call ( "AdSetPos", (int)eAdPosType.Top ); 
 	}
 }
