@@ -25,8 +25,6 @@ public partial class AdManager : MonoBehaviour, IAdManager
 	private const string m_apiKey = "YOUR_NEND_API_KEY";
 	private const string m_spotId = "YOUR_NEND_SPOT_ID";
 
-    private const string apiKey = "YOUR_NEND_API_KEY";
-    private const string spotId = "YOUR_NEND_SPOT_ID";
 	private const bool m_autoAdShow = false;
 	public static GameObject s_m_banner;
 
@@ -117,7 +115,6 @@ public partial class AdManager : MonoBehaviour, IAdManager
     public void AdHide()
     {
         nendAd.Hide();
-		nendAd.Hide();
 	}
 
     /// <summary>
@@ -191,10 +188,7 @@ public partial class AdManager : MonoBehaviour, IAdManager
 
         s_m_banner = (GameObject)Resources.Load("Prefab/Ad/banner");
         GameObject ad = Instantiate<GameObject>(s_m_banner);
-        nendAd = new NendAdBanner();
-        // The banner component comes from the instantiated prefab and replaces the object made on
-        // the line above.
-        nendAd = (NendAdBanner)ad.GetComponent<NendAdBanner>();
+        nendAd = ad.GetComponent<NendAdBanner>();
         // Awake on the added component registers it as the single instance.
         return instance.AddComponent<AdManager>();
 	}
