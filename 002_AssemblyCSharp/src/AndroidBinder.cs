@@ -25,7 +25,7 @@ public static partial class AndroidBinder {
 		Top,
 		}
 	
-	public static void ShowWevView(string url)
+	public static void ShowWebView(string url)
 	{
     }
 
@@ -94,10 +94,9 @@ public static partial class AndroidBinder {
 	{
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			string str = string.Copy(tweetText);
 			// Returns whether the Android side reports success; off Android the result is always
 			// false.
-			return m_activity.Call<bool>("TwitterLogin", showTweetDialog, str);
+			return m_activity.Call<bool>("TwitterLogin", showTweetDialog, tweetText);
 		}
 		return false;
 	}
@@ -114,7 +113,6 @@ public static partial class AndroidBinder {
 	{
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			string str = string.Copy(tweetText);
 			return m_activity.Call<bool>("TwitterShowTweetDialog", tweetText);
 		}
 		return false;

@@ -81,14 +81,12 @@ public partial class AndroidDialog : MonoBehaviour {
             return;
         }
 
-        string str1 = string.Copy(title);
-        string str2 = string.Copy(message);
         using (AndroidJavaClass player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         using (AndroidJavaObject activity = player.GetStatic<AndroidJavaObject>("currentActivity"))
         {
             // The activity is fetched fresh on each call; the answer comes back later through
             // callBack.
-            activity.Call("ShowDialog", str1, str2);
+            activity.Call("ShowDialog", title, message);
         }
 	}
 	//コールバック用関数をセットする

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public partial class Twitter : MonoBehaviour, ITwitter
 {
 	//データパス
-	private delegate bool addTweetData( string dataPaht );
+	private delegate bool addTweetData( string dataPath );
 	
 	private static Twitter	s_m_Instance		= null;
 	
