@@ -154,8 +154,7 @@ public class MessageManager
 
 	private uint	getResourceId(EResourceMessage msgId)
 	{
-		// Message ids live in the 0x110000 block, apart from the HUD block at 0x100000.
-		return 0x110000u | (uint)msgId;
+		return (uint)EResource.MSG | (uint)msgId;
 	}
 	
 	//メンバ

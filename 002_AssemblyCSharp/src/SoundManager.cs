@@ -173,7 +173,7 @@ public class SoundManager
 			}
 		}
 		// リストに無い場合のみオブジェクトを生成してSEを再生する。
-		SLoopSE	loopSe	= new SLoopSE();;
+		SLoopSE	loopSe	= new SLoopSE();
 		// オブジェクトを作成
 		GameObject obj	= new GameObject( "LOOPSE" );
 		loopSe.audio			= obj.gameObject.AddComponent< AudioSource >();
@@ -238,10 +238,8 @@ public class SoundManager
 		int	nNum;
 		nNum	= ResourcePath.GetNumResources( EResource.BGM );
 		for( uint i = 0; i < nNum; i++ ){
-			// Request keys combine a category tag in the high 16 bits (4 for BGM, 5 for SE) with
-			// the index.
 			SystemManager.GetIO().ResourceLoad(
-					(4u << 16) | i,
+					(uint)EResource.BGM | i,
 					ResourcePath.Get( EResource.BGM, i ).path,
 					true );
 		}
@@ -250,7 +248,7 @@ public class SoundManager
 		nNum	= ResourcePath.GetNumResources( EResource.SE );
 		for( uint i = 0; i < nNum; i++ ){
 			SystemManager.GetIO().ResourceLoad(
-					(5u << 16) | i,
+					(uint)EResource.SE | i,
 					ResourcePath.Get( EResource.SE, i ).path,
 					true );
 		}
