@@ -189,10 +189,10 @@ public static class SystemManager
   
   public static void ChangeActiveGameScene()
   {
-		System.String sceneName = (String)(ItemDef.getSceneName( s_m_SaveData.GetActiveRoomId() ));
+		System.String sceneName = ItemDef.getSceneName( s_m_SaveData.GetActiveRoomId() );
     if ( sceneName == null )
     {
-    	sceneName = (String)"mainGame"; 
+    	sceneName = "mainGame"; 
     }
           
 		s_m_SystemTask.ChangeScene( sceneName ,0.5f,true);
