@@ -8,8 +8,8 @@ public class debug_save : MonoBehaviour
 {
 	private Rect m_rect;
 
-  private string m_sLangage;
-  private ELanguage m_nextLangage;
+  private string m_sLanguage;
+  private ELanguage m_nextLanguage;
 	
   void Start ()
 	{
@@ -27,12 +27,12 @@ public class debug_save : MonoBehaviour
     // Recomputes the language label every frame; these fields are not read in OnGUI.
     if( SystemManager.GetLanguage() == ELanguage.JAPANESE)
     {
-      m_sLangage = "JP";
-      m_nextLangage = ELanguage.ENGLISH;
+      m_sLanguage = "JP";
+      m_nextLanguage = ELanguage.ENGLISH;
     }else
     {
-      m_sLangage = "US";
-      m_nextLangage = ELanguage.JAPANESE;
+      m_sLanguage = "US";
+      m_nextLanguage = ELanguage.JAPANESE;
     }
   }
 
