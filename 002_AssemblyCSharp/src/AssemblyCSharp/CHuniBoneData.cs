@@ -23,9 +23,8 @@ namespace AssemblyCSharp
 			rotation_			= new Quaternion(0,0,0,0);
 			local_rotation_		= new Quaternion(0,0,0,0);
 			move_offset_tgt_list_ = new List<Vector3>();
-			char[]	c0			= new char[]{'0'};
 			// Placeholder name "0" until Init copies the transform's name.
-			name_				= new string(c0);
+			name_				= "0";
 			len_				= 1.0f;
 			move_offset_		= new Vector3(0,0,0);
 			move_offset_tgt_	= new Vector3(0,0,0);
@@ -46,8 +45,7 @@ namespace AssemblyCSharp
 			local_len_ 			= local_position_.magnitude;
 			if(trans.parent != null)
 			{
-				Vector3	v0		= new Vector3(0,0,0);
-				v0					= trans.position - trans.parent.position;
+				Vector3	v0		= trans.position - trans.parent.position;
 	
 				len_				= v0.magnitude;
 				parent_position_	= trans.parent.position;

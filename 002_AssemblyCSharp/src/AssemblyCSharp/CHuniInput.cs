@@ -228,8 +228,8 @@ namespace AssemblyCSharp
 				}
 			}
 
-			foreach(CHuniInputData add_data in delete_list){
-				data_list_.Remove(add_data);
+			foreach(CHuniInputData delete_data in delete_list){
+				data_list_.Remove(delete_data);
 			}
 
 		}
