@@ -23,7 +23,7 @@ public enum EBGMId
 	TITLE = 0,			// エイリアス
 	GAME = 0,			// エイリアス
 	SHOP = 0,			// エイリアス
-	SETTIGN = 0,		// エイリアス
+	SETTING = 0,		// エイリアス
 }
 
 /// <summary>
