@@ -30,7 +30,7 @@ public class huni_script : huni_script_base
 	private const int se_div_rd = 30;
 	private AudioSource audio_;
 	private Reaction reaction_;
-	private string current_mostion_name_;
+	private string current_motion_name_;
 	private CTimer timer_ = (CTimer)0.0f;
 	private CTimer current_face_timer_ = (CTimer)0.0f;
 	private CTimer unpulled_timer_ = (CTimer)0.0f;
@@ -1146,23 +1146,23 @@ public class huni_script : huni_script_base
 	/// </summary>
 	private void ChangeMotion( string name )
 	{
-		if (this.current_mostion_name_ == name) {
+		if (this.current_motion_name_ == name) {
 			return;
 		}
 		GetComponent<Animation> ().CrossFade (name);
-		this.current_mostion_name_ = name;
+		this.current_motion_name_ = name;
 
 		GetComponent<Animation> () ["run_00_loop"].speed = 2.0f;
 	}
 
 	private void ChangeMotion( string name, float time )
 	{
-		if (this.current_mostion_name_ == name) {
+		if (this.current_motion_name_ == name) {
 			return;
 		}
 
 		GetComponent<Animation> ().CrossFade (name, time);
-		this.current_mostion_name_ = name;
+		this.current_motion_name_ = name;
 
 		GetComponent<Animation> () ["run_00_loop"].speed = 2.0f;
 	}
