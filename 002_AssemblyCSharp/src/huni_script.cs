@@ -240,17 +240,12 @@ public class huni_script : huni_script_base
 		if (FrameHitFlag == true) {
 			return;
 		}
-		bool boundEnable = false;
-		if (collision.gameObject.CompareTag ("bg") == true) {
-			boundEnable = true;
-		}
 		// A treat is picked up through the Oyatsu mood, not through collision, so touching one
 		// makes no sound and no reaction.
 		int no = this.CheckOyatsuNo (collision);
 		if (no >= 0) {
 			return;
 		}
-		int block_no = this.CheckBlockNo (collision);
 		bool block_bound = false;
 		bool flic_enable = false;
 		// A "flick" hit needs something other than the floor or another pet. Either this pet
@@ -385,7 +380,6 @@ public class huni_script : huni_script_base
 	/// </summary>
 	private void SetFriendParam()
 	{
-		int f_max = Common.GlobalWork.friendDispMax;
 		int d_f_max = Common.GlobalWork.friendListMax;
 		dispFriend d_f = SystemManager.GetDispFriend();
 		int d_id = 0;
@@ -1177,14 +1171,6 @@ public class huni_script : huni_script_base
 			List<CHuniInput.CHuniInputData> input_data = input_.GetInputData();
 			foreach(CHuniInput.CHuniInputData input in input_data ){
 				
-				huni_script_base.TouchBoneInfo find_pos = touch_bone_info_list_.Find(
-					delegate(huni_script_base.TouchBoneInfo t) { 
-						if(t.figure_id_ == input.figure_id_ ){
-							return true;
-						}
-						return false;
-					}
-					);
 				if( input.timer_ > 0.16f && input.moved_ == false ){
 					Vector3 tgt = new Vector3( 0.0f, 0.0f, 0.0f );
 					if( this.CalcTouchPlanePos( out tgt, input.position_.x, input.position_.y ) == false ){
@@ -2342,7 +2328,6 @@ public class huni_script : huni_script_base
 		}
 		
 		Vector3 temp_up = new Vector3 (0.0f, 1.0f, 0.0f);
-		Vector3 tgt_y = new Vector3 (0.0f, 0.0f, 1.0f);
 		
 		// The target keeps the current heading flattened onto the ground, so only the tilt is
 		// removed.
@@ -2353,9 +2338,6 @@ public class huni_script : huni_script_base
 		Quaternion tgt_rot = Quaternion.LookRotation (temp_cv, tgt_up);
 		
 		transform.rotation = Quaternion.Slerp (transform.rotation, tgt_rot, r);
-		
-		Vector3 temp = temp_up;
-		temp = transform.rotation * temp;
 		
 		if (r == 1.0f) {
 			if (this.emotion_ == Emotion.Plesure) {
@@ -2393,9 +2375,6 @@ public class huni_script : huni_script_base
 		Quaternion tgt_rot = Quaternion.LookRotation (camera_vec, tgt_up);
 		
 		transform.rotation = Quaternion.Slerp (transform.rotation, tgt_rot, r);
-		
-		Vector3 temp = camera_vec;
-		temp = transform.rotation * temp;
 		
 		if (r == 1.0f) {
 			transform.rotation = tgt_rot;
@@ -2644,7 +2623,6 @@ public class huni_script : huni_script_base
 		}
 		total_rot = rot_scale;
 		
-		Vector3 right = new Vector3 (1.0f, 0.0f, 0.0f);
 		Vector3 up = new Vector3 (0.0f, 1.0f, 0.0f);
 		Vector3 tgt = Vector3.Cross (up, transform.forward);
 		Vector3 ttt = total_rot * tgt;
