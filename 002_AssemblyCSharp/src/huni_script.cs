@@ -382,8 +382,7 @@ public class huni_script : huni_script_base
 	{
 		int d_f_max = Common.GlobalWork.friendListMax;
 		dispFriend d_f = SystemManager.GetDispFriend();
-		int d_id = 0;
-		d_id = d_f.GetDisplayFriendIndex();
+		int d_id = d_f.GetDisplayFriendIndex();
 		for (int loop = 0; loop < d_f_max; loop++) {
 			FriendData temp = Common.GlobalWork.GetFriendListData(loop);
 			if (temp == null) {
@@ -1172,7 +1171,7 @@ public class huni_script : huni_script_base
 			foreach(CHuniInput.CHuniInputData input in input_data ){
 				
 				if( input.timer_ > 0.16f && input.moved_ == false ){
-					Vector3 tgt = new Vector3( 0.0f, 0.0f, 0.0f );
+					Vector3 tgt;
 					if( this.CalcTouchPlanePos( out tgt, input.position_.x, input.position_.y ) == false ){
 						continue;
 					}
@@ -2223,7 +2222,7 @@ public class huni_script : huni_script_base
 				continue;
 			}
 			exist_input = true;
-			Vector3 tgt = new Vector3( 0.0f, 0.0f, 0.0f );
+			Vector3 tgt;
 			if( this.CalcTouchPlanePos( out tgt, input.position_.x, input.position_.y ) == false ){
 				continue;
 			}		
@@ -2595,8 +2594,7 @@ public class huni_script : huni_script_base
 	{
 		Quaternion total_rot = new Quaternion (0.0f, 0.0f, 0.0f, 1.0f);
 		
-		float temp_timer = 1.0f;
-		temp_timer = timer - (float)timer_;
+		float temp_timer = timer - (float)timer_;
 		temp_timer *= 5.0f;
 		if (temp_timer < 0.0f) {
 			temp_timer = 0.0f;
