@@ -589,7 +589,7 @@ public class huni_script : huni_script_base
 	private EffectControl	PlayEffect( EffectType no )
 	{
 		GameObject temp_res = SystemManager.GetIO().GetObj( EResource.EFFECT, (uint)no ) as GameObject;
-		GameObject temp_obj = (GameObject)Instantiate(temp_res);
+		GameObject temp_obj = Instantiate(temp_res);
 		EffectControl temp_effect = temp_obj.AddComponent<EffectControl>();
 		temp_effect.transform.position = this.transform.position;
 
