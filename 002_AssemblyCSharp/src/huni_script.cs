@@ -1327,8 +1327,8 @@ public class huni_script : huni_script_base
 		}
 		int temp = (int)scale_level_;
 		temp--;
-		if (0 > temp) {
-			temp = 0;
+		if ((int)HuniScale.Minimun > temp) {
+			temp = (int)HuniScale.Minimun;
 
 		}
 			
@@ -1342,8 +1342,8 @@ public class huni_script : huni_script_base
 		}
 		int temp = (int)scale_level_;
 		temp++;
-		if (6 < temp) {
-			temp = 6;
+		if ((int)HuniScale.Maximum < temp) {
+			temp = (int)HuniScale.Maximum;
 		}
 			
 		SetScale (temp);
@@ -1354,9 +1354,8 @@ public class huni_script : huni_script_base
 		if (this.origin_ == false) {
 			return;
 		}
-		int temp = 3;
 			
-		SetScale (temp);
+		SetScale ((int)HuniScale.Defalut);
 		SaveHuniScale ();
 	}
 
@@ -1671,23 +1670,23 @@ public class huni_script : huni_script_base
 				switch (info.oyatsu_no_) {
 				case 1:
 					this.ChangeColor (HuniColor.Yellow);
-					SystemManager.GetSaveData().SetHuniColor(4);
+					SystemManager.GetSaveData().SetHuniColor((int)HuniColor.Yellow);
 					break;
 				case 3:
 					this.ChangeColor (HuniColor.Magenta);
-					SystemManager.GetSaveData().SetHuniColor(3);
+					SystemManager.GetSaveData().SetHuniColor((int)HuniColor.Magenta);
 					break;
 				case 4:
 					this.ChangeColor (HuniColor.White);
-					SystemManager.GetSaveData().SetHuniColor(1);
+					SystemManager.GetSaveData().SetHuniColor((int)HuniColor.White);
 					break;
 				case 5:
 					this.ChangeColor (HuniColor.Default);
-					SystemManager.GetSaveData().SetHuniColor(0);
+					SystemManager.GetSaveData().SetHuniColor((int)HuniColor.Default);
 					break;
 				case 6:
 					this.ChangeColor (HuniColor.Cyan);
-					SystemManager.GetSaveData().SetHuniColor(2);
+					SystemManager.GetSaveData().SetHuniColor((int)HuniColor.Cyan);
 					break;
 				case 7:
 					this.ScaleDown ();
@@ -1698,7 +1697,7 @@ public class huni_script : huni_script_base
 				default:
 					this.ScaleDefault ();
 					this.ChangeColor (HuniColor.Default);
-					SystemManager.GetSaveData().SetHuniColor(0);
+					SystemManager.GetSaveData().SetHuniColor((int)HuniColor.Default);
 					break;
 				}
 			}
