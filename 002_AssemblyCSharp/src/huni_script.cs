@@ -74,12 +74,12 @@ public class huni_script : huni_script_base
 			huni_mem_list_ = new List<HuniMem> ();
 		}
 
-		HuniMem temp = new HuniMem ();
-		temp.emotion_ = this.emotion_;
-		temp.active_timer_ = (float)this.active_timer_;
-		temp.sleep_timer_ = (float)this.sleep_timer_;
-		temp.color_no_ = this.color_no_;
-		huni_mem_list_.Add (temp);
+		HuniMem mem = new HuniMem ();
+		mem.emotion_ = this.emotion_;
+		mem.active_timer_ = (float)this.active_timer_;
+		mem.sleep_timer_ = (float)this.sleep_timer_;
+		mem.color_no_ = this.color_no_;
+		huni_mem_list_.Add (mem);
 	}
 
 	public void RecoverHuniMem()
@@ -384,16 +384,16 @@ public class huni_script : huni_script_base
 		dispFriend d_f = SystemManager.GetDispFriend();
 		int d_id = d_f.GetDisplayFriendIndex();
 		for (int loop = 0; loop < d_f_max; loop++) {
-			FriendData temp = Common.GlobalWork.GetFriendListData(loop);
-			if (temp == null) {
+			FriendData friend_data = Common.GlobalWork.GetFriendListData(loop);
+			if (friend_data == null) {
 				continue;
 			} else {
-				if (temp.id == d_id) {
+				if (friend_data.id == d_id) {
 					this.mem_id_ = loop;
-					this.scale_level_ = (HuniScale)temp.fdata.scale;
-					this.HuniColorAmbiRGB = temp.fdata.RGBColor(temp.fdata.ambi_color);
-					this.HuniColorBaseRGB = temp.fdata.RGBColor(temp.fdata.base_color);
-					this.HuniColorRefRGB = temp.fdata.RGBColor(temp.fdata.ref_color);
+					this.scale_level_ = (HuniScale)friend_data.fdata.scale;
+					this.HuniColorAmbiRGB = friend_data.fdata.RGBColor(friend_data.fdata.ambi_color);
+					this.HuniColorBaseRGB = friend_data.fdata.RGBColor(friend_data.fdata.base_color);
+					this.HuniColorRefRGB = friend_data.fdata.RGBColor(friend_data.fdata.ref_color);
 					HuniMem t_hunimem = Common.GlobalWork.GetFriendMemList(this.mem_id_);
 					this.emotion_ = t_hunimem.emotion_;
 					this.color_no_ = t_hunimem.color_no_;
@@ -796,7 +796,7 @@ public class huni_script : huni_script_base
 
 		}
 
-		AudioSource temp = SystemManager.GetSoundManager ().PlaySE (id);
+		AudioSource source = SystemManager.GetSoundManager ().PlaySE (id);
 
 		switch (id) {
 		case ESEId.SEID_001:
@@ -807,7 +807,7 @@ public class huni_script : huni_script_base
 		// Only tracked sounds restart the 4-second repeat window and hold the voice that blocks
 		// later sounds.
 		default:
-			this.audio_ = temp;
+			this.audio_ = source;
 			this.last_id_ = se_id;
 			this.se_timer_ = (CTimer)se_timer_max_;
 			break;
@@ -925,8 +925,8 @@ public class huni_script : huni_script_base
 		// material is swapped.
 		this.SetColorCMY (temp_material, false);
 				
-		Renderer[] temp = GetComponentsInChildren<Renderer>();
-		foreach (Renderer rend in temp) {
+		Renderer[] renderers = GetComponentsInChildren<Renderer>();
+		foreach (Renderer rend in renderers) {
 			if (rend.CompareTag ("face") == true) {
 				Destroy (rend.material);
 				rend.material = temp_material;
@@ -1325,14 +1325,14 @@ public class huni_script : huni_script_base
 		if (this.origin_ == false) {
 			return;
 		}
-		int temp = (int)scale_level_;
-		temp--;
-		if ((int)HuniScale.Minimun > temp) {
-			temp = (int)HuniScale.Minimun;
+		int level = (int)scale_level_;
+		level--;
+		if ((int)HuniScale.Minimun > level) {
+			level = (int)HuniScale.Minimun;
 
 		}
 			
-		SetScale (temp);
+		SetScale (level);
 		SaveHuniScale ();
 	}
 	private void ScaleUp()
@@ -1340,13 +1340,13 @@ public class huni_script : huni_script_base
 		if (this.origin_ == false) {
 			return;
 		}
-		int temp = (int)scale_level_;
-		temp++;
-		if ((int)HuniScale.Maximum < temp) {
-			temp = (int)HuniScale.Maximum;
+		int level = (int)scale_level_;
+		level++;
+		if ((int)HuniScale.Maximum < level) {
+			level = (int)HuniScale.Maximum;
 		}
 			
-		SetScale (temp);
+		SetScale (level);
 		SaveHuniScale ();
 	}
 	private void ScaleDefault()
@@ -2138,10 +2138,10 @@ public class huni_script : huni_script_base
 		GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;		
 		GetComponent<Rigidbody>().angularVelocity = new Vector3( 0.0f, 0.0f, 0.0f );
 
-		Vector3 temp = new Vector3( 0.0f, 0.0f, 12.0f * Time.deltaTime );
-		temp = transform.rotation * temp;
-		temp.y = 0.0f;
-		transform.position += temp;
+		Vector3 move = new Vector3( 0.0f, 0.0f, 12.0f * Time.deltaTime );
+		move = transform.rotation * move;
+		move.y = 0.0f;
+		transform.position += move;
 		// Set again on every walking frame and cleared at the start of UpdateState. Collision code
 		// reads it to skip pushback and flick detection.
 		walking_flag_ = true;
