@@ -1529,7 +1529,7 @@ public class huni_script : huni_script_base
 		}	
 		
 		// After 4 calm seconds an angry pet walks away from the camera. The target is 40 units
-		// beyond the pet along the camera-to-pet direction, plus a random offset of up to ±15 (r_
+		// from the camera along the camera-to-pet direction, plus a random offset of up to ±15 (r_
 		// * 5) on x and z.
 		if (this.timer_ > 4.0f && this.IsLanding == true && this.NoneTouchTimerValue > 0.16f && this.landing_timer_ > 0.15f) {
 			if (GetComponent<Rigidbody> ().velocity.magnitude < 1.0f) {
