@@ -100,8 +100,8 @@ public class huni_oyatsu : MonoBehaviour
                 return;
             }
             GameObject obj = SystemManager.GetIO().GetObj(EResource.MODEL, 1) as GameObject;
-            GameObject prefab = GameObject.Instantiate(obj) as GameObject;
-			shadow_ = prefab.AddComponent<huni_shadow>();
+            GameObject shadow_obj = GameObject.Instantiate(obj);
+			shadow_ = shadow_obj.AddComponent<huni_shadow>();
 			shadow_.parent_ = this.transform;
 		}
 	}
