@@ -113,7 +113,7 @@ public class huni_oyatsu : MonoBehaviour
 		GetComponent<Rigidbody>().angularVelocity = new Vector3(0f,0.0f,0.0f);
 
 		timer_++;
-		// After half the timer span, collision and gravity turn on and the snack drops.
+		// After half a second, collision and gravity turn on and the snack drops.
 		if(timer_>0.5f)
         {
             GetComponent<Collider>().enabled = true;
