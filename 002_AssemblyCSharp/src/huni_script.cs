@@ -2622,8 +2622,8 @@ public class huni_script : huni_script_base
 		
 		Vector3 up = new Vector3 (0.0f, 1.0f, 0.0f);
 		Vector3 tgt = Vector3.Cross (up, transform.forward);
-		Vector3 ttt = total_rot * tgt;
-		float d2 = Vector3.Distance (tgt, ttt);
+		Vector3 rotated_tgt = total_rot * tgt;
+		float d2 = Vector3.Distance (tgt, rotated_tgt);
 		tgt *= d2 * r_;
 		if (rot > 0.0f) {
 			tgt *= -1.0f;
