@@ -341,7 +341,7 @@ public class huni_script : huni_script_base
 		foreach (ContactPoint contact in collision.contacts) {
 			Vector3 tgt_up = new Vector3 (0.0f, 1.0f, 0.0f);
 			// cross is horizontal and perpendicular to the contact normal. cv lies in the contact
-			// plane, and cv2 is the horizontal direction in that plane.
+			// plane, and cv2 is the horizontal part of the normal.
 			Vector3 cross = Vector3.Cross (tgt_up, contact.normal);
 			Vector3	cv = Vector3.Cross (cross, contact.normal);
 			Vector3	cv2 = Vector3.Cross (cross, tgt_up);
