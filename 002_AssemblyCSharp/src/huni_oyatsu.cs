@@ -100,8 +100,8 @@ public class huni_oyatsu : MonoBehaviour
                 return;
             }
             GameObject obj = SystemManager.GetIO().GetObj(EResource.MODEL, 1) as GameObject;
-            GameObject prefab = GameObject.Instantiate(obj) as GameObject;
-			shadow_ = prefab.AddComponent<huni_shadow>();
+            GameObject shadow_obj = GameObject.Instantiate(obj);
+			shadow_ = shadow_obj.AddComponent<huni_shadow>();
 			shadow_.parent_ = this.transform;
 		}
 	}
@@ -113,7 +113,7 @@ public class huni_oyatsu : MonoBehaviour
 		GetComponent<Rigidbody>().angularVelocity = new Vector3(0f,0.0f,0.0f);
 
 		timer_++;
-		// After half the timer span, collision and gravity turn on and the snack drops.
+		// After half a second, collision and gravity turn on and the snack drops.
 		if(timer_>0.5f)
         {
             GetComponent<Collider>().enabled = true;

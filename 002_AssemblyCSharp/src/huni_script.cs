@@ -30,7 +30,7 @@ public class huni_script : huni_script_base
 	private const int se_div_rd = 30;
 	private AudioSource audio_;
 	private Reaction reaction_;
-	private string current_mostion_name_;
+	private string current_motion_name_;
 	private CTimer timer_ = (CTimer)0.0f;
 	private CTimer current_face_timer_ = (CTimer)0.0f;
 	private CTimer unpulled_timer_ = (CTimer)0.0f;
@@ -74,12 +74,12 @@ public class huni_script : huni_script_base
 			huni_mem_list_ = new List<HuniMem> ();
 		}
 
-		HuniMem temp = new HuniMem ();
-		temp.emotion_ = this.emotion_;
-		temp.active_timer_ = (float)this.active_timer_;
-		temp.sleep_timer_ = (float)this.sleep_timer_;
-		temp.color_no_ = this.color_no_;
-		huni_mem_list_.Add (temp);
+		HuniMem mem = new HuniMem ();
+		mem.emotion_ = this.emotion_;
+		mem.active_timer_ = (float)this.active_timer_;
+		mem.sleep_timer_ = (float)this.sleep_timer_;
+		mem.color_no_ = this.color_no_;
+		huni_mem_list_.Add (mem);
 	}
 
 	public void RecoverHuniMem()
@@ -240,17 +240,12 @@ public class huni_script : huni_script_base
 		if (FrameHitFlag == true) {
 			return;
 		}
-		bool boundEnable = false;
-		if (collision.gameObject.CompareTag ("bg") == true) {
-			boundEnable = true;
-		}
 		// A treat is picked up through the Oyatsu mood, not through collision, so touching one
 		// makes no sound and no reaction.
 		int no = this.CheckOyatsuNo (collision);
 		if (no >= 0) {
 			return;
 		}
-		int block_no = this.CheckBlockNo (collision);
 		bool block_bound = false;
 		bool flic_enable = false;
 		// A "flick" hit needs something other than the floor or another pet. Either this pet
@@ -346,7 +341,7 @@ public class huni_script : huni_script_base
 		foreach (ContactPoint contact in collision.contacts) {
 			Vector3 tgt_up = new Vector3 (0.0f, 1.0f, 0.0f);
 			// cross is horizontal and perpendicular to the contact normal. cv lies in the contact
-			// plane, and cv2 is the horizontal direction in that plane.
+			// plane, and cv2 is the horizontal part of the normal.
 			Vector3 cross = Vector3.Cross (tgt_up, contact.normal);
 			Vector3	cv = Vector3.Cross (cross, contact.normal);
 			Vector3	cv2 = Vector3.Cross (cross, tgt_up);
@@ -385,22 +380,20 @@ public class huni_script : huni_script_base
 	/// </summary>
 	private void SetFriendParam()
 	{
-		int f_max = Common.GlobalWork.friendDispMax;
 		int d_f_max = Common.GlobalWork.friendListMax;
 		dispFriend d_f = SystemManager.GetDispFriend();
-		int d_id = 0;
-		d_id = d_f.GetDisplayFriendIndex();
+		int d_id = d_f.GetDisplayFriendIndex();
 		for (int loop = 0; loop < d_f_max; loop++) {
-			FriendData temp = Common.GlobalWork.GetFriendListData(loop);
-			if (temp == null) {
+			FriendData friend_data = Common.GlobalWork.GetFriendListData(loop);
+			if (friend_data == null) {
 				continue;
 			} else {
-				if (temp.id == d_id) {
+				if (friend_data.id == d_id) {
 					this.mem_id_ = loop;
-					this.scale_level_ = (HuniScale)temp.fdata.scale;
-					this.HuniColorAmbiRGB = temp.fdata.RGBColor(temp.fdata.ambi_color);
-					this.HuniColorBaseRGB = temp.fdata.RGBColor(temp.fdata.base_color);
-					this.HuniColorRefRGB = temp.fdata.RGBColor(temp.fdata.ref_color);
+					this.scale_level_ = (HuniScale)friend_data.fdata.scale;
+					this.HuniColorAmbiRGB = friend_data.fdata.RGBColor(friend_data.fdata.ambi_color);
+					this.HuniColorBaseRGB = friend_data.fdata.RGBColor(friend_data.fdata.base_color);
+					this.HuniColorRefRGB = friend_data.fdata.RGBColor(friend_data.fdata.ref_color);
 					HuniMem t_hunimem = Common.GlobalWork.GetFriendMemList(this.mem_id_);
 					this.emotion_ = t_hunimem.emotion_;
 					this.color_no_ = t_hunimem.color_no_;
@@ -596,7 +589,7 @@ public class huni_script : huni_script_base
 	private EffectControl	PlayEffect( EffectType no )
 	{
 		GameObject temp_res = SystemManager.GetIO().GetObj( EResource.EFFECT, (uint)no ) as GameObject;
-		GameObject temp_obj = (GameObject)Instantiate(temp_res);
+		GameObject temp_obj = Instantiate(temp_res);
 		EffectControl temp_effect = temp_obj.AddComponent<EffectControl>();
 		temp_effect.transform.position = this.transform.position;
 
@@ -803,7 +796,7 @@ public class huni_script : huni_script_base
 
 		}
 
-		AudioSource temp = SystemManager.GetSoundManager ().PlaySE (id);
+		AudioSource source = SystemManager.GetSoundManager ().PlaySE (id);
 
 		switch (id) {
 		case ESEId.SEID_001:
@@ -814,7 +807,7 @@ public class huni_script : huni_script_base
 		// Only tracked sounds restart the 4-second repeat window and hold the voice that blocks
 		// later sounds.
 		default:
-			this.audio_ = temp;
+			this.audio_ = source;
 			this.last_id_ = se_id;
 			this.se_timer_ = (CTimer)se_timer_max_;
 			break;
@@ -932,8 +925,8 @@ public class huni_script : huni_script_base
 		// material is swapped.
 		this.SetColorCMY (temp_material, false);
 				
-		Renderer[] temp = GetComponentsInChildren<Renderer>();
-		foreach (Renderer rend in temp) {
+		Renderer[] renderers = GetComponentsInChildren<Renderer>();
+		foreach (Renderer rend in renderers) {
 			if (rend.CompareTag ("face") == true) {
 				Destroy (rend.material);
 				rend.material = temp_material;
@@ -1146,23 +1139,23 @@ public class huni_script : huni_script_base
 	/// </summary>
 	private void ChangeMotion( string name )
 	{
-		if (this.current_mostion_name_ == name) {
+		if (this.current_motion_name_ == name) {
 			return;
 		}
 		GetComponent<Animation> ().CrossFade (name);
-		this.current_mostion_name_ = name;
+		this.current_motion_name_ = name;
 
 		GetComponent<Animation> () ["run_00_loop"].speed = 2.0f;
 	}
 
 	private void ChangeMotion( string name, float time )
 	{
-		if (this.current_mostion_name_ == name) {
+		if (this.current_motion_name_ == name) {
 			return;
 		}
 
 		GetComponent<Animation> ().CrossFade (name, time);
-		this.current_mostion_name_ = name;
+		this.current_motion_name_ = name;
 
 		GetComponent<Animation> () ["run_00_loop"].speed = 2.0f;
 	}
@@ -1177,16 +1170,8 @@ public class huni_script : huni_script_base
 			List<CHuniInput.CHuniInputData> input_data = input_.GetInputData();
 			foreach(CHuniInput.CHuniInputData input in input_data ){
 				
-				huni_script_base.TouchBoneInfo find_pos = touch_bone_info_list_.Find(
-					delegate(huni_script_base.TouchBoneInfo t) { 
-						if(t.figure_id_ == input.figure_id_ ){
-							return true;
-						}
-						return false;
-					}
-					);
 				if( input.timer_ > 0.16f && input.moved_ == false ){
-					Vector3 tgt = new Vector3( 0.0f, 0.0f, 0.0f );
+					Vector3 tgt;
 					if( this.CalcTouchPlanePos( out tgt, input.position_.x, input.position_.y ) == false ){
 						continue;
 					}
@@ -1340,14 +1325,14 @@ public class huni_script : huni_script_base
 		if (this.origin_ == false) {
 			return;
 		}
-		int temp = (int)scale_level_;
-		temp--;
-		if (0 > temp) {
-			temp = 0;
+		int level = (int)scale_level_;
+		level--;
+		if ((int)HuniScale.Minimun > level) {
+			level = (int)HuniScale.Minimun;
 
 		}
 			
-		SetScale (temp);
+		SetScale (level);
 		SaveHuniScale ();
 	}
 	private void ScaleUp()
@@ -1355,13 +1340,13 @@ public class huni_script : huni_script_base
 		if (this.origin_ == false) {
 			return;
 		}
-		int temp = (int)scale_level_;
-		temp++;
-		if (6 < temp) {
-			temp = 6;
+		int level = (int)scale_level_;
+		level++;
+		if ((int)HuniScale.Maximum < level) {
+			level = (int)HuniScale.Maximum;
 		}
 			
-		SetScale (temp);
+		SetScale (level);
 		SaveHuniScale ();
 	}
 	private void ScaleDefault()
@@ -1369,9 +1354,8 @@ public class huni_script : huni_script_base
 		if (this.origin_ == false) {
 			return;
 		}
-		int temp = 3;
 			
-		SetScale (temp);
+		SetScale ((int)HuniScale.Defalut);
 		SaveHuniScale ();
 	}
 
@@ -1545,7 +1529,7 @@ public class huni_script : huni_script_base
 		}	
 		
 		// After 4 calm seconds an angry pet walks away from the camera. The target is 40 units
-		// beyond the pet along the camera-to-pet direction, plus a random offset of up to ±15 (r_
+		// from the camera along the camera-to-pet direction, plus a random offset of up to ±15 (r_
 		// * 5) on x and z.
 		if (this.timer_ > 4.0f && this.IsLanding == true && this.NoneTouchTimerValue > 0.16f && this.landing_timer_ > 0.15f) {
 			if (GetComponent<Rigidbody> ().velocity.magnitude < 1.0f) {
@@ -1686,23 +1670,23 @@ public class huni_script : huni_script_base
 				switch (info.oyatsu_no_) {
 				case 1:
 					this.ChangeColor (HuniColor.Yellow);
-					SystemManager.GetSaveData().SetHuniColor(4);
+					SystemManager.GetSaveData().SetHuniColor((int)HuniColor.Yellow);
 					break;
 				case 3:
 					this.ChangeColor (HuniColor.Magenta);
-					SystemManager.GetSaveData().SetHuniColor(3);
+					SystemManager.GetSaveData().SetHuniColor((int)HuniColor.Magenta);
 					break;
 				case 4:
 					this.ChangeColor (HuniColor.White);
-					SystemManager.GetSaveData().SetHuniColor(1);
+					SystemManager.GetSaveData().SetHuniColor((int)HuniColor.White);
 					break;
 				case 5:
 					this.ChangeColor (HuniColor.Default);
-					SystemManager.GetSaveData().SetHuniColor(0);
+					SystemManager.GetSaveData().SetHuniColor((int)HuniColor.Default);
 					break;
 				case 6:
 					this.ChangeColor (HuniColor.Cyan);
-					SystemManager.GetSaveData().SetHuniColor(2);
+					SystemManager.GetSaveData().SetHuniColor((int)HuniColor.Cyan);
 					break;
 				case 7:
 					this.ScaleDown ();
@@ -1713,7 +1697,7 @@ public class huni_script : huni_script_base
 				default:
 					this.ScaleDefault ();
 					this.ChangeColor (HuniColor.Default);
-					SystemManager.GetSaveData().SetHuniColor(0);
+					SystemManager.GetSaveData().SetHuniColor((int)HuniColor.Default);
 					break;
 				}
 			}
@@ -2154,10 +2138,10 @@ public class huni_script : huni_script_base
 		GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;		
 		GetComponent<Rigidbody>().angularVelocity = new Vector3( 0.0f, 0.0f, 0.0f );
 
-		Vector3 temp = new Vector3( 0.0f, 0.0f, 12.0f * Time.deltaTime );
-		temp = transform.rotation * temp;
-		temp.y = 0.0f;
-		transform.position += temp;
+		Vector3 move = new Vector3( 0.0f, 0.0f, 12.0f * Time.deltaTime );
+		move = transform.rotation * move;
+		move.y = 0.0f;
+		transform.position += move;
 		// Set again on every walking frame and cleared at the start of UpdateState. Collision code
 		// reads it to skip pushback and flick detection.
 		walking_flag_ = true;
@@ -2237,7 +2221,7 @@ public class huni_script : huni_script_base
 				continue;
 			}
 			exist_input = true;
-			Vector3 tgt = new Vector3( 0.0f, 0.0f, 0.0f );
+			Vector3 tgt;
 			if( this.CalcTouchPlanePos( out tgt, input.position_.x, input.position_.y ) == false ){
 				continue;
 			}		
@@ -2342,7 +2326,6 @@ public class huni_script : huni_script_base
 		}
 		
 		Vector3 temp_up = new Vector3 (0.0f, 1.0f, 0.0f);
-		Vector3 tgt_y = new Vector3 (0.0f, 0.0f, 1.0f);
 		
 		// The target keeps the current heading flattened onto the ground, so only the tilt is
 		// removed.
@@ -2353,9 +2336,6 @@ public class huni_script : huni_script_base
 		Quaternion tgt_rot = Quaternion.LookRotation (temp_cv, tgt_up);
 		
 		transform.rotation = Quaternion.Slerp (transform.rotation, tgt_rot, r);
-		
-		Vector3 temp = temp_up;
-		temp = transform.rotation * temp;
 		
 		if (r == 1.0f) {
 			if (this.emotion_ == Emotion.Plesure) {
@@ -2393,9 +2373,6 @@ public class huni_script : huni_script_base
 		Quaternion tgt_rot = Quaternion.LookRotation (camera_vec, tgt_up);
 		
 		transform.rotation = Quaternion.Slerp (transform.rotation, tgt_rot, r);
-		
-		Vector3 temp = camera_vec;
-		temp = transform.rotation * temp;
 		
 		if (r == 1.0f) {
 			transform.rotation = tgt_rot;
@@ -2616,8 +2593,7 @@ public class huni_script : huni_script_base
 	{
 		Quaternion total_rot = new Quaternion (0.0f, 0.0f, 0.0f, 1.0f);
 		
-		float temp_timer = 1.0f;
-		temp_timer = timer - (float)timer_;
+		float temp_timer = timer - (float)timer_;
 		temp_timer *= 5.0f;
 		if (temp_timer < 0.0f) {
 			temp_timer = 0.0f;
@@ -2644,11 +2620,10 @@ public class huni_script : huni_script_base
 		}
 		total_rot = rot_scale;
 		
-		Vector3 right = new Vector3 (1.0f, 0.0f, 0.0f);
 		Vector3 up = new Vector3 (0.0f, 1.0f, 0.0f);
 		Vector3 tgt = Vector3.Cross (up, transform.forward);
-		Vector3 ttt = total_rot * tgt;
-		float d2 = Vector3.Distance (tgt, ttt);
+		Vector3 rotated_tgt = total_rot * tgt;
+		float d2 = Vector3.Distance (tgt, rotated_tgt);
 		tgt *= d2 * r_;
 		if (rot > 0.0f) {
 			tgt *= -1.0f;
