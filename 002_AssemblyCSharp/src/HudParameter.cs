@@ -72,7 +72,6 @@ public class TextParameter
 	{
 		m_color = color;
 		m_scale = scale;
-		m_scale = scale;
 		m_anchor = anchor;
 
 		//初期化
