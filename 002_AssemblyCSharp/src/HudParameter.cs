@@ -30,19 +30,19 @@ public class TextParameter
 		m_edgeNo = iEdgeNo;
 		m_shadowNo = iShadowNo;
 	}
-	public TextParameter(Color color, float fScaleX, float fScaleY, TextAnchor anchor, float iMargin, Vector2 offset)
+	public TextParameter(Color color, float fScaleX, float fScaleY, TextAnchor anchor, float fMargin, Vector2 offset)
 	{
 		setParam(color, new Vector2(fScaleX, fScaleY), anchor);
 
 		// The margin and offset overloads keep edge and shadow at -1 and the font flag at true.
-		m_margin = iMargin;
+		m_margin = fMargin;
 		m_offset = offset;
 	}
-	public TextParameter(Color color, float fScale, TextAnchor anchor, float iMargin, Vector2 offset)
+	public TextParameter(Color color, float fScale, TextAnchor anchor, float fMargin, Vector2 offset)
 	{
 		setParam(color, new Vector2(fScale, fScale), anchor);
 
-		m_margin = iMargin;
+		m_margin = fMargin;
 		m_offset = offset;
 	}
 	
