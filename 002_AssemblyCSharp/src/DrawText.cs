@@ -477,7 +477,7 @@ public class DrawText : DrawObj
 	/// <param name="scale">拡大率</param>
 	/// <param name="color">カラー</param>
 	/// <param name="offset">位置オフセット</param>
-	public void SetSahdow(Vector2 scale, Color color, Vector2 offset)
+	public void SetShadow(Vector2 scale, Color color, Vector2 offset)
 	{
 		//フラグを上げる
 		m_bShadow = true;
@@ -495,7 +495,7 @@ public class DrawText : DrawObj
 	/// <param name="fScaleY">拡大率Y</param>
 	/// <param name="color">カラー</param>
 	/// <param name="offset">位置オフセット</param>
-	public void SetSahdow(float fScaleX, float fScaleY, Color color, Vector2 offset)
+	public void SetShadow(float fScaleX, float fScaleY, Color color, Vector2 offset)
 	{
 		//フラグを上げる
 		m_bShadow = true;
@@ -513,9 +513,9 @@ public class DrawText : DrawObj
 	/// <param name="fScale">拡大率</param>
 	/// <param name="color">カラー</param>
 	/// <param name="offset">位置オフセット</param>
-	public void SetSahdow(float fScale, Color color, Vector2 offset)
+	public void SetShadow(float fScale, Color color, Vector2 offset)
 	{
-		SetSahdow(fScale, fScale, color, offset);
+		SetShadow(fScale, fScale, color, offset);
 	}
 
 	public void SetFontTypeA()

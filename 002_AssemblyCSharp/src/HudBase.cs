@@ -60,7 +60,7 @@ public abstract class HudBase
 
 				if (m_ParameterShadow != null)
 				{
-					SetSahdow(m_ParameterShadow.m_scale, m_ParameterShadow.m_color, m_ParameterShadow.m_offset);
+					SetShadow(m_ParameterShadow.m_scale, m_ParameterShadow.m_color, m_ParameterShadow.m_offset);
 				}
 			}
 			update();
@@ -300,9 +300,9 @@ public abstract class HudBase
 		{}
 		public virtual void SetEdge(float fMargin, float fScaleX, float fScalY, Color color, Vector2 offset)
 		{}
-		public virtual void SetSahdow(Vector2 scale, Color color, Vector2 offset)
+		public virtual void SetShadow(Vector2 scale, Color color, Vector2 offset)
 		{}
-		public virtual void SetSahdow(float fScaleX, float fScalY, Color color, Vector2 offset)
+		public virtual void SetShadow(float fScaleX, float fScalY, Color color, Vector2 offset)
 		{}
 
 		public virtual void SetAnimNo(int iNo)
@@ -874,13 +874,13 @@ public abstract class HudBase
 		{
 			m_Text.SetEdge(fMargin, fScaleX, fScaleY, color, offset);
 		}
-		public override void SetSahdow(Vector2 scale, Color color, Vector2 offset)
+		public override void SetShadow(Vector2 scale, Color color, Vector2 offset)
 		{
-			m_Text.SetSahdow(scale, color, offset);
+			m_Text.SetShadow(scale, color, offset);
 		}
-		public override void SetSahdow(float fScaleX, float fScaleY, Color color, Vector2 offset)
+		public override void SetShadow(float fScaleX, float fScaleY, Color color, Vector2 offset)
 		{
-			m_Text.SetSahdow(fScaleX, fScaleY, color, offset);
+			m_Text.SetShadow(fScaleX, fScaleY, color, offset);
 		}
 
 		public override void SetUserFlag(int iFlag)
@@ -2044,7 +2044,7 @@ public abstract class HudBase
 		}
 		if (0 <= aParameter[iNo].m_shadowNo && aParameter.Length > aParameter[iNo].m_shadowNo)
 		{
-			obj.SetSahdow(aParameter[aParameter[iNo].m_shadowNo].m_scale, aParameter[aParameter[iNo].m_shadowNo].m_color, aParameter[aParameter[iNo].m_shadowNo].m_offset);
+			obj.SetShadow(aParameter[aParameter[iNo].m_shadowNo].m_scale, aParameter[aParameter[iNo].m_shadowNo].m_color, aParameter[aParameter[iNo].m_shadowNo].m_offset);
 		}
 
 		// エディタからの設定変更用解析情報.
