@@ -298,11 +298,11 @@ public abstract class HudBase
 		{}
 		public virtual void SetEdge(float fMargin, Vector2 scale, Color color, Vector2 offset)
 		{}
-		public virtual void SetEdge(float fMargin, float fScaleX, float fScalY, Color color, Vector2 offset)
+		public virtual void SetEdge(float fMargin, float fScaleX, float fScaleY, Color color, Vector2 offset)
 		{}
 		public virtual void SetShadow(Vector2 scale, Color color, Vector2 offset)
 		{}
-		public virtual void SetShadow(float fScaleX, float fScalY, Color color, Vector2 offset)
+		public virtual void SetShadow(float fScaleX, float fScaleY, Color color, Vector2 offset)
 		{}
 
 		public virtual void SetAnimNo(int iNo)
