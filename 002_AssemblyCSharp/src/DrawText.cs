@@ -533,7 +533,7 @@ public class DrawText : DrawObj
 		m_Style.fontSize = iSize;
 	}
 
-	public void SetLineHeigh(float fLineHeight)
+	public void SetLineHeight(float fLineHeight)
 	{
 		m_fLineHeight = fLineHeight;
 	}

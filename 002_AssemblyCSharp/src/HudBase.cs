@@ -913,7 +913,7 @@ public abstract class HudBase
 		/// </summary>
 		public override void SetLineHeight(float fLineHeight)
 		{
-			m_Text.SetLineHeigh( fLineHeight );
+			m_Text.SetLineHeight( fLineHeight );
 		}
 
 		protected override void enableScissoring(Rect rect)
