@@ -462,12 +462,12 @@ public abstract class HudBase
 		public override Vector2 GetPosition(int iNo)
 		{
 			// スプライトローカル座標.
-			Vector2 vWolrd = m_PatAnm.GetSpritePosition(iNo);
+			Vector2 vWorld = m_PatAnm.GetSpritePosition(iNo);
 
 			// ワールド座標に変換.
-			vWolrd = m_PatAnm.GetSpriteMatrix(iNo).MultiplyPoint3x4(vWolrd);
+			vWorld = m_PatAnm.GetSpriteMatrix(iNo).MultiplyPoint3x4(vWorld);
 
-			return vWolrd;
+			return vWorld;
 		}
 		public override Vector2 GetScreenPos()
 		{
@@ -662,27 +662,27 @@ public abstract class HudBase
 
 		protected bool				m_bActive;
 
-		public HudButton(SPatData patData, int iAnimNo, int iRectNo, PushButtonFunc puchFunc, ActiveButtonFunc activeFunc, EDrawOt iOtNo) : base(patData, iAnimNo, iOtNo)
+		public HudButton(SPatData patData, int iAnimNo, int iRectNo, PushButtonFunc pushFunc, ActiveButtonFunc activeFunc, EDrawOt iOtNo) : base(patData, iAnimNo, iOtNo)
 		{
 			m_iRectNo	= iRectNo;
-			m_PushFunc	= puchFunc;
+			m_PushFunc	= pushFunc;
 			m_ActiveFunc = activeFunc;
 			m_bActive	= false;
 		}
 
 		protected override void update()
 		{
-			InputManager	imgMng	= SystemManager.GetInputManager();
+			InputManager	inputMng	= SystemManager.GetInputManager();
 
 			if (m_bActive)
 			{
 				// スワイプをしていたらボタン効果を解除.
-				if (isPushButton(imgMng.GetTouchPosition()) == false)
+				if (isPushButton(inputMng.GetTouchPosition()) == false)
 				{
 					m_bActive	= false;
 				}
 				else
-				if ((imgMng.GetTouchPosition() - imgMng.GetTouchStartPosition()).magnitude >= (Screen.height * 0.25f))
+				if ((inputMng.GetTouchPosition() - inputMng.GetTouchStartPosition()).magnitude >= (Screen.height * 0.25f))
 				{
 					m_bActive	= false;
 				}
@@ -1392,10 +1392,10 @@ public abstract class HudBase
 	// 更新.
 	public void Update()
 	{
-		InputManager	ringMng	= SystemManager.GetInputManager();
-		Vector2			vTouchPos		= ringMng.GetTouchPosition();
-		bool			bPushButton		= ringMng.IsTrigger(EInputCode.DECISION);
-		bool			bReleaseButton	= ringMng.IsRelease(EInputCode.DECISION);
+		InputManager	inputMng	= SystemManager.GetInputManager();
+		Vector2			vTouchPos		= inputMng.GetTouchPosition();
+		bool			bPushButton		= inputMng.IsTrigger(EInputCode.DECISION);
+		bool			bReleaseButton	= inputMng.IsRelease(EInputCode.DECISION);
 
 		// Top-level objects get the touch first. The first one that takes a press consumes it.
 		foreach(HudObj obj in m_ObjList)
@@ -1491,16 +1491,16 @@ public abstract class HudBase
 		m_ObjList.Add(m_aObj[iNo]);
 		return m_aObj[iNo];
 	}
-	protected HudObj createButton(int iNo, int iAnimNo, int iRectNo, PushButtonFunc puchFunc)
+	protected HudObj createButton(int iNo, int iAnimNo, int iRectNo, PushButtonFunc pushFunc)
 	{
-		m_aObj[iNo]	= new HudButton(m_PatData, iAnimNo, iRectNo, puchFunc, null, GetDrawOt());
+		m_aObj[iNo]	= new HudButton(m_PatData, iAnimNo, iRectNo, pushFunc, null, GetDrawOt());
 		m_aObj[iNo].SetID((uint)iNo);
 		m_ObjList.Add(m_aObj[iNo]);
 		return m_aObj[iNo];
 	}
-	protected HudObj createButton(int iNo, int iAnimNo, int iRectNo, PushButtonFunc puchFunc, ActiveButtonFunc activeFunc)
+	protected HudObj createButton(int iNo, int iAnimNo, int iRectNo, PushButtonFunc pushFunc, ActiveButtonFunc activeFunc)
 	{
-		m_aObj[iNo]	= new HudButton(m_PatData, iAnimNo, iRectNo, puchFunc, activeFunc, GetDrawOt());
+		m_aObj[iNo]	= new HudButton(m_PatData, iAnimNo, iRectNo, pushFunc, activeFunc, GetDrawOt());
 		m_aObj[iNo].SetID((uint)iNo);
 		m_ObjList.Add(m_aObj[iNo]);
 		return m_aObj[iNo];
