@@ -1581,13 +1581,13 @@ public abstract class HudBase
 		m_aObj[iNo].SetVisibleFlag(iSubNo, bVisible);
 	}
 
-	protected void setNoDispFlag(int iNo, bool bDisp)
+	protected void setNoDispFlag(int iNo, bool bNoDisp)
 	{
 		if (m_aObj.Length <= iNo || m_aObj[iNo] == null)
 		{
 			return;
 		}
-		m_aObj[iNo].SetNoDispFlag(bDisp);
+		m_aObj[iNo].SetNoDispFlag(bNoDisp);
 	}
 
 	protected Vector2 getPosition(int iNo, int iSpriteNo)
