@@ -1108,7 +1108,7 @@ public abstract class HudBase
 			}
 
 			Vector2	vNewPos = m_ItemTop.m_Obj.GetPosition();
-			Vector2	vWarkPos = vNewPos + vMove;
+			Vector2	vWorkPos = vNewPos + vMove;
 
 			bool	bTopMove = false;
 			bool	bBottomMove = false;
@@ -1121,7 +1121,7 @@ public abstract class HudBase
 				{
 					// The top row has scrolled a whole interval past the base, so it leaves view
 					// and becomes the new bottom row.
-					if (vWarkPos.x <= (m_vBasePos.x - m_vInterval.x))
+					if (vWorkPos.x <= (m_vBasePos.x - m_vInterval.x))
 					{
 						bTopMove = true;
 					}
@@ -1129,7 +1129,7 @@ public abstract class HudBase
 				else
 				if (vMove.x > 0)
 				{
-					if (vWarkPos.x >= (m_vBasePos.x))
+					if (vWorkPos.x >= (m_vBasePos.x))
 					{
 						bBottomMove = true;
 					}
@@ -1140,7 +1140,7 @@ public abstract class HudBase
 			{
 				if (vMove.y < 0)
 				{
-					if (vWarkPos.y <= (m_vBasePos.y - m_vInterval.y))
+					if (vWorkPos.y <= (m_vBasePos.y - m_vInterval.y))
 					{
 						bTopMove = true;
 					}
@@ -1148,7 +1148,7 @@ public abstract class HudBase
 				else
 				if (vMove.y > 0)
 				{
-					if (vWarkPos.y >= (m_vBasePos.y))
+					if (vWorkPos.y >= (m_vBasePos.y))
 					{
 						bBottomMove = true;
 					}
@@ -1159,35 +1159,35 @@ public abstract class HudBase
 			// entry that still fills every drawn row; a list with fewer entries never recycles.
 			if (bTopMove == true && (m_iNumList - m_iNumDrawItem) > m_iTopNo)
 			{
-				Item warkItem = m_ItemTop;
+				Item workItem = m_ItemTop;
 				m_ItemTop	= m_ItemTop.m_Next;
 
 				// Moving the position forward one interval lets the new top row appear where the
 				// old top row would have been, so the content does not jump.
-				vWarkPos.x	+= m_vInterval.x;
-				vWarkPos.y	+= m_vInterval.y;
+				vWorkPos.x	+= m_vInterval.x;
+				vWorkPos.y	+= m_vInterval.y;
 
 				m_iTopNo++;
 
 				// リストアイテム入れ替え時の呼び出し
 				if (m_Func != null)
 				{
-					uint iNo	= warkItem.m_Obj.GetID() & 0xff;
+					uint iNo	= workItem.m_Obj.GetID() & 0xff;
 
 					// The recycled row now shows list entry m_iTopNo + m_iNumDrawItem, the first
 					// entry below the visible rows. Bits 8 and up hold that entry number and the
 					// low 8 bits keep the slot number from Add. Example: top 3, 5 drawn rows, slot
 					// 2 gives flag | (8 << 8) | 2.
-					warkItem.m_Obj.SetID(s_m_uiDisplayListFlag | (((uint)((uint)m_iTopNo + (uint)m_iNumDrawItem)) << 8) | iNo);
-					m_Func(m_iTopNo + m_iNumDrawItem, warkItem.m_Obj);
+					workItem.m_Obj.SetID(s_m_uiDisplayListFlag | (((uint)((uint)m_iTopNo + (uint)m_iNumDrawItem)) << 8) | iNo);
+					m_Func(m_iTopNo + m_iNumDrawItem, workItem.m_Obj);
 				}
 			}
 			else
 			if (bBottomMove == true && m_iTopNo != 0)
 			{
 				m_ItemTop	= m_ItemTop.m_Prev;
-				vWarkPos.x	-= m_vInterval.x;
-				vWarkPos.y	-= m_vInterval.y;
+				vWorkPos.x	-= m_vInterval.x;
+				vWorkPos.y	-= m_vInterval.y;
 
 				m_iTopNo--;
 
@@ -1206,28 +1206,28 @@ public abstract class HudBase
 			// 端末の移動判定.
 			if (m_iTopNo == 0)
 			{
-				if (vWarkPos.x > m_vBasePos.x)
+				if (vWorkPos.x > m_vBasePos.x)
 				{
-					vWarkPos.x	= m_vBasePos.x;
+					vWorkPos.x	= m_vBasePos.x;
 				}
-				if (vWarkPos.y > m_vBasePos.y)
+				if (vWorkPos.y > m_vBasePos.y)
 				{
-					vWarkPos.y	= m_vBasePos.y;
+					vWorkPos.y	= m_vBasePos.y;
 				}
 			}
 			if ((m_iNumList - m_iNumDrawItem) <= m_iTopNo)
 			{
-				if (vWarkPos.x < m_vBasePos.x)
+				if (vWorkPos.x < m_vBasePos.x)
 				{
-					vWarkPos.x	= m_vBasePos.x;
+					vWorkPos.x	= m_vBasePos.x;
 				}
-				if (vWarkPos.y < m_vBasePos.y)
+				if (vWorkPos.y < m_vBasePos.y)
 				{
-					vWarkPos.y	= m_vBasePos.y;
+					vWorkPos.y	= m_vBasePos.y;
 				}
 			}
 
-			m_ItemTop.m_Obj.SetPosition(vWarkPos);
+			m_ItemTop.m_Obj.SetPosition(vWorkPos);
 		}
 
 		public void Reset()
@@ -1259,18 +1259,18 @@ public abstract class HudBase
 				}
 			}
 
-			Item warkItem = m_ItemTop;
+			Item workItem = m_ItemTop;
 			// Walks the ring once from the current top, so the rows see input in on-screen order.
 			// bPushButton is cleared by the first row that takes the touch, so no other row, and
 			// no out-of-button callback, sees that press.
 			while (iNum-- > 0)
 			{
-				warkItem.m_Obj.Update();
+				workItem.m_Obj.Update();
 
 				// ボタン操作.
 				if (bPushButton)
 				{
-					if (warkItem.m_Obj.Push(vTouchPos))
+					if (workItem.m_Obj.Push(vTouchPos))
 					{
 						bPushButton	= false;
 					}
@@ -1278,10 +1278,10 @@ public abstract class HudBase
 				else
 				if (bReleaseButton)
 				{
-					warkItem.m_Obj.Release();
+					workItem.m_Obj.Release();
 				}
 
-				warkItem = warkItem.m_Next;
+				workItem = workItem.m_Next;
 			}
 		}
 		public void LateUpdate()
@@ -1292,17 +1292,17 @@ public abstract class HudBase
 				return;
 			}
 
-			Item	warkItem	= m_ItemTop;
-			Vector2	vWarkPos	= warkItem.m_Obj.GetPosition();
+			Item	workItem	= m_ItemTop;
+			Vector2	vWorkPos	= workItem.m_Obj.GetPosition();
 			// Items are laid out from the top item's position at fixed intervals, so only the top
 			// row's position needs to be stored.
 			while (iNum-- > 0)
 			{
-				warkItem.m_Obj.SetPosition(vWarkPos);
-				warkItem.m_Obj.LateUpdate();
+				workItem.m_Obj.SetPosition(vWorkPos);
+				workItem.m_Obj.LateUpdate();
 
-				warkItem	= warkItem.m_Next;
-				vWarkPos	+= m_vInterval;
+				workItem	= workItem.m_Next;
+				vWorkPos	+= m_vInterval;
 			}
 		}
 
