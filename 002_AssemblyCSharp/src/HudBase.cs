@@ -1178,7 +1178,7 @@ public abstract class HudBase
 					// entry below the visible rows. Bits 8 and up hold that entry number and the
 					// low 8 bits keep the slot number from Add. Example: top 3, 5 drawn rows, slot
 					// 2 gives flag | (8 << 8) | 2.
-					workItem.m_Obj.SetID(s_m_uiDisplayListFlag | (((uint)((uint)m_iTopNo + (uint)m_iNumDrawItem)) << 8) | iNo);
+					workItem.m_Obj.SetID(s_m_uiDisplayListFlag | (((uint)m_iTopNo + (uint)m_iNumDrawItem) << 8) | iNo);
 					m_Func(m_iTopNo + m_iNumDrawItem, workItem.m_Obj);
 				}
 			}
