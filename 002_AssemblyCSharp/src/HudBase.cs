@@ -1592,8 +1592,7 @@ public abstract class HudBase
 
 	protected Vector2 getPosition(int iNo, int iSpriteNo)
 	{
-		Vector2	vPos	= m_aObj[iNo].GetPosition(iSpriteNo);
-		return vPos;
+		return m_aObj[iNo].GetPosition(iSpriteNo);
 	}
 	protected void setPosition(int iNo, Vector2 vPos)
 	{
@@ -1626,8 +1625,7 @@ public abstract class HudBase
 		{
 			return new Rect();
 		}
-		Rect	rect	= m_aObj[iNo].GetRect(iSpriteNo);
-		return rect;
+		return m_aObj[iNo].GetRect(iSpriteNo);
 	}
 	protected void setRect(int iNo, Rect pRect)
 	{
