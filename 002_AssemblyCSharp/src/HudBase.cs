@@ -430,12 +430,11 @@ public abstract class HudBase
 		};
 
 		/// <summary>
-		/// The division is done in the integer types the getters return, before the cast, so
-		/// fractional screen ratios are truncated. These are computed once, when the class is first
-		/// used.
+		/// The base size is a float, so the division keeps fractional screen ratios. These are
+		/// computed once, when the class is first used.
 		/// </summary>
-		protected static float s_m_fScreenWRate = (float)(SystemManager.GetBaseScreenWidth() / Screen.width);
-		protected static float s_m_fScreenHRate = (float)(SystemManager.GetBaseScreenHeight() / Screen.height);
+		protected static float s_m_fScreenWRate = SystemManager.GetBaseScreenWidth() / Screen.width;
+		protected static float s_m_fScreenHRate = SystemManager.GetBaseScreenHeight() / Screen.height;
 
 		protected PatObj	m_PatAnm;
 
