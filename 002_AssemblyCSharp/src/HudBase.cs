@@ -970,7 +970,8 @@ public abstract class HudBase
 		}
 		/// <summary>
 		/// The stored colour is read back at double value, so a stored 0.5 gives 1.0. SetColor
-		/// passes its value through unchanged, so Get after Set does not give the same colour.
+		/// passes its value to DrawTexture.SetColor, which halves it, so Get after Set gives the
+		/// same colour.
 		/// </summary>
 		public override Color GetColor()
 		{
