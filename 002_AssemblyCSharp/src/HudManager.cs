@@ -71,7 +71,7 @@ public class HudManager
 		SResourceHudData resourceData = ResourceHudPath.Get(hudId);
 
 		//読み込み
-		SystemIO systemIO = SystemManager.GetIO() as SystemIO;
+		SystemIO systemIO = SystemManager.GetIO();
 		// The PAN resource sits at index 0 of this HUD's id block; each texture follows at TEX
 		// plus its position in the list.
 		systemIO.RequestLoad(GetResourceId(hudId, (uint)EId.PAN), resourceData.panPath, EResourceDataType.LOCAL);
@@ -124,7 +124,7 @@ public class HudManager
 		SResourceHudData resourceData = ResourceHudPath.Get(hudId);
 
 		//読み込み
-		SystemIO systemIO = SystemManager.GetIO() as SystemIO;
+		SystemIO systemIO = SystemManager.GetIO();
 		// Same steps as Load, but each resource is read at once instead of being queued.
 		systemIO.ResourceLoad(GetResourceId(hudId, (uint)EId.PAN), resourceData.panPath, false);
 
@@ -169,7 +169,7 @@ public class HudManager
 		{
 			if(data.hudId == hudId)
 			{
-				SystemIO systemIO = SystemManager.GetIO() as SystemIO;
+				SystemIO systemIO = SystemManager.GetIO();
 				TextAsset assetList = systemIO.GetObj(GetResourceId(hudId, (uint)EId.PAN)) as TextAsset;
 				//テクスチャ
 				int texNum = data.texSizeList.Count;
