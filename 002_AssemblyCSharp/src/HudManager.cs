@@ -195,8 +195,8 @@ public class HudManager
 	/// <returns>リソースID</returns>
 	private uint GetResourceId(EResourceHud hudId, uint uiId)
 	{
-		// Layout is 0x100000 | hudId << 5 | index, so each HUD has 32 slots. Example: hudId 2, TEX
-		// index 3 gives 0x100043. An index of 32 or more would run into the next HUD's block.
+		// Layout is 0x100000 | hudId << 5 | index, so each HUD has 32 slots. Example: hudId 2,
+		// index 3 (TEX + 2) gives 0x100043. An index of 32 or more would run into the next HUD's block.
 		return 0x100000u | ((uint)hudId << 5) | uiId;
 	}
 }
