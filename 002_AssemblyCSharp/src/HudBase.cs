@@ -60,7 +60,7 @@ public abstract class HudBase
 
 				if (m_ParameterShadow != null)
 				{
-					SetSahdow(m_ParameterShadow.m_scale, m_ParameterShadow.m_color, m_ParameterShadow.m_offset);
+					SetShadow(m_ParameterShadow.m_scale, m_ParameterShadow.m_color, m_ParameterShadow.m_offset);
 				}
 			}
 			update();
@@ -298,11 +298,11 @@ public abstract class HudBase
 		{}
 		public virtual void SetEdge(float fMargin, Vector2 scale, Color color, Vector2 offset)
 		{}
-		public virtual void SetEdge(float fMargin, float fScaleX, float fScalY, Color color, Vector2 offset)
+		public virtual void SetEdge(float fMargin, float fScaleX, float fScaleY, Color color, Vector2 offset)
 		{}
-		public virtual void SetSahdow(Vector2 scale, Color color, Vector2 offset)
+		public virtual void SetShadow(Vector2 scale, Color color, Vector2 offset)
 		{}
-		public virtual void SetSahdow(float fScaleX, float fScalY, Color color, Vector2 offset)
+		public virtual void SetShadow(float fScaleX, float fScaleY, Color color, Vector2 offset)
 		{}
 
 		public virtual void SetAnimNo(int iNo)
@@ -430,12 +430,11 @@ public abstract class HudBase
 		};
 
 		/// <summary>
-		/// The division is done in the integer types the getters return, before the cast, so
-		/// fractional screen ratios are truncated. These are computed once, when the class is first
-		/// used.
+		/// The base size is a float, so the division keeps fractional screen ratios. These are
+		/// computed once, when the class is first used.
 		/// </summary>
-		protected static float s_m_fScreenWRate = (float)(SystemManager.GetBaseScreenWidth() / Screen.width);
-		protected static float s_m_fScreenHRate = (float)(SystemManager.GetBaseScreenHeight() / Screen.height);
+		protected static float s_m_fScreenWRate = SystemManager.GetBaseScreenWidth() / Screen.width;
+		protected static float s_m_fScreenHRate = SystemManager.GetBaseScreenHeight() / Screen.height;
 
 		protected PatObj	m_PatAnm;
 
@@ -462,12 +461,12 @@ public abstract class HudBase
 		public override Vector2 GetPosition(int iNo)
 		{
 			// スプライトローカル座標.
-			Vector2 vWolrd = m_PatAnm.GetSpritePosition(iNo);
+			Vector2 vWorld = m_PatAnm.GetSpritePosition(iNo);
 
 			// ワールド座標に変換.
-			vWolrd = m_PatAnm.GetSpriteMatrix(iNo).MultiplyPoint3x4(vWolrd);
+			vWorld = m_PatAnm.GetSpriteMatrix(iNo).MultiplyPoint3x4(vWorld);
 
-			return vWolrd;
+			return vWorld;
 		}
 		public override Vector2 GetScreenPos()
 		{
@@ -662,27 +661,27 @@ public abstract class HudBase
 
 		protected bool				m_bActive;
 
-		public HudButton(SPatData patData, int iAnimNo, int iRectNo, PushButtonFunc puchFunc, ActiveButtonFunc activeFunc, EDrawOt iOtNo) : base(patData, iAnimNo, iOtNo)
+		public HudButton(SPatData patData, int iAnimNo, int iRectNo, PushButtonFunc pushFunc, ActiveButtonFunc activeFunc, EDrawOt iOtNo) : base(patData, iAnimNo, iOtNo)
 		{
 			m_iRectNo	= iRectNo;
-			m_PushFunc	= puchFunc;
+			m_PushFunc	= pushFunc;
 			m_ActiveFunc = activeFunc;
 			m_bActive	= false;
 		}
 
 		protected override void update()
 		{
-			InputManager	imgMng	= SystemManager.GetInputManager();
+			InputManager	inputMng	= SystemManager.GetInputManager();
 
 			if (m_bActive)
 			{
 				// スワイプをしていたらボタン効果を解除.
-				if (isPushButton(imgMng.GetTouchPosition()) == false)
+				if (isPushButton(inputMng.GetTouchPosition()) == false)
 				{
 					m_bActive	= false;
 				}
 				else
-				if ((imgMng.GetTouchPosition() - imgMng.GetTouchStartPosition()).magnitude >= (Screen.height * 0.25f))
+				if ((inputMng.GetTouchPosition() - inputMng.GetTouchStartPosition()).magnitude >= (Screen.height * 0.25f))
 				{
 					m_bActive	= false;
 				}
@@ -874,13 +873,13 @@ public abstract class HudBase
 		{
 			m_Text.SetEdge(fMargin, fScaleX, fScaleY, color, offset);
 		}
-		public override void SetSahdow(Vector2 scale, Color color, Vector2 offset)
+		public override void SetShadow(Vector2 scale, Color color, Vector2 offset)
 		{
-			m_Text.SetSahdow(scale, color, offset);
+			m_Text.SetShadow(scale, color, offset);
 		}
-		public override void SetSahdow(float fScaleX, float fScaleY, Color color, Vector2 offset)
+		public override void SetShadow(float fScaleX, float fScaleY, Color color, Vector2 offset)
 		{
-			m_Text.SetSahdow(fScaleX, fScaleY, color, offset);
+			m_Text.SetShadow(fScaleX, fScaleY, color, offset);
 		}
 
 		public override void SetUserFlag(int iFlag)
@@ -913,7 +912,7 @@ public abstract class HudBase
 		/// </summary>
 		public override void SetLineHeight(float fLineHeight)
 		{
-			m_Text.SetLineHeigh( fLineHeight );
+			m_Text.SetLineHeight( fLineHeight );
 		}
 
 		protected override void enableScissoring(Rect rect)
@@ -971,7 +970,8 @@ public abstract class HudBase
 		}
 		/// <summary>
 		/// The stored colour is read back at double value, so a stored 0.5 gives 1.0. SetColor
-		/// passes its value through unchanged, so Get after Set does not give the same colour.
+		/// passes its value to DrawTexture.SetColor, which halves it, so Get after Set gives the
+		/// same colour.
 		/// </summary>
 		public override Color GetColor()
 		{
@@ -1108,7 +1108,7 @@ public abstract class HudBase
 			}
 
 			Vector2	vNewPos = m_ItemTop.m_Obj.GetPosition();
-			Vector2	vWarkPos = vNewPos + vMove;
+			Vector2	vWorkPos = vNewPos + vMove;
 
 			bool	bTopMove = false;
 			bool	bBottomMove = false;
@@ -1121,7 +1121,7 @@ public abstract class HudBase
 				{
 					// The top row has scrolled a whole interval past the base, so it leaves view
 					// and becomes the new bottom row.
-					if (vWarkPos.x <= (m_vBasePos.x - m_vInterval.x))
+					if (vWorkPos.x <= (m_vBasePos.x - m_vInterval.x))
 					{
 						bTopMove = true;
 					}
@@ -1129,7 +1129,7 @@ public abstract class HudBase
 				else
 				if (vMove.x > 0)
 				{
-					if (vWarkPos.x >= (m_vBasePos.x))
+					if (vWorkPos.x >= (m_vBasePos.x))
 					{
 						bBottomMove = true;
 					}
@@ -1140,7 +1140,7 @@ public abstract class HudBase
 			{
 				if (vMove.y < 0)
 				{
-					if (vWarkPos.y <= (m_vBasePos.y - m_vInterval.y))
+					if (vWorkPos.y <= (m_vBasePos.y - m_vInterval.y))
 					{
 						bTopMove = true;
 					}
@@ -1148,7 +1148,7 @@ public abstract class HudBase
 				else
 				if (vMove.y > 0)
 				{
-					if (vWarkPos.y >= (m_vBasePos.y))
+					if (vWorkPos.y >= (m_vBasePos.y))
 					{
 						bBottomMove = true;
 					}
@@ -1159,35 +1159,35 @@ public abstract class HudBase
 			// entry that still fills every drawn row; a list with fewer entries never recycles.
 			if (bTopMove == true && (m_iNumList - m_iNumDrawItem) > m_iTopNo)
 			{
-				Item warkItem = m_ItemTop;
+				Item workItem = m_ItemTop;
 				m_ItemTop	= m_ItemTop.m_Next;
 
 				// Moving the position forward one interval lets the new top row appear where the
 				// old top row would have been, so the content does not jump.
-				vWarkPos.x	+= m_vInterval.x;
-				vWarkPos.y	+= m_vInterval.y;
+				vWorkPos.x	+= m_vInterval.x;
+				vWorkPos.y	+= m_vInterval.y;
 
 				m_iTopNo++;
 
 				// リストアイテム入れ替え時の呼び出し
 				if (m_Func != null)
 				{
-					uint iNo	= warkItem.m_Obj.GetID() & 0xff;
+					uint iNo	= workItem.m_Obj.GetID() & 0xff;
 
 					// The recycled row now shows list entry m_iTopNo + m_iNumDrawItem, the first
 					// entry below the visible rows. Bits 8 and up hold that entry number and the
 					// low 8 bits keep the slot number from Add. Example: top 3, 5 drawn rows, slot
 					// 2 gives flag | (8 << 8) | 2.
-					warkItem.m_Obj.SetID(s_m_uiDisplayListFlag | (((uint)((uint)m_iTopNo + (uint)m_iNumDrawItem)) << 8) | iNo);
-					m_Func(m_iTopNo + m_iNumDrawItem, warkItem.m_Obj);
+					workItem.m_Obj.SetID(s_m_uiDisplayListFlag | (((uint)m_iTopNo + (uint)m_iNumDrawItem) << 8) | iNo);
+					m_Func(m_iTopNo + m_iNumDrawItem, workItem.m_Obj);
 				}
 			}
 			else
 			if (bBottomMove == true && m_iTopNo != 0)
 			{
 				m_ItemTop	= m_ItemTop.m_Prev;
-				vWarkPos.x	-= m_vInterval.x;
-				vWarkPos.y	-= m_vInterval.y;
+				vWorkPos.x	-= m_vInterval.x;
+				vWorkPos.y	-= m_vInterval.y;
 
 				m_iTopNo--;
 
@@ -1206,28 +1206,28 @@ public abstract class HudBase
 			// 端末の移動判定.
 			if (m_iTopNo == 0)
 			{
-				if (vWarkPos.x > m_vBasePos.x)
+				if (vWorkPos.x > m_vBasePos.x)
 				{
-					vWarkPos.x	= m_vBasePos.x;
+					vWorkPos.x	= m_vBasePos.x;
 				}
-				if (vWarkPos.y > m_vBasePos.y)
+				if (vWorkPos.y > m_vBasePos.y)
 				{
-					vWarkPos.y	= m_vBasePos.y;
+					vWorkPos.y	= m_vBasePos.y;
 				}
 			}
 			if ((m_iNumList - m_iNumDrawItem) <= m_iTopNo)
 			{
-				if (vWarkPos.x < m_vBasePos.x)
+				if (vWorkPos.x < m_vBasePos.x)
 				{
-					vWarkPos.x	= m_vBasePos.x;
+					vWorkPos.x	= m_vBasePos.x;
 				}
-				if (vWarkPos.y < m_vBasePos.y)
+				if (vWorkPos.y < m_vBasePos.y)
 				{
-					vWarkPos.y	= m_vBasePos.y;
+					vWorkPos.y	= m_vBasePos.y;
 				}
 			}
 
-			m_ItemTop.m_Obj.SetPosition(vWarkPos);
+			m_ItemTop.m_Obj.SetPosition(vWorkPos);
 		}
 
 		public void Reset()
@@ -1259,18 +1259,18 @@ public abstract class HudBase
 				}
 			}
 
-			Item warkItem = m_ItemTop;
+			Item workItem = m_ItemTop;
 			// Walks the ring once from the current top, so the rows see input in on-screen order.
 			// bPushButton is cleared by the first row that takes the touch, so no other row, and
 			// no out-of-button callback, sees that press.
 			while (iNum-- > 0)
 			{
-				warkItem.m_Obj.Update();
+				workItem.m_Obj.Update();
 
 				// ボタン操作.
 				if (bPushButton)
 				{
-					if (warkItem.m_Obj.Push(vTouchPos))
+					if (workItem.m_Obj.Push(vTouchPos))
 					{
 						bPushButton	= false;
 					}
@@ -1278,10 +1278,10 @@ public abstract class HudBase
 				else
 				if (bReleaseButton)
 				{
-					warkItem.m_Obj.Release();
+					workItem.m_Obj.Release();
 				}
 
-				warkItem = warkItem.m_Next;
+				workItem = workItem.m_Next;
 			}
 		}
 		public void LateUpdate()
@@ -1292,17 +1292,17 @@ public abstract class HudBase
 				return;
 			}
 
-			Item	warkItem	= m_ItemTop;
-			Vector2	vWarkPos	= warkItem.m_Obj.GetPosition();
+			Item	workItem	= m_ItemTop;
+			Vector2	vWorkPos	= workItem.m_Obj.GetPosition();
 			// Items are laid out from the top item's position at fixed intervals, so only the top
 			// row's position needs to be stored.
 			while (iNum-- > 0)
 			{
-				warkItem.m_Obj.SetPosition(vWarkPos);
-				warkItem.m_Obj.LateUpdate();
+				workItem.m_Obj.SetPosition(vWorkPos);
+				workItem.m_Obj.LateUpdate();
 
-				warkItem	= warkItem.m_Next;
-				vWarkPos	+= m_vInterval;
+				workItem	= workItem.m_Next;
+				vWorkPos	+= m_vInterval;
 			}
 		}
 
@@ -1392,10 +1392,10 @@ public abstract class HudBase
 	// 更新.
 	public void Update()
 	{
-		InputManager	ringMng	= SystemManager.GetInputManager();
-		Vector2			vTouchPos		= ringMng.GetTouchPosition();
-		bool			bPushButton		= ringMng.IsTrigger(EInputCode.DECISION);
-		bool			bReleaseButton	= ringMng.IsRelease(EInputCode.DECISION);
+		InputManager	inputMng	= SystemManager.GetInputManager();
+		Vector2			vTouchPos		= inputMng.GetTouchPosition();
+		bool			bPushButton		= inputMng.IsTrigger(EInputCode.DECISION);
+		bool			bReleaseButton	= inputMng.IsRelease(EInputCode.DECISION);
 
 		// Top-level objects get the touch first. The first one that takes a press consumes it.
 		foreach(HudObj obj in m_ObjList)
@@ -1491,16 +1491,16 @@ public abstract class HudBase
 		m_ObjList.Add(m_aObj[iNo]);
 		return m_aObj[iNo];
 	}
-	protected HudObj createButton(int iNo, int iAnimNo, int iRectNo, PushButtonFunc puchFunc)
+	protected HudObj createButton(int iNo, int iAnimNo, int iRectNo, PushButtonFunc pushFunc)
 	{
-		m_aObj[iNo]	= new HudButton(m_PatData, iAnimNo, iRectNo, puchFunc, null, GetDrawOt());
+		m_aObj[iNo]	= new HudButton(m_PatData, iAnimNo, iRectNo, pushFunc, null, GetDrawOt());
 		m_aObj[iNo].SetID((uint)iNo);
 		m_ObjList.Add(m_aObj[iNo]);
 		return m_aObj[iNo];
 	}
-	protected HudObj createButton(int iNo, int iAnimNo, int iRectNo, PushButtonFunc puchFunc, ActiveButtonFunc activeFunc)
+	protected HudObj createButton(int iNo, int iAnimNo, int iRectNo, PushButtonFunc pushFunc, ActiveButtonFunc activeFunc)
 	{
-		m_aObj[iNo]	= new HudButton(m_PatData, iAnimNo, iRectNo, puchFunc, activeFunc, GetDrawOt());
+		m_aObj[iNo]	= new HudButton(m_PatData, iAnimNo, iRectNo, pushFunc, activeFunc, GetDrawOt());
 		m_aObj[iNo].SetID((uint)iNo);
 		m_ObjList.Add(m_aObj[iNo]);
 		return m_aObj[iNo];
@@ -1581,19 +1581,18 @@ public abstract class HudBase
 		m_aObj[iNo].SetVisibleFlag(iSubNo, bVisible);
 	}
 
-	protected void setNoDispFlag(int iNo, bool bDisp)
+	protected void setNoDispFlag(int iNo, bool bNoDisp)
 	{
 		if (m_aObj.Length <= iNo || m_aObj[iNo] == null)
 		{
 			return;
 		}
-		m_aObj[iNo].SetNoDispFlag(bDisp);
+		m_aObj[iNo].SetNoDispFlag(bNoDisp);
 	}
 
 	protected Vector2 getPosition(int iNo, int iSpriteNo)
 	{
-		Vector2	vPos	= m_aObj[iNo].GetPosition(iSpriteNo);
-		return vPos;
+		return m_aObj[iNo].GetPosition(iSpriteNo);
 	}
 	protected void setPosition(int iNo, Vector2 vPos)
 	{
@@ -1626,8 +1625,7 @@ public abstract class HudBase
 		{
 			return new Rect();
 		}
-		Rect	rect	= m_aObj[iNo].GetRect(iSpriteNo);
-		return rect;
+		return m_aObj[iNo].GetRect(iSpriteNo);
 	}
 	protected void setRect(int iNo, Rect pRect)
 	{
@@ -2044,7 +2042,7 @@ public abstract class HudBase
 		}
 		if (0 <= aParameter[iNo].m_shadowNo && aParameter.Length > aParameter[iNo].m_shadowNo)
 		{
-			obj.SetSahdow(aParameter[aParameter[iNo].m_shadowNo].m_scale, aParameter[aParameter[iNo].m_shadowNo].m_color, aParameter[aParameter[iNo].m_shadowNo].m_offset);
+			obj.SetShadow(aParameter[aParameter[iNo].m_shadowNo].m_scale, aParameter[aParameter[iNo].m_shadowNo].m_color, aParameter[aParameter[iNo].m_shadowNo].m_offset);
 		}
 
 		// エディタからの設定変更用解析情報.

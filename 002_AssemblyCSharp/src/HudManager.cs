@@ -71,7 +71,7 @@ public class HudManager
 		SResourceHudData resourceData = ResourceHudPath.Get(hudId);
 
 		//読み込み
-		SystemIO systemIO = SystemManager.GetIO() as SystemIO;
+		SystemIO systemIO = SystemManager.GetIO();
 		// The PAN resource sits at index 0 of this HUD's id block; each texture follows at TEX
 		// plus its position in the list.
 		systemIO.RequestLoad(GetResourceId(hudId, (uint)EId.PAN), resourceData.panPath, EResourceDataType.LOCAL);
@@ -124,7 +124,7 @@ public class HudManager
 		SResourceHudData resourceData = ResourceHudPath.Get(hudId);
 
 		//読み込み
-		SystemIO systemIO = SystemManager.GetIO() as SystemIO;
+		SystemIO systemIO = SystemManager.GetIO();
 		// Same steps as Load, but each resource is read at once instead of being queued.
 		systemIO.ResourceLoad(GetResourceId(hudId, (uint)EId.PAN), resourceData.panPath, false);
 
@@ -169,7 +169,7 @@ public class HudManager
 		{
 			if(data.hudId == hudId)
 			{
-				SystemIO systemIO = SystemManager.GetIO() as SystemIO;
+				SystemIO systemIO = SystemManager.GetIO();
 				TextAsset assetList = systemIO.GetObj(GetResourceId(hudId, (uint)EId.PAN)) as TextAsset;
 				//テクスチャ
 				int texNum = data.texSizeList.Count;
@@ -195,8 +195,8 @@ public class HudManager
 	/// <returns>リソースID</returns>
 	private uint GetResourceId(EResourceHud hudId, uint uiId)
 	{
-		// Layout is 0x100000 | hudId << 5 | index, so each HUD has 32 slots. Example: hudId 2, TEX
-		// index 3 gives 0x100043. An index of 32 or more would run into the next HUD's block.
+		// Layout is 0x100000 | hudId << 5 | index, so each HUD has 32 slots. Example: hudId 2,
+		// index 3 (TEX + 2) gives 0x100043. An index of 32 or more would run into the next HUD's block.
 		return 0x100000u | ((uint)hudId << 5) | uiId;
 	}
 }
