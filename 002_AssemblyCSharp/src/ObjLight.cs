@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ObjLight : MonoBehaviour {
 	
-	private Light		m_Ligth;
+	private Light		m_Light;
 	
 	//--------------
 	// 初期化
@@ -10,7 +10,7 @@ public class ObjLight : MonoBehaviour {
 	public void Awake()
 	{
 		// Awake creates the Light itself, so the object from Create needs no other setup.
-		m_Ligth		= gameObject.AddComponent<Light>();
+		m_Light		= gameObject.AddComponent<Light>();
 	}
 	//--------------
 	//座標設定
@@ -29,7 +29,7 @@ public class ObjLight : MonoBehaviour {
 	//--------------
 	public void SetLightType( LightType type )
 	{
-		// This is the same component as m_Ligth, since Awake added it.
+		// This is the same component as m_Light, since Awake added it.
 		GetComponent<Light>().type	= type;
 	}
 	//--------------
@@ -44,7 +44,7 @@ public class ObjLight : MonoBehaviour {
 	//--------------
 	public void SetRange( float fRange )
 	{
-		m_Ligth.range	= fRange;
+		m_Light.range	= fRange;
 	}
 	
 	//--------------
