@@ -19,9 +19,9 @@ public class ObjLight : MonoBehaviour {
 	{
 		transform.position	= vPosition;
 	}
-	public void SetDirection( Vector3 vPosition )
+	public void SetDirection( Vector3 vDirection )
 	{
-		transform.rotation	= Quaternion.FromToRotation( transform.forward, vPosition ) * transform.rotation;
+		transform.rotation	= Quaternion.FromToRotation( transform.forward, vDirection ) * transform.rotation;
 	}
 
 	//--------------
