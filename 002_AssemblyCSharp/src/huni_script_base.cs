@@ -39,24 +39,24 @@ public class huni_script_base
 
 	protected List<CHuniBoneData> bone_data_list_;
 	protected int center_index_;
-	private static Transform currnt_transform_ = null;
+	private static Transform current_transform_ = null;
 
 	public static Transform GetCurrentTransform()
 	{
-		return currnt_transform_;
+		return current_transform_;
 	}
 
-	private void RemoveCurrntTransform( Transform trans )
+	private void RemoveCurrentTransform( Transform trans )
 	{
 		// Clears the shared current transform only when this instance owns it, so another body's
 		// ownership is left alone.
-		if( currnt_transform_ == null ){
+		if( current_transform_ == null ){
 			return;
 		}
-		if( currnt_transform_ != trans ){
+		if( current_transform_ != trans ){
 			return;
 		}
-		currnt_transform_ = null;
+		current_transform_ = null;
 	}
 
 	// 接触点はアクティブなボーン（服と当たって,跳ね返ってはいけないところ）
@@ -1229,7 +1229,7 @@ public class huni_script_base
 		if( frame_input_list.Count != 0 ){
 
 			// Init Mamoru-Timer
-			RemoveCurrntTransform(transform);
+			RemoveCurrentTransform(transform);
 			none_touch_timer_ = 0;
 
 			foreach( CHuniInput.CHuniInputData input in frame_input_list ){
@@ -1376,7 +1376,7 @@ public class huni_script_base
 
 					
 					rotation_move_req_ = true;
-					currnt_transform_ = transform;
+					current_transform_ = transform;
 					
 					
 				}
@@ -1442,7 +1442,7 @@ public class huni_script_base
 								GetComponent<Rigidbody>().velocity += flic_vec;
 							}
 
-							currnt_transform_ = transform;
+							current_transform_ = transform;
 						}
 						
 					}
@@ -1460,7 +1460,7 @@ public class huni_script_base
 						
 						tap_req_ = true;
 						tap_vec_ = hit_pos;
-						currnt_transform_ = transform;
+						current_transform_ = transform;
 						onTaped();
 					}
 				}
