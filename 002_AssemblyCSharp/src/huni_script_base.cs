@@ -1408,9 +1408,9 @@ public class huni_script_base
 							pat_len_ += 0.1f;
 						}
 						else{
-							pat_len_ += Vector2.Distance( input.position_ , pat_last_posistion_ );
+							pat_len_ += Vector2.Distance( input.position_ , pat_last_position_ );
 						}
-						pat_last_posistion_ = input.position_;
+						pat_last_position_ = input.position_;
 
 						Vector3 vel = GetComponent<Rigidbody>().velocity;
 						if( !SetTouchParam( TouchBoneInfo.current_, hit_pos, TouchBoneInfo.virtical_ ) ){
@@ -1531,7 +1531,7 @@ public class huni_script_base
 	private bool	yesTouch_ = false;
 
 	protected float		pat_len_;
-	Vector2	pat_last_posistion_;
+	Vector2	pat_last_position_;
 
 	protected	const	float	kPat_Len_ = 70.0f;
 
