@@ -887,13 +887,8 @@ public class huni_script_base
 		Quaternion rot = transform.rotation;
 		vec = rot * vec;
 
-		Vector3	r_axis = new Vector3(1,0,0);
 		Vector3	y_axis = new Vector3(0,1,0);
-		Vector3	my_y_axis = new Vector3(0,-1,0);
 		Vector3	z_axis = new Vector3(0,0,-1);
-
-		Quaternion	camera_rot2 = camera_script_base.GetRotation();
-		camera_rot2.w = -1 * camera_rot2.w;
 
 		if( virtical ){
 			rot.w = -1 * rot.w;
