@@ -1114,7 +1114,6 @@ public class huni_script_base
 		// This walks the same transform list as Start, so center_index_ from Start indexes into
 		// bone_data_list_. Both loops must stay in the same order.
 		Transform[] trans_list = GetComponent<Animation>().GetComponentsInChildren<Transform>();
-		int cou = 0;
 		foreach( Transform t in trans_list )
 		{
 			CHuniBoneData data = new CHuniBoneData(t);
@@ -1126,8 +1125,6 @@ public class huni_script_base
 				data.catchable_ = true;
 			}
 			bone_data_list_.Add( data );
-
-			cou++;
 		}
 		transform.position = position;
 		transform.rotation = rotation;
