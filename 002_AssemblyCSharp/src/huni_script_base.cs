@@ -271,7 +271,7 @@ public class huni_script_base
 		};
 		
 		//加える色の作成（CMY）
-		Color	cyan_col_cmy = new Color( add_cmy[ no , 0 ] , add_cmy[ no , 1 ], add_cmy[ no , 2 ] );
+		Color	base_col_cmy = new Color( add_cmy[ no , 0 ] , add_cmy[ no , 1 ], add_cmy[ no , 2 ] );
 		Color	ref_col_cmy = new Color( add_cmy[ no , 0 ] , add_cmy[ no , 1 ], add_cmy[ no , 2 ] );
 		Color	ambi_col_cmy = new Color( add_cmy[ no , 0 ] , add_cmy[ no , 1 ], add_cmy[ no , 2 ] );
 		
@@ -281,7 +281,7 @@ public class huni_script_base
 		Color	ambi_rgb_col_cmy = GetColorRGB2CMY( huni_color_ambi_rgb );
 		
 		//対象色と加える色の掛け算値を求める（CMY）
-		Color	base_rgb_add_cmy = GetAddColorCMY( base_rgb_col_cmy , cyan_col_cmy );
+		Color	base_rgb_add_cmy = GetAddColorCMY( base_rgb_col_cmy , base_col_cmy );
 		Color	ref_rgb_add_cmy = GetAddColorCMY( ref_rgb_col_cmy , ref_col_cmy );
 		Color	ambi_rgb_add_cmy = GetAddColorCMY( ambi_rgb_col_cmy , ambi_col_cmy );
 		
