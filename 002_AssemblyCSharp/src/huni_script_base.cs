@@ -1258,18 +1258,18 @@ public class huni_script_base
 
 					if( TouchBoneInfo.current_ != null )
 					{
-						Vector3 vvv;
+						Vector3 to_bone;
 
-						vvv = TouchBoneInfo.current_.position_ - bone_data_list_[ center_index_ ].position_;
-						vvv.Normalize();
-						vvv = transform.rotation * vvv;
+						to_bone = TouchBoneInfo.current_.position_ - bone_data_list_[ center_index_ ].position_;
+						to_bone.Normalize();
+						to_bone = transform.rotation * to_bone;
 
 						Vector3 ud = new Vector3( 0 , 1 , 0); 
 
-						float dist = Vector3.Dot( vvv , ud );
+						float dot = Vector3.Dot( to_bone , ud );
 						// Dot above 0.8 means the touched bone points within about 37 degrees of
 						// world up. The touch is treated as vertical from the start.
-						if( dist > 0.8f ){
+						if( dot > 0.8f ){
 							TouchBoneInfo.virtical_ = true;
 						}
 					}
