@@ -857,7 +857,7 @@ public class huni_script_base
 			Vector3 to_bone = bone.trans_.position - bone_data_list_[ center_index_ ].trans_.position;
 			to_bone.Normalize(); 
 
-			// Skips bones facing away from the camera (more than about 75 degrees toward the view
+			// Skips bones facing away from the camera (within about 75 degrees of the view
 			// direction), so a touch never grabs the back of the body.
 			if( Vector3.Dot( dir, to_bone ) > 0.25f ){
 				continue;
@@ -1481,7 +1481,7 @@ public class huni_script_base
 
 		// Update push timer.
 		if( push_flag ){
-			// Counts frames while any held bone has been pressed 0.25 s or more. It resets to 0 on
+			// Adds up frame time while any held bone has been pressed 0.25 s or more. It resets to 0 on
 			// any frame without such a press.
 			push_timer_++;
 		}
