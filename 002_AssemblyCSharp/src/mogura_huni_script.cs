@@ -838,17 +838,17 @@ public class mogura_huni_script : huni_script_base
     }
 
 
-    string current_mostion_name_;
+    string current_motion_name_;
 
     void ChangeMotion(string name)
     {
-		if(current_mostion_name_==name)
+		if(current_motion_name_==name)
 		{
 			return;
 		}
 		// Repeating the current motion name is ignored, so a looping clip is not restarted.
 		GetComponent<Animation>().CrossFade(name);
-		current_mostion_name_ = name;
+		current_motion_name_ = name;
 	
 		// The run loop is always set to double speed, whichever clip was requested.
 		GetComponent<Animation>()["run_00_loop"].speed = 2.0f;
@@ -856,12 +856,12 @@ public class mogura_huni_script : huni_script_base
 
     void ChangeMotion(string name, float time)
     {
-        if (current_mostion_name_ == name)
+        if (current_motion_name_ == name)
         {
             return;
         }
 		GetComponent<Animation>().CrossFade(name, time);
-        current_mostion_name_ = name;
+        current_motion_name_ = name;
 		
 		GetComponent<Animation>()["run_00_loop"].speed = 2.0f;
     }
