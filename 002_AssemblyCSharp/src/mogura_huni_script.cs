@@ -345,8 +345,8 @@ public class mogura_huni_script : huni_script_base
         to_camera_vec.y = 0.0f;
         to_camera_vec.Normalize();
 
-        Vector3 axix = new Vector3(0.0f, 1.0f, 0.0f);
-        Quaternion rot = Quaternion.LookRotation(to_camera_vec, axix);
+        Vector3 axis = new Vector3(0.0f, 1.0f, 0.0f);
+        Quaternion rot = Quaternion.LookRotation(to_camera_vec, axis);
 
         // The prefab's own rotation is kept and applied after the facing rotation.
         eff.transform.rotation = rot * eff.transform.rotation;
