@@ -943,10 +943,10 @@ public class mogura_huni_script : huni_script_base
                 view_vec.y = 0.0f;
                 view_vec.Normalize();
 
-                float rrr = Vector3.Dot(transform.forward, view_vec);
+                float dot = Vector3.Dot(transform.forward, view_vec);
 
                 // 0.97 is about 14 degrees off facing the camera on the horizontal plane.
-                if ( rrr < 0.97f)
+                if ( dot < 0.97f)
                 {
                     return true;
                 }
