@@ -332,7 +332,7 @@ public class mogura_huni_script : huni_script_base
     EffectControl PlayEffect(EffectType no)
     {
         GameObject obj = SystemManager.GetIO().GetObj(EResource.EFFECT, (uint)no) as GameObject;
-        GameObject rr = Instantiate(obj) as GameObject;
+        GameObject rr = Instantiate(obj);
 
         EffectControl eff = rr.AddComponent<EffectControl>();
 
@@ -663,7 +663,7 @@ public class mogura_huni_script : huni_script_base
 		Material asset = SystemManager.GetIO().GetObj(EResource.FACE_MATERIAL, (uint)no) as Material;
 
         // The face material is copied so the colour tint does not alter the shared asset.
-        Material material = Instantiate(asset) as Material;
+        Material material = Instantiate(asset);
         SetColorCMY(material, false);
 
         Renderer[] renderers = GetComponentsInChildren<Renderer>();
