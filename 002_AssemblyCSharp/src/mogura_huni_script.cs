@@ -620,7 +620,7 @@ public class mogura_huni_script : huni_script_base
         }
         last_id_ = n_id;
         // Opens the repeat window for the same sound, counted down one per frame in UpdateState.
-        se_timer_ = 4.0f;
+        se_timer_ = se_timer_max_;
     }
 
     void ChangeColor(huni_script_base.HuniColor color)
