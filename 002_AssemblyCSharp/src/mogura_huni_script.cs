@@ -243,7 +243,6 @@ public class mogura_huni_script : huni_script_base
 
     protected void SetFriendParam()
     {
-        int mem_max = Common.GlobalWork.friendDispMax;
         int friend_max = Common.GlobalWork.friendListMax;
         dispFriend obj = SystemManager.GetDispFriend();
         int id = 0;
