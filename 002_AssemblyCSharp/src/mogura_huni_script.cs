@@ -877,14 +877,6 @@ public class mogura_huni_script : huni_script_base
             foreach(CHuniInput.CHuniInputData i in input )
             {
 
-                TouchBoneInfo info = touch_bone_info_list_.Find( t => {
-					if( t.figure_id_ == i.figure_id_)
-					{
-						return true;
-					}
-					return false;
-				});
-
                 if (i.timer_ > 0.16f && i.moved_ == false)
                 {
 
