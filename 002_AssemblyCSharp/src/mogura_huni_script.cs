@@ -618,7 +618,7 @@ public class mogura_huni_script : huni_script_base
                 break;
         }
         last_id_ = n_id;
-        // Opens the repeat window for the same sound, counted down one per frame in UpdateState.
+        // Opens the repeat window for the same sound, counted down by the frame time in UpdateState.
         se_timer_ = se_timer_max_;
     }
 
@@ -686,7 +686,7 @@ public class mogura_huni_script : huni_script_base
 
     void UpdateFace()
     {
-        // The face timer counts down one per frame. A timer of 0 means the face stays until it is
+        // The face timer counts down by the frame time. A timer of 0 means the face stays until it is
         // changed.
         if (current_face_timer_ != 0.0f)
         {
