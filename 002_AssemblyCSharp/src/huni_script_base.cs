@@ -39,24 +39,24 @@ public class huni_script_base
 
 	protected List<CHuniBoneData> bone_data_list_;
 	protected int center_index_;
-	private static Transform currnt_transform_ = null;
+	private static Transform current_transform_ = null;
 
 	public static Transform GetCurrentTransform()
 	{
-		return currnt_transform_;
+		return current_transform_;
 	}
 
-	private void RemoveCurrntTransform( Transform trans )
+	private void RemoveCurrentTransform( Transform trans )
 	{
 		// Clears the shared current transform only when this instance owns it, so another body's
 		// ownership is left alone.
-		if( currnt_transform_ == null ){
+		if( current_transform_ == null ){
 			return;
 		}
-		if( currnt_transform_ != trans ){
+		if( current_transform_ != trans ){
 			return;
 		}
-		currnt_transform_ = null;
+		current_transform_ = null;
 	}
 
 	// 接触点はアクティブなボーン（服と当たって,跳ね返ってはいけないところ）
@@ -271,7 +271,7 @@ public class huni_script_base
 		};
 		
 		//加える色の作成（CMY）
-		Color	cyan_col_cmy = new Color( add_cmy[ no , 0 ] , add_cmy[ no , 1 ], add_cmy[ no , 2 ] );
+		Color	base_col_cmy = new Color( add_cmy[ no , 0 ] , add_cmy[ no , 1 ], add_cmy[ no , 2 ] );
 		Color	ref_col_cmy = new Color( add_cmy[ no , 0 ] , add_cmy[ no , 1 ], add_cmy[ no , 2 ] );
 		Color	ambi_col_cmy = new Color( add_cmy[ no , 0 ] , add_cmy[ no , 1 ], add_cmy[ no , 2 ] );
 		
@@ -281,7 +281,7 @@ public class huni_script_base
 		Color	ambi_rgb_col_cmy = GetColorRGB2CMY( huni_color_ambi_rgb );
 		
 		//対象色と加える色の掛け算値を求める（CMY）
-		Color	base_rgb_add_cmy = GetAddColorCMY( base_rgb_col_cmy , cyan_col_cmy );
+		Color	base_rgb_add_cmy = GetAddColorCMY( base_rgb_col_cmy , base_col_cmy );
 		Color	ref_rgb_add_cmy = GetAddColorCMY( ref_rgb_col_cmy , ref_col_cmy );
 		Color	ambi_rgb_add_cmy = GetAddColorCMY( ambi_rgb_col_cmy , ambi_col_cmy );
 		
@@ -857,7 +857,7 @@ public class huni_script_base
 			Vector3 to_bone = bone.trans_.position - bone_data_list_[ center_index_ ].trans_.position;
 			to_bone.Normalize(); 
 
-			// Skips bones facing away from the camera (more than about 75 degrees toward the view
+			// Skips bones facing away from the camera (within about 75 degrees of the view
 			// direction), so a touch never grabs the back of the body.
 			if( Vector3.Dot( dir, to_bone ) > 0.25f ){
 				continue;
@@ -887,13 +887,8 @@ public class huni_script_base
 		Quaternion rot = transform.rotation;
 		vec = rot * vec;
 
-		Vector3	r_axis = new Vector3(1,0,0);
 		Vector3	y_axis = new Vector3(0,1,0);
-		Vector3	my_y_axis = new Vector3(0,-1,0);
 		Vector3	z_axis = new Vector3(0,0,-1);
-
-		Quaternion	camera_rot2 = camera_script_base.GetRotation();
-		camera_rot2.w = -1 * camera_rot2.w;
 
 		if( virtical ){
 			rot.w = -1 * rot.w;
@@ -1119,7 +1114,6 @@ public class huni_script_base
 		// This walks the same transform list as Start, so center_index_ from Start indexes into
 		// bone_data_list_. Both loops must stay in the same order.
 		Transform[] trans_list = GetComponent<Animation>().GetComponentsInChildren<Transform>();
-		int cou = 0;
 		foreach( Transform t in trans_list )
 		{
 			CHuniBoneData data = new CHuniBoneData(t);
@@ -1131,8 +1125,6 @@ public class huni_script_base
 				data.catchable_ = true;
 			}
 			bone_data_list_.Add( data );
-
-			cou++;
 		}
 		transform.position = position;
 		transform.rotation = rotation;
@@ -1229,7 +1221,7 @@ public class huni_script_base
 		if( frame_input_list.Count != 0 ){
 
 			// Init Mamoru-Timer
-			RemoveCurrntTransform(transform);
+			RemoveCurrentTransform(transform);
 			none_touch_timer_ = 0;
 
 			foreach( CHuniInput.CHuniInputData input in frame_input_list ){
@@ -1266,18 +1258,18 @@ public class huni_script_base
 
 					if( TouchBoneInfo.current_ != null )
 					{
-						Vector3 vvv;
+						Vector3 to_bone;
 
-						vvv = TouchBoneInfo.current_.position_ - bone_data_list_[ center_index_ ].position_;
-						vvv.Normalize();
-						vvv = transform.rotation * vvv;
+						to_bone = TouchBoneInfo.current_.position_ - bone_data_list_[ center_index_ ].position_;
+						to_bone.Normalize();
+						to_bone = transform.rotation * to_bone;
 
 						Vector3 ud = new Vector3( 0 , 1 , 0); 
 
-						float dist = Vector3.Dot( vvv , ud );
+						float dot = Vector3.Dot( to_bone , ud );
 						// Dot above 0.8 means the touched bone points within about 37 degrees of
 						// world up. The touch is treated as vertical from the start.
-						if( dist > 0.8f ){
+						if( dot > 0.8f ){
 							TouchBoneInfo.virtical_ = true;
 						}
 					}
@@ -1376,7 +1368,7 @@ public class huni_script_base
 
 					
 					rotation_move_req_ = true;
-					currnt_transform_ = transform;
+					current_transform_ = transform;
 					
 					
 				}
@@ -1408,9 +1400,9 @@ public class huni_script_base
 							pat_len_ += 0.1f;
 						}
 						else{
-							pat_len_ += Vector2.Distance( input.position_ , pat_last_posistion_ );
+							pat_len_ += Vector2.Distance( input.position_ , pat_last_position_ );
 						}
-						pat_last_posistion_ = input.position_;
+						pat_last_position_ = input.position_;
 
 						Vector3 vel = GetComponent<Rigidbody>().velocity;
 						if( !SetTouchParam( TouchBoneInfo.current_, hit_pos, TouchBoneInfo.virtical_ ) ){
@@ -1442,7 +1434,7 @@ public class huni_script_base
 								GetComponent<Rigidbody>().velocity += flic_vec;
 							}
 
-							currnt_transform_ = transform;
+							current_transform_ = transform;
 						}
 						
 					}
@@ -1460,7 +1452,7 @@ public class huni_script_base
 						
 						tap_req_ = true;
 						tap_vec_ = hit_pos;
-						currnt_transform_ = transform;
+						current_transform_ = transform;
 						onTaped();
 					}
 				}
@@ -1489,7 +1481,7 @@ public class huni_script_base
 
 		// Update push timer.
 		if( push_flag ){
-			// Counts frames while any held bone has been pressed 0.25 s or more. It resets to 0 on
+			// Adds up frame time while any held bone has been pressed 0.25 s or more. It resets to 0 on
 			// any frame without such a press.
 			push_timer_++;
 		}
@@ -1531,7 +1523,7 @@ public class huni_script_base
 	private bool	yesTouch_ = false;
 
 	protected float		pat_len_;
-	Vector2	pat_last_posistion_;
+	Vector2	pat_last_position_;
 
 	protected	const	float	kPat_Len_ = 70.0f;
 

@@ -243,7 +243,6 @@ public class mogura_huni_script : huni_script_base
 
     protected void SetFriendParam()
     {
-        int mem_max = Common.GlobalWork.friendDispMax;
         int friend_max = Common.GlobalWork.friendListMax;
         dispFriend obj = SystemManager.GetDispFriend();
         int id = 0;
@@ -332,7 +331,7 @@ public class mogura_huni_script : huni_script_base
     EffectControl PlayEffect(EffectType no)
     {
         GameObject obj = SystemManager.GetIO().GetObj(EResource.EFFECT, (uint)no) as GameObject;
-        GameObject rr = Instantiate(obj) as GameObject;
+        GameObject rr = Instantiate(obj);
 
         EffectControl eff = rr.AddComponent<EffectControl>();
 
@@ -345,8 +344,8 @@ public class mogura_huni_script : huni_script_base
         to_camera_vec.y = 0.0f;
         to_camera_vec.Normalize();
 
-        Vector3 axix = new Vector3(0.0f, 1.0f, 0.0f);
-        Quaternion rot = Quaternion.LookRotation(to_camera_vec, axix);
+        Vector3 axis = new Vector3(0.0f, 1.0f, 0.0f);
+        Quaternion rot = Quaternion.LookRotation(to_camera_vec, axis);
 
         // The prefab's own rotation is kept and applied after the facing rotation.
         eff.transform.rotation = rot * eff.transform.rotation;
@@ -619,8 +618,8 @@ public class mogura_huni_script : huni_script_base
                 break;
         }
         last_id_ = n_id;
-        // Opens the repeat window for the same sound, counted down one per frame in UpdateState.
-        se_timer_ = 4.0f;
+        // Opens the repeat window for the same sound, counted down by the frame time in UpdateState.
+        se_timer_ = se_timer_max_;
     }
 
     void ChangeColor(huni_script_base.HuniColor color)
@@ -663,7 +662,7 @@ public class mogura_huni_script : huni_script_base
 		Material asset = SystemManager.GetIO().GetObj(EResource.FACE_MATERIAL, (uint)no) as Material;
 
         // The face material is copied so the colour tint does not alter the shared asset.
-        Material material = Instantiate(asset) as Material;
+        Material material = Instantiate(asset);
         SetColorCMY(material, false);
 
         Renderer[] renderers = GetComponentsInChildren<Renderer>();
@@ -687,7 +686,7 @@ public class mogura_huni_script : huni_script_base
 
     void UpdateFace()
     {
-        // The face timer counts down one per frame. A timer of 0 means the face stays until it is
+        // The face timer counts down by the frame time. A timer of 0 means the face stays until it is
         // changed.
         if (current_face_timer_ != 0.0f)
         {
@@ -838,17 +837,17 @@ public class mogura_huni_script : huni_script_base
     }
 
 
-    string current_mostion_name_;
+    string current_motion_name_;
 
     void ChangeMotion(string name)
     {
-		if(current_mostion_name_==name)
+		if(current_motion_name_==name)
 		{
 			return;
 		}
 		// Repeating the current motion name is ignored, so a looping clip is not restarted.
 		GetComponent<Animation>().CrossFade(name);
-		current_mostion_name_ = name;
+		current_motion_name_ = name;
 	
 		// The run loop is always set to double speed, whichever clip was requested.
 		GetComponent<Animation>()["run_00_loop"].speed = 2.0f;
@@ -856,12 +855,12 @@ public class mogura_huni_script : huni_script_base
 
     void ChangeMotion(string name, float time)
     {
-        if (current_mostion_name_ == name)
+        if (current_motion_name_ == name)
         {
             return;
         }
 		GetComponent<Animation>().CrossFade(name, time);
-        current_mostion_name_ = name;
+        current_motion_name_ = name;
 		
 		GetComponent<Animation>()["run_00_loop"].speed = 2.0f;
     }
@@ -877,14 +876,6 @@ public class mogura_huni_script : huni_script_base
 
             foreach(CHuniInput.CHuniInputData i in input )
             {
-
-                TouchBoneInfo info = touch_bone_info_list_.Find( t => {
-					if( t.figure_id_ == i.figure_id_)
-					{
-						return true;
-					}
-					return false;
-				});
 
                 if (i.timer_ > 0.16f && i.moved_ == false)
                 {
@@ -943,10 +934,10 @@ public class mogura_huni_script : huni_script_base
                 view_vec.y = 0.0f;
                 view_vec.Normalize();
 
-                float rrr = Vector3.Dot(transform.forward, view_vec);
+                float dot = Vector3.Dot(transform.forward, view_vec);
 
                 // 0.97 is about 14 degrees off facing the camera on the horizontal plane.
-                if ( rrr < 0.97f)
+                if ( dot < 0.97f)
                 {
                     return true;
                 }
