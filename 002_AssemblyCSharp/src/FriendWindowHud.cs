@@ -17,11 +17,9 @@ public class FriendWindowHud : FriendBaseHud
 	//**********************************************
 	protected override FriendBaseHud.FriendTree getFriendList() {
 		FriendBaseHud.FriendTree friendTree = new FriendBaseHud.FriendTree();
-		SaveData saveData = SystemManager.GetSaveData();
-		string[] str = saveData.GetFriendCodeAll();
 		List<FriendListHud.InitData> friendList;
 		FriendListHud.InitData friendData = null;
-		int idMax = (int)SystemManager.GetSaveData().GetFriendMax();
+		int idMax = SystemManager.GetSaveData().GetFriendMax();
 		List<FriendData> allData = Common.GlobalWork.friendList;
 
 		for( int group=0; group<1; group++ ){
