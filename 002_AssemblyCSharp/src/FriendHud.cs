@@ -21,10 +21,9 @@ public class FriendHud : FriendBaseHud
 		// throws.
 		FriendBaseHud.FriendTree friendTree = new FriendBaseHud.FriendTree();
 		SaveData saveData = SystemManager.GetSaveData();
-		string[] str = saveData.GetFriendCodeAll();
 		List<FriendListHud.InitData> friendList;
 		FriendListHud.InitData friendData = null;
-		int idMax = (int)SystemManager.GetSaveData().GetFriendMax();
+		int idMax = SystemManager.GetSaveData().GetFriendMax();
 		List<FriendData> allData = Common.GlobalWork.friendList;
 
 		// Only group 0 is filled. Its index is also cast to ItemDef.EFriendType for every row.
@@ -73,7 +72,6 @@ public class FriendHud : FriendBaseHud
 		// Both dialog phases reach this check, but neither button press changes anything yet.
 		if ( m_phase == FriendBaseHud.EPhase.INVITE_WINDOW ||
 			m_phase == FriendBaseHud.EPhase.REMOVE_WINDOW ) {
-			SaveData saveData = SystemManager.GetSaveData();
 			if ( m_FriendSubWindow.IsPushButtonYes() ) {
 
 			}
