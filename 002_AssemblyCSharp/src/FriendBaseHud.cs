@@ -152,7 +152,7 @@ public abstract class FriendBaseHud
 		m_FriendCode = string.Empty;
 		m_keepFriendCode = m_FriendCode;
 
-		// chagePhase is called directly here so the first LateUpdate sees no phase change until
+		// changePhase is called directly here so the first LateUpdate sees no phase change until
 		// Update moves on to MAIN.
 		m_phase = EPhase.MAIN_IN;
 		m_oldPhase = EPhase.NONE;
@@ -161,8 +161,8 @@ public abstract class FriendBaseHud
 		m_OldKeyboardText = string.Empty;
 		m_exitFlg = false;
 		ItemDef.EFriendType tabIndex = ItemDef.EFriendType.FRIEND;
-		chageTab (tabIndex);
-		chagePhase (m_phase);
+		changeTab (tabIndex);
+		changePhase (m_phase);
 	}
 
 	/// <summary>
@@ -200,7 +200,7 @@ public abstract class FriendBaseHud
                     m_FriendTabAry[i].UpdateFriendDisplay(m_pushListID);
                     break;
                 }else if (m_FriendTabAry[i].IsPushButton()) {
-					chageTab ((ItemDef.EFriendType)i );
+					changeTab ((ItemDef.EFriendType)i );
 					break;
                 }else if (m_FriendTabAry[i].IsPushInviteButton()) {
 					m_phase = EPhase.INVITE_WINDOW_IN;
@@ -319,7 +319,7 @@ public abstract class FriendBaseHud
 		// Phase entry work runs in LateUpdate, one frame after Update changes the phase.
 		if( m_oldPhase != m_phase)
 		{
-			chagePhase ( m_phase );
+			changePhase ( m_phase );
 			m_oldPhase = m_phase;
 		}
 
@@ -419,7 +419,7 @@ public abstract class FriendBaseHud
 	/// <summary>
 	/// Only MAIN can be requested from outside; other steps are ignored.
 	/// </summary>
-	public virtual void RequestChagePhase (EStep reqStep)
+	public virtual void RequestChangePhase (EStep reqStep)
 	{
 		switch ( reqStep )
 		{
@@ -446,7 +446,7 @@ public abstract class FriendBaseHud
 	/// フェーズ変更
 	/// </summary>
 	/// <param name="nextPhase">変更後のフェーズ</param>
-	protected virtual void chagePhase (EPhase nextPhase)
+	protected virtual void changePhase (EPhase nextPhase)
 	{
 		switch (nextPhase) {
 		case EPhase.MAIN_IN:
@@ -458,7 +458,7 @@ public abstract class FriendBaseHud
 			foreach (FriendListHud view in m_FriendTabAry) {
 				view.DrawChange (true);
 			}
-			chageTab ( m_activeTab );
+			changeTab ( m_activeTab );
 			keyboardHide ();
 			break;
 		case EPhase.MAIN:
@@ -505,7 +505,7 @@ public abstract class FriendBaseHud
 				break;
 		}
 	}
-	protected virtual void chageTab (ItemDef.EFriendType nextTab)
+	protected virtual void changeTab (ItemDef.EFriendType nextTab)
 	{
 		// Every tab other than the target is deactivated and stops scrolling; the target is then
 		// redrawn and given scrolling.

@@ -103,11 +103,11 @@ public class FriendDirectore : DirectorBase
 		// 申請ウィンドウ
 		case FriendBaseHud.EStep.INVITE_WINDOW:
 			// フェーズ移動リクエスト
-			m_hud.RequestChagePhase( FriendBaseHud.EStep.MAIN );
+			m_hud.RequestChangePhase( FriendBaseHud.EStep.MAIN );
 			break;
 		case FriendBaseHud.EStep.REMOVE_WINDOW:
 			// フェーズ移動リクエスト
-			m_hud.RequestChagePhase( FriendBaseHud.EStep.MAIN );
+			m_hud.RequestChangePhase( FriendBaseHud.EStep.MAIN );
 			break;
 
 		// 基本

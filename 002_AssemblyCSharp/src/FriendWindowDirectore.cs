@@ -89,7 +89,7 @@ public class FriendWindowDirectore : DirectorBase
 		// for the settings scene.
 		if( nowStep == FriendBaseHud.EStep.INVITE_WINDOW || nowStep == FriendBaseHud.EStep.REMOVE_WINDOW ){
 			//排出状態解除
-			m_hud.RequestChagePhase( FriendBaseHud.EStep.MAIN );
+			m_hud.RequestChangePhase( FriendBaseHud.EStep.MAIN );
 		}
 		//通常状態なら設定にもどる
 		else{
