@@ -160,8 +160,7 @@ public abstract class FriendBaseHud
 		m_pushListID = -1;
 		m_OldKeyboardText = string.Empty;
 		m_exitFlg = false;
-		ItemDef.EFriendType tabIndex = ItemDef.EFriendType.FRIEND;
-		changeTab (tabIndex);
+		changeTab (ItemDef.EFriendType.FRIEND);
 		changePhase (m_phase);
 	}
 
@@ -286,7 +285,7 @@ public abstract class FriendBaseHud
                     // push flags are cleared.
                     if (nId != -1)
                     {
-                        int profl = Common.GlobalWork.SetFriendData(m_keepFriendCode, nId);
+                        Common.GlobalWork.SetFriendData(m_keepFriendCode, nId);
                         Common.GlobalWork.SortFriendList();
                         type.UpdateFriendDraw();
                         m_baseHud.PushFlgClear();
@@ -541,7 +540,6 @@ public abstract class FriendBaseHud
 		m_FriendCodeInputFinish = true;
 
 		m_FriendCode = finalCodeText;
-		FriendListHud type = m_FriendTabAry[(int)m_activeTab];
 	}
 
 	private void keyboardHide ()
