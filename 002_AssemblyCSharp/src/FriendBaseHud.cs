@@ -227,16 +227,16 @@ public abstract class FriendBaseHud
 			{
 				// The removal goes to save data first, and the in-memory list is only updated and
 				// re-sorted if that succeeds.
-				FriendListHud FriendType = m_FriendTabAry[(int)m_activeTab];
-                int nUserData = FriendType.GetListItemData(m_pushListID).id;
+				FriendListHud friendTab = m_FriendTabAry[(int)m_activeTab];
+                int friendId = friendTab.GetListItemData(m_pushListID).id;
                 Debug.Log("m_pushListID: " + m_pushListID);
-                Debug.Log("FriendList Id: " + nUserData);
-                if (SystemManager.GetSaveData().RemoveFriend(nUserData))
+                Debug.Log("FriendList Id: " + friendId);
+                if (SystemManager.GetSaveData().RemoveFriend(friendId))
                 {
-                    if (Common.GlobalWork.RemoveFriendData(nUserData))
+                    if (Common.GlobalWork.RemoveFriendData(friendId))
                     {
                         Common.GlobalWork.SortFriendList();
-                        FriendType.UpdateFriendDraw();
+                        friendTab.UpdateFriendDraw();
                     }
                 }
 				m_baseHud.PushFlgClear();
@@ -274,7 +274,7 @@ public abstract class FriendBaseHud
 			}
 			else if (m_FriendSubWindow.IsPushButtonInvite ()) {
 				// 「招待」
-				FriendListHud type = m_FriendTabAry[(int)m_activeTab];
+				FriendListHud friendTab = m_FriendTabAry[(int)m_activeTab];
 
                 // バリデーション確認
                 if (friendCodeValidation(m_keepFriendCode))
@@ -287,7 +287,7 @@ public abstract class FriendBaseHud
                     {
                         Common.GlobalWork.SetFriendData(m_keepFriendCode, nId);
                         Common.GlobalWork.SortFriendList();
-                        type.UpdateFriendDraw();
+                        friendTab.UpdateFriendDraw();
                         m_baseHud.PushFlgClear();
                         m_phase = EPhase.MAIN_IN;
                         m_FriendSubWindow.SetWindowMode(FriendListHud.EMode.FRIEND);
@@ -522,10 +522,10 @@ public abstract class FriendBaseHud
 		m_activeTab = nextTab;
 	}
 
-	private bool friendCodeValidation( string finalNameText )
+	private bool friendCodeValidation( string finalCodeText )
 	{
 
-		if ( Common.GlobalWork.IsValidFriendCode (finalNameText) == false  )
+		if ( Common.GlobalWork.IsValidFriendCode (finalCodeText) == false  )
 		{
 			Debug.Log ("FriendCode is Invalid");
 			m_FriendSubWindow.SetInputBoxMessageId ((int)friendMessage.ELabels.MSG_03, 2);	// 「フレンドＩＤ入力処理」
