@@ -105,7 +105,7 @@ public abstract class FriendBaseHud
 	{
 		this.m_baseHud = new FriendCommonHud();
 		// getModeID and getFriendList are virtual calls made from the base constructor, so they
-		// run before any subclass field initialisers or constructor body.
+		// run before any subclass constructor body.
 		this.m_FriendSubWindow = new FriendCommonSubWindow( this.getModeID());
 		this.m_FriendTabAry = new FriendListHud[ 1 ];
 		FriendBaseHud.FriendTree tree = getFriendList ();
