@@ -496,7 +496,7 @@ public abstract class FriendBaseHud
 			}else{
 				m_FriendSubWindow.SetInputBoxMessageId ((int)friendMessage.ELabels.MSG_02,0);
 				m_FriendSubWindow.SetFriendListOver(false);
-				m_FriendSubWindow.drawChangeYseSelectInvite();
+				m_FriendSubWindow.drawChangeYesSelectInvite();
 			}
 
 			break;

@@ -377,7 +377,7 @@ public class FriendCommonSubWindow : HudBase
 		this.setColor(8, Color.gray);
 		this.setColor(9, Color.gray);
 	}
-	public void drawChangeYseSelectInvite()
+	public void drawChangeYesSelectInvite()
 	{
 		this.setColor(8, Color.white);
 		this.setColor(9, Color.white);
