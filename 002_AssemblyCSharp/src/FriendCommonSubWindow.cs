@@ -91,10 +91,9 @@ public class FriendCommonSubWindow : HudBase
 		this.addChild(hudObj3, hudObj2, 4);
 		o = this.createText(13, 0);
 		Common.GlobalWork.SetUserFriendCodeData();
-		friend_code_data userFriendCode = Common.GlobalWork.userFriendCode;
-		string userFriendCode2 = Common.GlobalWork.GetUserFriendCode();
+		string userFriendCode = Common.GlobalWork.GetUserFriendCode();
 		// Shows the player's own code, fetched after SetUserFriendCodeData has refreshed it.
-		this.setString(13, userFriendCode2);
+		this.setString(13, userFriendCode);
 		this.setTextParameter(o, component.m_FirendCode, 0);
 		this.addChild(hudObj2, o, 0);
 		o = this.createText(16, 11);
