@@ -51,60 +51,60 @@ public class FriendCommonSubWindow : HudBase
 		GameObject gameObject = GameObject.Find("FriendListTextParam");
 		FriendListTextParam component = gameObject.GetComponent<FriendListTextParam>();
 		// Parts 0-5 make up the remove window. Its buttons use the EPos order as child slots.
-		HudBase.HudObj hudObj = this.createPatanm(0, 5);
-		HudBase.HudObj o = this.createText(1, 0);
-		this.setTextParameter(o, component.m_FriendDescription, 0);
-		this.addChild(hudObj, o, 1);
+		HudBase.HudObj removeBg = this.createPatanm(0, 5);
+		HudBase.HudObj text = this.createText(1, 0);
+		this.setTextParameter(text, component.m_FriendDescription, 0);
+		this.addChild(removeBg, text, 1);
 		// Button ids passed here are EParts values, because callBackPushBtn casts uiId straight to
 		// EParts.
-		HudBase.HudObj hudObj2 = this.createButton(2, 1, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
-		this.addChild(hudObj, hudObj2, 2);
-		hudObj2.StopAnimation();
-		o = this.createText(4, 0);
-		this.setTextParameter(o, component.m_Button, 0);
-		this.addChild(hudObj2, o, 0);
-		hudObj2 = this.createButton(3, 1, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
-		this.addChild(hudObj, hudObj2, 3);
-		hudObj2.StopAnimation();
-		o = this.createText(5, 0);
-		this.setTextParameter(o, component.m_Button, 0);
-		this.addChild(hudObj2, o, 0);
+		HudBase.HudObj button = this.createButton(2, 1, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(removeBg, button, 2);
+		button.StopAnimation();
+		text = this.createText(4, 0);
+		this.setTextParameter(text, component.m_Button, 0);
+		this.addChild(button, text, 0);
+		button = this.createButton(3, 1, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(removeBg, button, 3);
+		button.StopAnimation();
+		text = this.createText(5, 0);
+		this.setTextParameter(text, component.m_Button, 0);
+		this.addChild(button, text, 0);
 		// Parts 6-16 make up the invite window. Its children use the EInvitePos order as child
 		// slots.
-		HudBase.HudObj hudObj3 = this.createPatanm(6, 4);
-		o = this.createText(7, 8);
-		this.setTextParameter(o, component.m_FriendDescription, 0);
-		this.addChild(hudObj3, o, 1);
-		hudObj2 = this.createButton(8, 1, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
-		this.addChild(hudObj3, hudObj2, 2);
-		hudObj2.StopAnimation();
-		o = this.createText(9, 0);
-		this.setTextParameter(o, component.m_Button, 0);
-		this.addChild(hudObj2, o, 0);
-		hudObj2 = this.createButton(10, 6, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
-		this.addChild(hudObj3, hudObj2, 3);
-		hudObj2.StopAnimation();
-		o = this.createText(11, 0);
-		this.setTextParameter(o, component.m_InputBox, 0);
-		this.addChild(hudObj2, o, 0);
-		hudObj2 = this.createButton(12, 7, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
-		this.addChild(hudObj3, hudObj2, 4);
-		o = this.createText(13, 0);
+		HudBase.HudObj inviteBg = this.createPatanm(6, 4);
+		text = this.createText(7, 8);
+		this.setTextParameter(text, component.m_FriendDescription, 0);
+		this.addChild(inviteBg, text, 1);
+		button = this.createButton(8, 1, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(inviteBg, button, 2);
+		button.StopAnimation();
+		text = this.createText(9, 0);
+		this.setTextParameter(text, component.m_Button, 0);
+		this.addChild(button, text, 0);
+		button = this.createButton(10, 6, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(inviteBg, button, 3);
+		button.StopAnimation();
+		text = this.createText(11, 0);
+		this.setTextParameter(text, component.m_InputBox, 0);
+		this.addChild(button, text, 0);
+		button = this.createButton(12, 7, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(inviteBg, button, 4);
+		text = this.createText(13, 0);
 		Common.GlobalWork.SetUserFriendCodeData();
 		string userFriendCode = Common.GlobalWork.GetUserFriendCode();
 		// Shows the player's own code, fetched after SetUserFriendCodeData has refreshed it.
 		this.setString(13, userFriendCode);
-		this.setTextParameter(o, component.m_FirendCode, 0);
-		this.addChild(hudObj2, o, 0);
-		o = this.createText(16, 11);
-		this.setTextParameter(o, component.m_Text, 0);
-		this.addChild(hudObj3, o, 6);
+		this.setTextParameter(text, component.m_FirendCode, 0);
+		this.addChild(button, text, 0);
+		text = this.createText(16, 11);
+		this.setTextParameter(text, component.m_Text, 0);
+		this.addChild(inviteBg, text, 6);
 		// The copy button uses COPY_BTN_OFF/ON (8/9) rather than BTN_OFF/ON (1/2).
-		hudObj2 = this.createButton(14, 8, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
-		this.addChild(hudObj3, hudObj2, 5);
-		o = this.createText(15, 6);
-		this.setTextParameter(o, component.m_Button, 1);
-		this.addChild(hudObj2, o, 0);
+		button = this.createButton(14, 8, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(inviteBg, button, 5);
+		text = this.createText(15, 6);
+		this.setTextParameter(text, component.m_Button, 1);
+		this.addChild(button, text, 0);
 		// Starts with every part hidden. This also sets the phase to MAIN_IN.
 		this.DrawChange(false);
 		// Makes the first tap on the input box clear its initial text.
