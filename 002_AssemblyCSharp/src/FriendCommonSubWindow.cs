@@ -36,7 +36,7 @@ public class FriendCommonSubWindow : HudBase
 	protected override int getNumObject()
 	{
 		// Must equal EParts.MAX (17). DrawChange and SetVisibleWindow also loop up to 17.
-		return 17;
+		return (int)FriendCommonSubWindow.EParts.MAX;
 	}
 	protected override EResourceMessage getMessageResourceId()
 	{
@@ -293,7 +293,7 @@ public class FriendCommonSubWindow : HudBase
 	/// </summary>
 	public void DrawChange(bool yesDrawFlg)
 	{
-		for (int i = 0; i < 17; i++)
+		for (int i = 0; i < (int)FriendCommonSubWindow.EParts.MAX; i++)
 		{
 			this.setVisibleFlag(i, yesDrawFlg);
 		}
@@ -392,7 +392,7 @@ public class FriendCommonSubWindow : HudBase
 		switch (this.m_mode)
 		{
 		case FriendListHud.EMode.FRIEND_INVITE_WINDOW:
-			for (int i = 6; i < 17; i++)
+			for (int i = 6; i < (int)FriendCommonSubWindow.EParts.MAX; i++)
 			{
 				hudObj = this.getHudObj(i);
 				hudObj.SetVisibleFlag(true);
@@ -409,7 +409,7 @@ public class FriendCommonSubWindow : HudBase
 				hudObj = this.getHudObj(k);
 				hudObj.SetVisibleFlag(true);
 			}
-			for (int l = 6; l < 17; l++)
+			for (int l = 6; l < (int)FriendCommonSubWindow.EParts.MAX; l++)
 			{
 				hudObj2 = this.getHudObj(l);
 				hudObj2.SetVisibleFlag(false);
