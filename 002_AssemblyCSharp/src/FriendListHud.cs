@@ -375,13 +375,13 @@ public class FriendListHud : HudBase
 		//-----------------------------------------------------------
 
 		// シザリングの設定
-		public void EnableSciisoring( ref Rect refRect)
+		public void EnableScissoring( ref Rect refRect)
 		{
 			m_ScissorRect = refRect;
 			setScissoring( 0, m_ScissorRect );
 			m_bScissor = true;
 		}
-		public void DisableSciisoring()
+		public void DisableScissoring()
 		{
 			clrScissoring( 0 );
 			m_bScissor = false;
@@ -597,7 +597,7 @@ public class FriendListHud : HudBase
 	private Friend[]					m_FriendAry;		// データエントリー
 
 	// フレンド数
-	private int							m_frienNum	= 0;
+	private int							m_friendNum	= 0;
 
 	private InputManager				m_InputMgr	= null;
 
@@ -654,10 +654,10 @@ public class FriendListHud : HudBase
 		m_type = tabType;
 
 		// フレンド数
-		m_frienNum = ListFriendData.Count;
+		m_friendNum = ListFriendData.Count;
 
 		// フレンド情報の割り当て
-		m_FriendAry = new Friend[m_frienNum];
+		m_FriendAry = new Friend[m_friendNum];
 
 		for( int ii=0; ii < m_FriendAry.Length; ++ii )
 		{
@@ -1211,7 +1211,7 @@ public class FriendListHud : HudBase
 	}
 
 	// 友達をリストから探して、選択状態にする
-	public void SetFriendYseSelect( int itemlistID, int friendCodeIndex )
+	public void SetFriendYesSelect( int itemlistID, int friendCodeIndex )
 	{
 		// 不正チェック
 		if( itemlistID < 0 || m_FriendAry.Length <= itemlistID )
@@ -1391,14 +1391,14 @@ public class FriendListHud : HudBase
 			// 全てのフレンドにシザリング設定
 			foreach( Friend friend in m_FriendAry )
 			{
-				friend.EnableSciisoring( ref m_ScissorRect );
+				friend.EnableScissoring( ref m_ScissorRect );
 			}
 		}
 		else
 		{
 			foreach( Friend friend in m_FriendAry )
 			{
-				friend.DisableSciisoring();
+				friend.DisableScissoring();
 			}
 		}
 		
