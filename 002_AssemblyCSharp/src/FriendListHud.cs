@@ -703,16 +703,16 @@ public class FriendListHud : HudBase
 	{
 		int uiAnmListType = 0;
 		int uiTextIdType = 0;
-		TextParameter[] texptype = null;
+		TextParameter[] tabTextParam = null;
 			
-		// Only NONE sets the tab text style and animation. Any other type leaves texptype null and
+		// Only NONE sets the tab text style and animation. Any other type leaves tabTextParam null and
 		// uses animation 0.
 		switch (m_type)
 		{
 			case ItemDef.EFriendType.NONE:
 				uiAnmListType = (int)EAnmLst.WINDOW_FRIEND;
 				uiTextIdType = 1;	// フレンド
-				texptype = m_Param.m_TabFriend;
+				tabTextParam = m_Param.m_TabFriend;
 				break;
 		}
 		
@@ -721,7 +721,7 @@ public class FriendListHud : HudBase
 
 		// タブ用テキスト
 		HudObj Text = createText( (int)EParts.TEXT, uiTextIdType );
-		setTextParameter( Text, texptype, 0 );
+		setTextParameter( Text, tabTextParam, 0 );
 		addChild( TopPanel, Text, (int)EPos.TAB_TEXT );
 
 		// 矢印_上
@@ -990,8 +990,6 @@ public class FriendListHud : HudBase
 	// 終了
 	protected override void finalized()
 	{
-		SaveData saveData = SystemManager.GetSaveData();
-
 		foreach( Friend it in m_FriendAry )
 		{
 			if( it.GetData().bDisplay == true )
