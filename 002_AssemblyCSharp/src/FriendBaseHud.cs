@@ -105,7 +105,7 @@ public abstract class FriendBaseHud
 	{
 		this.m_baseHud = new FriendCommonHud();
 		// getModeID and getFriendList are virtual calls made from the base constructor, so they
-		// run before any subclass field initialisers or constructor body.
+		// run before any subclass constructor body.
 		this.m_FriendSubWindow = new FriendCommonSubWindow( this.getModeID());
 		this.m_FriendTabAry = new FriendListHud[ 1 ];
 		FriendBaseHud.FriendTree tree = getFriendList ();
@@ -152,7 +152,7 @@ public abstract class FriendBaseHud
 		m_FriendCode = string.Empty;
 		m_keepFriendCode = m_FriendCode;
 
-		// chagePhase is called directly here so the first LateUpdate sees no phase change until
+		// changePhase is called directly here so the first LateUpdate sees no phase change until
 		// Update moves on to MAIN.
 		m_phase = EPhase.MAIN_IN;
 		m_oldPhase = EPhase.NONE;
@@ -160,9 +160,8 @@ public abstract class FriendBaseHud
 		m_pushListID = -1;
 		m_OldKeyboardText = string.Empty;
 		m_exitFlg = false;
-		ItemDef.EFriendType tabIndex = ItemDef.EFriendType.FRIEND;
-		chageTab (tabIndex);
-		chagePhase (m_phase);
+		changeTab (ItemDef.EFriendType.FRIEND);
+		changePhase (m_phase);
 	}
 
 	/// <summary>
@@ -200,7 +199,7 @@ public abstract class FriendBaseHud
                     m_FriendTabAry[i].UpdateFriendDisplay(m_pushListID);
                     break;
                 }else if (m_FriendTabAry[i].IsPushButton()) {
-					chageTab ((ItemDef.EFriendType)i );
+					changeTab ((ItemDef.EFriendType)i );
 					break;
                 }else if (m_FriendTabAry[i].IsPushInviteButton()) {
 					m_phase = EPhase.INVITE_WINDOW_IN;
@@ -228,16 +227,16 @@ public abstract class FriendBaseHud
 			{
 				// The removal goes to save data first, and the in-memory list is only updated and
 				// re-sorted if that succeeds.
-				FriendListHud FriendType = m_FriendTabAry[(int)m_activeTab];
-                int nUserData = FriendType.GetListItemData(m_pushListID).id;
+				FriendListHud friendTab = m_FriendTabAry[(int)m_activeTab];
+                int friendId = friendTab.GetListItemData(m_pushListID).id;
                 Debug.Log("m_pushListID: " + m_pushListID);
-                Debug.Log("FriendList Id: " + nUserData);
-                if (SystemManager.GetSaveData().RemoveFriend(nUserData))
+                Debug.Log("FriendList Id: " + friendId);
+                if (SystemManager.GetSaveData().RemoveFriend(friendId))
                 {
-                    if (Common.GlobalWork.RemoveFriendData(nUserData))
+                    if (Common.GlobalWork.RemoveFriendData(friendId))
                     {
                         Common.GlobalWork.SortFriendList();
-                        FriendType.UpdateFriendDraw();
+                        friendTab.UpdateFriendDraw();
                     }
                 }
 				m_baseHud.PushFlgClear();
@@ -275,7 +274,7 @@ public abstract class FriendBaseHud
 			}
 			else if (m_FriendSubWindow.IsPushButtonInvite ()) {
 				// 「招待」
-				FriendListHud type = m_FriendTabAry[(int)m_activeTab];
+				FriendListHud friendTab = m_FriendTabAry[(int)m_activeTab];
 
                 // バリデーション確認
                 if (friendCodeValidation(m_keepFriendCode))
@@ -286,9 +285,9 @@ public abstract class FriendBaseHud
                     // push flags are cleared.
                     if (nId != -1)
                     {
-                        int profl = Common.GlobalWork.SetFriendData(m_keepFriendCode, nId);
+                        Common.GlobalWork.SetFriendData(m_keepFriendCode, nId);
                         Common.GlobalWork.SortFriendList();
-                        type.UpdateFriendDraw();
+                        friendTab.UpdateFriendDraw();
                         m_baseHud.PushFlgClear();
                         m_phase = EPhase.MAIN_IN;
                         m_FriendSubWindow.SetWindowMode(FriendListHud.EMode.FRIEND);
@@ -319,7 +318,7 @@ public abstract class FriendBaseHud
 		// Phase entry work runs in LateUpdate, one frame after Update changes the phase.
 		if( m_oldPhase != m_phase)
 		{
-			chagePhase ( m_phase );
+			changePhase ( m_phase );
 			m_oldPhase = m_phase;
 		}
 
@@ -419,7 +418,7 @@ public abstract class FriendBaseHud
 	/// <summary>
 	/// Only MAIN can be requested from outside; other steps are ignored.
 	/// </summary>
-	public virtual void RequestChagePhase (EStep reqStep)
+	public virtual void RequestChangePhase (EStep reqStep)
 	{
 		switch ( reqStep )
 		{
@@ -446,7 +445,7 @@ public abstract class FriendBaseHud
 	/// フェーズ変更
 	/// </summary>
 	/// <param name="nextPhase">変更後のフェーズ</param>
-	protected virtual void chagePhase (EPhase nextPhase)
+	protected virtual void changePhase (EPhase nextPhase)
 	{
 		switch (nextPhase) {
 		case EPhase.MAIN_IN:
@@ -458,7 +457,7 @@ public abstract class FriendBaseHud
 			foreach (FriendListHud view in m_FriendTabAry) {
 				view.DrawChange (true);
 			}
-			chageTab ( m_activeTab );
+			changeTab ( m_activeTab );
 			keyboardHide ();
 			break;
 		case EPhase.MAIN:
@@ -497,7 +496,7 @@ public abstract class FriendBaseHud
 			}else{
 				m_FriendSubWindow.SetInputBoxMessageId ((int)friendMessage.ELabels.MSG_02,0);
 				m_FriendSubWindow.SetFriendListOver(false);
-				m_FriendSubWindow.drawChangeYseSelectInvite();
+				m_FriendSubWindow.drawChangeYesSelectInvite();
 			}
 
 			break;
@@ -505,7 +504,7 @@ public abstract class FriendBaseHud
 				break;
 		}
 	}
-	protected virtual void chageTab (ItemDef.EFriendType nextTab)
+	protected virtual void changeTab (ItemDef.EFriendType nextTab)
 	{
 		// Every tab other than the target is deactivated and stops scrolling; the target is then
 		// redrawn and given scrolling.
@@ -523,10 +522,10 @@ public abstract class FriendBaseHud
 		m_activeTab = nextTab;
 	}
 
-	private bool friendCodeValidation( string finalNameText )
+	private bool friendCodeValidation( string finalCodeText )
 	{
 
-		if ( Common.GlobalWork.IsValidFriendCode (finalNameText) == false  )
+		if ( Common.GlobalWork.IsValidFriendCode (finalCodeText) == false  )
 		{
 			Debug.Log ("FriendCode is Invalid");
 			m_FriendSubWindow.SetInputBoxMessageId ((int)friendMessage.ELabels.MSG_03, 2);	// 「フレンドＩＤ入力処理」
@@ -541,7 +540,6 @@ public abstract class FriendBaseHud
 		m_FriendCodeInputFinish = true;
 
 		m_FriendCode = finalCodeText;
-		FriendListHud type = m_FriendTabAry[(int)m_activeTab];
 	}
 
 	private void keyboardHide ()

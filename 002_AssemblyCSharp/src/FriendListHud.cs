@@ -375,13 +375,13 @@ public class FriendListHud : HudBase
 		//-----------------------------------------------------------
 
 		// シザリングの設定
-		public void EnableSciisoring( ref Rect refRect)
+		public void EnableScissoring( ref Rect refRect)
 		{
 			m_ScissorRect = refRect;
 			setScissoring( 0, m_ScissorRect );
 			m_bScissor = true;
 		}
-		public void DisableSciisoring()
+		public void DisableScissoring()
 		{
 			clrScissoring( 0 );
 			m_bScissor = false;
@@ -597,7 +597,7 @@ public class FriendListHud : HudBase
 	private Friend[]					m_FriendAry;		// データエントリー
 
 	// フレンド数
-	private int							m_frienNum	= 0;
+	private int							m_friendNum	= 0;
 
 	private InputManager				m_InputMgr	= null;
 
@@ -654,10 +654,10 @@ public class FriendListHud : HudBase
 		m_type = tabType;
 
 		// フレンド数
-		m_frienNum = ListFriendData.Count;
+		m_friendNum = ListFriendData.Count;
 
 		// フレンド情報の割り当て
-		m_FriendAry = new Friend[m_frienNum];
+		m_FriendAry = new Friend[m_friendNum];
 
 		for( int ii=0; ii < m_FriendAry.Length; ++ii )
 		{
@@ -703,16 +703,16 @@ public class FriendListHud : HudBase
 	{
 		int uiAnmListType = 0;
 		int uiTextIdType = 0;
-		TextParameter[] texptype = null;
+		TextParameter[] tabTextParam = null;
 			
-		// Only NONE sets the tab text style and animation. Any other type leaves texptype null and
+		// Only NONE sets the tab text style and animation. Any other type leaves tabTextParam null and
 		// uses animation 0.
 		switch (m_type)
 		{
 			case ItemDef.EFriendType.NONE:
 				uiAnmListType = (int)EAnmLst.WINDOW_FRIEND;
 				uiTextIdType = 1;	// フレンド
-				texptype = m_Param.m_TabFriend;
+				tabTextParam = m_Param.m_TabFriend;
 				break;
 		}
 		
@@ -721,7 +721,7 @@ public class FriendListHud : HudBase
 
 		// タブ用テキスト
 		HudObj Text = createText( (int)EParts.TEXT, uiTextIdType );
-		setTextParameter( Text, texptype, 0 );
+		setTextParameter( Text, tabTextParam, 0 );
 		addChild( TopPanel, Text, (int)EPos.TAB_TEXT );
 
 		// 矢印_上
@@ -990,8 +990,6 @@ public class FriendListHud : HudBase
 	// 終了
 	protected override void finalized()
 	{
-		SaveData saveData = SystemManager.GetSaveData();
-
 		foreach( Friend it in m_FriendAry )
 		{
 			if( it.GetData().bDisplay == true )
@@ -1211,7 +1209,7 @@ public class FriendListHud : HudBase
 	}
 
 	// 友達をリストから探して、選択状態にする
-	public void SetFriendYseSelect( int itemlistID, int friendCodeIndex )
+	public void SetFriendYesSelect( int itemlistID, int friendCodeIndex )
 	{
 		// 不正チェック
 		if( itemlistID < 0 || m_FriendAry.Length <= itemlistID )
@@ -1391,14 +1389,14 @@ public class FriendListHud : HudBase
 			// 全てのフレンドにシザリング設定
 			foreach( Friend friend in m_FriendAry )
 			{
-				friend.EnableSciisoring( ref m_ScissorRect );
+				friend.EnableScissoring( ref m_ScissorRect );
 			}
 		}
 		else
 		{
 			foreach( Friend friend in m_FriendAry )
 			{
-				friend.DisableSciisoring();
+				friend.DisableScissoring();
 			}
 		}
 		
