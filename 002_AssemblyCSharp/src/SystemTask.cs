@@ -270,28 +270,28 @@ public class SystemTask : MonoBehaviour
 			
 		for(uint lp=0;lp<numResource;lp++)
 		{
-			SystemManager.GetIO().ResourceLoad(0x2000u | lp,ResourcePath.Get(EResource.EFFECT,lp).path,true);
+			SystemManager.GetIO().ResourceLoad((uint)EResource.EFFECT | lp,ResourcePath.Get(EResource.EFFECT,lp).path,true);
 		}
 				
 		numResource = ResourcePath.GetNumResources(EResource.FACE_MATERIAL);
 	
 		for(uint lp=0;lp<numResource;lp++)
 		{
-			SystemManager.GetIO().ResourceLoad(0x500u | lp,ResourcePath.Get(EResource.FACE_MATERIAL,lp).path,true);
+			SystemManager.GetIO().ResourceLoad((uint)EResource.FACE_MATERIAL | lp,ResourcePath.Get(EResource.FACE_MATERIAL,lp).path,true);
 		}
 
 		numResource = ResourcePath.GetNumResources(EResource.OYATSU);
 	
 		for(uint lp=0;lp<numResource;lp++)
 		{
-			SystemManager.GetIO().ResourceLoad(0x600u | lp,ResourcePath.Get(EResource.OYATSU,lp).path,true);
+			SystemManager.GetIO().ResourceLoad((uint)EResource.OYATSU | lp,ResourcePath.Get(EResource.OYATSU,lp).path,true);
 		}
 
 		numResource = ResourcePath.GetNumResources(EResource.TOY);
 	
 		for(uint lp=0;lp<numResource;lp++)
 		{
-			SystemManager.GetIO().ResourceLoad(0x800u | lp,ResourcePath.Get(EResource.TOY,lp).path,true);
+			SystemManager.GetIO().ResourceLoad((uint)EResource.TOY | lp,ResourcePath.Get(EResource.TOY,lp).path,true);
 		}
 
 
