@@ -445,7 +445,7 @@ private struct SDownLoadObj
 				{
 					case EResourceDataType.LOCAL:
 
-					if(data.uiId == 0x700)
+					if(data.uiId == (uint)EResource.MODEL)
 					{
 						data.obj = Resources.Load(m_Queue[lp].path,typeof(GameObject));					
 					}
