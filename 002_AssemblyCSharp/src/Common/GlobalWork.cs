@@ -72,9 +72,7 @@ namespace Common
 
 		public static string GetFriendCode(friend_code_data data)
 		{
-			string result = string.Empty;
-			result = StructToBase64String(data);
-			return result;
+			return StructToBase64String(data);
 		}
 
 		/// <summary>
@@ -349,13 +347,10 @@ namespace Common
 
 		private static string StructToBase64String(friend_code_data fdata)
 		{
-			string result = string.Empty;
 			byte[] enDataBi = StructToBinary(fdata);
 			StringEncoder enc = SystemManager.GetStringEncoder();
-			string endDataBase64 = enc.Encode(enDataBi);
-			string deleteEquals = string.Empty;
-			deleteEquals = RemoveFriendCodeEquals(endDataBase64);
-			return deleteEquals;
+			string enDataBase64 = enc.Encode(enDataBi);
+			return RemoveFriendCodeEquals(enDataBase64);
 		}
 
 		/// <summary>
