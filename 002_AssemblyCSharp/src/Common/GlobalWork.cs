@@ -241,11 +241,10 @@ namespace Common
 
 		public static string GetUserFriendCode()
 		{
-			friend_code_data fdata = m_userFriendCode;
-			string code = GetFriendCode(fdata);
-			string codeNeqal = RemoveFriendCodeEquals(code);
-			Debug.Log("UserFriendCode: " + codeNeqal);
-			return codeNeqal;
+			string code = GetFriendCode(m_userFriendCode);
+			string codeNoEquals = RemoveFriendCodeEquals(code);
+			Debug.Log("UserFriendCode: " + codeNoEquals);
+			return codeNoEquals;
 		}
 
 		/// <summary>
