@@ -249,13 +249,13 @@ namespace Common
 
 		/// <summary>
 		/// Reads the first two bytes as a short in the machine's byte order. The loop runs exactly
-		/// once because length equals bitLength. Missing bytes or a zero value fall back to version
+		/// once because length equals byteLength. Missing bytes or a zero value fall back to version
 		/// 1.
 		/// </summary>
 		private static short GetFriendCodeDataVersion(byte[] data)
 		{
-			int bitLength = sizeof(short);
-			int length = bitLength;
+			int byteLength = sizeof(short);
+			int length = byteLength;
 			short version = 1;
 			if (null == data || data.Length < length)
 			{
@@ -264,7 +264,7 @@ namespace Common
 			}
 			byte[] getByteData = new byte[length];
 			System.Array.Copy(data, 0, getByteData, 0, length);
-			for (int i = 0; i + bitLength <= length; i++)
+			for (int i = 0; i + byteLength <= length; i++)
 			{
 				short code = System.BitConverter.ToInt16(getByteData, i);
 				if (0 != code)
