@@ -234,8 +234,8 @@ public class SaveData
 		}
 
 		// Saves older than version 3 kept the in-use flag on the shop item itself. Here it is
-		// moved to room 0 for every non-room item and then cleared from the shop bits, so a shop
-		// value never carries NOW_USE after this load.
+		// moved to room 0 for every non-room item and then cleared from the shop bits, so the shop
+		// value of a non-room item never carries NOW_USE after this load.
 		if(m_iVer < 3)
 		{
 			for(int j = 0;j < (int)ItemDef.EId.MAX; ++j)
