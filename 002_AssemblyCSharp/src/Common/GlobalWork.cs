@@ -72,9 +72,7 @@ namespace Common
 
 		public static string GetFriendCode(friend_code_data data)
 		{
-			string result = string.Empty;
-			result = StructToBase64String(data);
-			return result;
+			return StructToBase64String(data);
 		}
 
 		/// <summary>
@@ -243,22 +241,21 @@ namespace Common
 
 		public static string GetUserFriendCode()
 		{
-			friend_code_data fdata = m_userFriendCode;
-			string code = GetFriendCode(fdata);
-			string codeNeqal = RemoveFriendCodeEquals(code);
-			Debug.Log("UserFriendCode: " + codeNeqal);
-			return codeNeqal;
+			string code = GetFriendCode(m_userFriendCode);
+			string codeNoEquals = RemoveFriendCodeEquals(code);
+			Debug.Log("UserFriendCode: " + codeNoEquals);
+			return codeNoEquals;
 		}
 
 		/// <summary>
 		/// Reads the first two bytes as a short in the machine's byte order. The loop runs exactly
-		/// once because length equals bitLength. Missing bytes or a zero value fall back to version
+		/// once because length equals byteLength. Missing bytes or a zero value fall back to version
 		/// 1.
 		/// </summary>
 		private static short GetFriendCodeDataVersion(byte[] data)
 		{
-			int bitLength = sizeof(short);
-			int length = bitLength;
+			int byteLength = sizeof(short);
+			int length = byteLength;
 			short version = 1;
 			if (null == data || data.Length < length)
 			{
@@ -267,7 +264,7 @@ namespace Common
 			}
 			byte[] getByteData = new byte[length];
 			System.Array.Copy(data, 0, getByteData, 0, length);
-			for (int i = 0; i + bitLength <= length; i++)
+			for (int i = 0; i + byteLength <= length; i++)
 			{
 				short code = System.BitConverter.ToInt16(getByteData, i);
 				if (0 != code)
@@ -349,13 +346,10 @@ namespace Common
 
 		private static string StructToBase64String(friend_code_data fdata)
 		{
-			string result = string.Empty;
 			byte[] enDataBi = StructToBinary(fdata);
 			StringEncoder enc = SystemManager.GetStringEncoder();
-			string endDataBase64 = enc.Encode(enDataBi);
-			string deleteEquals = string.Empty;
-			deleteEquals = RemoveFriendCodeEquals(endDataBase64);
-			return deleteEquals;
+			string enDataBase64 = enc.Encode(enDataBi);
+			return RemoveFriendCodeEquals(enDataBase64);
 		}
 
 		/// <summary>
