@@ -410,7 +410,7 @@ public abstract class ItemShopBaseHud
 	/// <summary>
 	/// Only sets the phase; the matching enter work runs on the next LateUpdate.
 	/// </summary>
-	public virtual void RequestChagePhase(EStep reqStep)
+	public virtual void RequestChangePhase(EStep reqStep)
 	{
 		switch(reqStep)
 		{

@@ -97,7 +97,7 @@ public class ItemWindowDirectore : DirectorBase
 		// Back inside the subwindow returns to the list; otherwise it leaves to settings.
 		if(nowStep == ItemWindowHud.EStep.SUBWINDOW)
 		{
-			m_hud.RequestChagePhase(ItemWindowHud.EStep.MAIN);
+			m_hud.RequestChangePhase(ItemWindowHud.EStep.MAIN);
 		}
 		else
 		{

@@ -103,7 +103,7 @@ public class ShopDirectore : DirectorBase
 		ItemShopBaseHud.EStep nowStep = m_hud.GetNowStep();
 		if(nowStep == ItemShopBaseHud.EStep.SUBWINDOW)
 		{
-			m_hud.RequestChagePhase(ItemShopBaseHud.EStep.MAIN);
+			m_hud.RequestChangePhase(ItemShopBaseHud.EStep.MAIN);
 		}
 		else
 		{
