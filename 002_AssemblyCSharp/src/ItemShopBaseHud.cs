@@ -181,10 +181,10 @@ public abstract class ItemShopBaseHud
 		
 		//アクティブのタブを設定
 		ItemDef.EType activeTab = SystemManager.GetSaveData().GetActiveTab();
-		// chageTab runs before the first chagePhase, so m_activeTab is a real tab when MAIN_IN
+		// changeTab runs before the first changePhase, so m_activeTab is a real tab when MAIN_IN
 		// indexes the tab array.
-		chageTab(activeTab);
-		chagePhase(m_phase);
+		changeTab(activeTab);
+		changePhase(m_phase);
 	}
 
 	public virtual void Update()
@@ -226,7 +226,7 @@ public abstract class ItemShopBaseHud
 				//タブが押されたか調べる
 				else if(m_ItemTabAry[i].IsPushButton())
 				{
-					chageTab((ItemDef.EType)i);
+					changeTab((ItemDef.EType)i);
 					break;
 				}
 			}
@@ -298,7 +298,7 @@ public abstract class ItemShopBaseHud
 		// Enter work for a phase runs once per change, one frame after the change made in Update.
 		if(m_oldPhase != m_phase)
 		{
-			chagePhase(m_phase);
+			changePhase(m_phase);
 			m_oldPhase = m_phase;
 		}
 
@@ -439,7 +439,7 @@ public abstract class ItemShopBaseHud
 	//==============================================
 	// local method
 	//==============================================
-	protected virtual void chagePhase(EPhase nextPhase)
+	protected virtual void changePhase(EPhase nextPhase)
 	{
 		switch(nextPhase)
 		{
@@ -466,7 +466,7 @@ public abstract class ItemShopBaseHud
 			}
 			
 			//アクティブタブの購入等始動
-			chageTab(m_activeTab);
+			changeTab(m_activeTab);
 			
 			// Closes any name entry and restores touch when returning to the list.
 			keyboardHide();
@@ -505,7 +505,7 @@ public abstract class ItemShopBaseHud
 		}
 	}
 	
-	protected virtual void chageTab(ItemDef.EType nextTab)
+	protected virtual void changeTab(ItemDef.EType nextTab)
 	{
 		for(int i = 0; i < m_ItemTabAry.Length; ++i)
 		{
