@@ -113,7 +113,7 @@ public abstract class ItemShopBaseHud
 		//言語設定によって、名前の長さを決める
 		if(SystemManager.GetLanguage() == ELanguage.JAPANESE)
 		{
-			m_kMaxNameLen = 6;
+			m_kMaxNameLen = (int)EFuniNameLengh.JAPANESE;
 		}
 		else
 		{
@@ -166,7 +166,7 @@ public abstract class ItemShopBaseHud
 		m_HuniName = SystemManager.GetSaveData().GetHuniName();
 		// An empty saved name falls back to the default pet name message.
 		if (m_HuniName == "")
-			m_HuniName = SystemManager.GetSystemMessageNo( 6 ); //はにー　初回の名前
+			m_HuniName = SystemManager.GetSystemMessageNo( (int)systemMessage.ELabels.DEFAULT_NAME ); //はにー　初回の名前
 
 		// The kept name starts equal to the current name so a dialog result always has a value to
 		// save.
@@ -356,8 +356,8 @@ public abstract class ItemShopBaseHud
 					m_Keyboard.active = false;//キーボード呼び出し者が閉じる。
 					keyboardHide();
 
-					string someone = SystemManager.GetSystemMessageNo( 9 );//ハニー
-					m_Dialog.Show( someone, m_keepHuniName );
+					string title = SystemManager.GetSystemMessageNo( (int)systemMessage.ELabels.DIALOG_TITLE );//ハニー
+					m_Dialog.Show( title, m_keepHuniName );
 					m_DialogPhase = EDialogPhase.NOW_SHOW;
 				}
 				else
