@@ -95,7 +95,7 @@ public abstract class ItemShopBaseHud
 	{
 		m_baseHud = new ItemShopCommonHud();
 		// Calls the abstract getModeID and getItemList from the base constructor, so derived
-		// overrides run before derived fields or constructor bodies are set up.
+		// overrides run before derived constructor bodies.
 		m_SubWindow = new CommonSubWindow(getModeID());
 		m_ItemTabAry = new ItemListHud[3];
 				
@@ -295,7 +295,7 @@ public abstract class ItemShopBaseHud
 		}
 		m_SubWindow.LateUpdate();
 		
-		// Enter work for a phase runs once per change, one frame after the change made in Update.
+		// Enter work for a phase runs once per change, in LateUpdate after the change made in Update.
 		if(m_oldPhase != m_phase)
 		{
 			changePhase(m_phase);
