@@ -229,7 +229,7 @@ public class ItemListHud : HudBase
         /***********************/
 
         // サイシソリングを有効に
-        public void EnableSciisoring(ref Rect refRect)
+        public void EnableScissoring(ref Rect refRect)
         {
             m_ScissorRect = refRect;
             setScissoring((int)EParts.PANEL, m_ScissorRect);
@@ -237,7 +237,7 @@ public class ItemListHud : HudBase
         }
 
         // サイシソリングを無効に
-        public void DisableSciisoring()
+        public void DisableScissoring()
         {
             clrScissoring((int)EParts.PANEL);
             m_bScissor = false;
@@ -1111,14 +1111,14 @@ public class ItemListHud : HudBase
         {
             foreach (Item it in m_ItemAry)
             {
-                it.EnableSciisoring(ref m_ScissorRect);
+                it.EnableScissoring(ref m_ScissorRect);
             }
         }
         else
         {
             foreach (Item it in m_ItemAry)
             {
-                it.DisableSciisoring();
+                it.DisableScissoring();
             }
         }
         drawArrowUpdate();
