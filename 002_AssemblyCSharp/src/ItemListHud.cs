@@ -138,7 +138,7 @@ public class ItemListHud : HudBase
         {
             SetDrawOt(EDrawOt.FRONT);
 
-            HudObj panel = createButton((int)EParts.PANEL, ItemDef.getAnimID(m_Data.id), 0, new PushButtonFunc(callBackPushBtn));
+            HudObj panel = createButton((int)EParts.PANEL, ItemDef.getAnimID(m_Data.id), (int)EPos.ITEM_RECT, new PushButtonFunc(callBackPushBtn));
             HudObj text = createText((int)EParts.TEXT_ITEM, ItemDef.getItemNameMsgID(m_Data.id));
             setTextParameter(text, m_Param.m_ItemName, (int)SystemManager.GetLanguage());
             // The name is anchored at the free-item text position; ItemPlusPrice later moves it to
@@ -147,7 +147,7 @@ public class ItemListHud : HudBase
 
             if (m_Data.bNewItem)
             {
-                HudObj markNew = createPatanm((int)EParts.MARK_NEW, 2);
+                HudObj markNew = createPatanm((int)EParts.MARK_NEW, (int)EAnmLst.MARK_NEW);
                 addChild(panel, markNew, (int)EPos.MARK_NEW);
             }
 
@@ -295,7 +295,7 @@ public class ItemListHud : HudBase
         /// <summary>必ずinit()の後に呼ぶこと</summary>
         public float GetHeight()
         {
-            return getRect((int)EParts.PANEL, 0).height;
+            return getRect((int)EParts.PANEL, (int)EPos.ITEM_RECT).height;
         }
 
         // 押されたか
@@ -401,7 +401,7 @@ public class ItemListHud : HudBase
             base.init();
 
             HudObj itemMain = getHudObj((int)EParts.PANEL);
-            HudObj subObj = createPatanm((int)EMyParts.SUB, 0);
+            HudObj subObj = createPatanm((int)EMyParts.SUB, (int)EAnmLst.MARK_ONPU);
             addChild(itemMain, subObj, (int)EPos.ITEM_RECT);
 
             // アイテム名のHudObj取得
