@@ -623,22 +623,22 @@ public class ItemListHud : HudBase
         {
             case ItemDef.EType.TOY:
                 resId = (int)EAnmLst.WINDOW_TOY;
-                msgId = 2;
+                msgId = (int)shopMessage.ELabels.TAB_L;
                 textParam = m_Param.m_TabToy;
                 break;
             case ItemDef.EType.SNACK:
                 resId = (int)EAnmLst.WINDOW_SNACK;
-                msgId = 3;
+                msgId = (int)shopMessage.ELabels.TAB_CEN;
                 textParam = m_Param.m_TabSnack;
                 break;
             case ItemDef.EType.ROOM:
                 resId = (int)EAnmLst.WINDOW_ROOM;
-                msgId = 52;
+                msgId = (int)shopMessage.ELabels.TAB_ROOM;
                 textParam = m_Param.m_TabRoom;
                 break;
         }
         // ボタン作成
-        HudBase.HudObj button = createButton((int)EParts.BTN_TAB, resId, 7, new PushButtonFunc(callBackPushBtn));
+        HudBase.HudObj button = createButton((int)EParts.BTN_TAB, resId, (int)EPos.BUTTON_TAB, new PushButtonFunc(callBackPushBtn));
         HudObj tabText = createText((int)EParts.TEXT, msgId);
         setTextParameter(tabText, textParam, 0);
         addChild(button, tabText, (int)EPos.TAB_TEXT);
