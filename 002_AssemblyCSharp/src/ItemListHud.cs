@@ -938,7 +938,7 @@ public class ItemListHud : HudBase
                 break;
         }
 
-        // The sound plays even for an arrow tap that was ignored above, but not for an unknown id.
+        // The sound does not play for an arrow tap that was ignored above, but does for an unknown id.
         SystemManager.GetSoundManager().PlaySE(ESEId.SEID_001);
 
     }
