@@ -102,9 +102,9 @@ public class CommonSubWindow : HudBase
     GameObject objParam = GameObject.Find ("ItemListTextParam");
     ItemListTextParam textParam = objParam.GetComponent<ItemListTextParam>();
 
-    HudObj parent = createPatanm(0,(int)EPos.PANEL_ITEM);
+    HudObj parent = createPatanm((int)EParts.BG,(int)EAnmLst.BG);
 
-    HudObj obj = createButton((int)EParts.BTN,1, 1, delegate(uint uiId){
+    HudObj obj = createButton((int)EParts.BTN,(int)EAnmLst.BTN_OFF, 1, delegate(uint uiId){
       this.callBackPushBtn(uiId);
     });
     addChild(parent ,obj,(int)EPos.BTN_USE);
