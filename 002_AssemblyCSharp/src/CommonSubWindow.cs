@@ -164,7 +164,7 @@ public class CommonSubWindow : HudBase
         m_bBtnAnim = false;
         m_bPushUse = true;
         // A press on a sold-out shop item, or any press outside SHOP mode, sets the use flag and
-        // parks the pop-up in SOLD_OUT, where further presses are not turned into push results.
+        // parks the pop-up in SOLD_OUT, where a further press sets the use flag again.
         if (m_mode == ItemListHud.EMode.SHOP)
         {
           if (m_bSoldOut == true)
