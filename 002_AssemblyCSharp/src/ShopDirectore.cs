@@ -85,7 +85,7 @@ public class ShopDirectore : DirectorBase
 		SaveData saveData = SystemManager.GetSaveData();
 
 		// 購入したことを見た。END
-		for( ItemDef.EId itemId = ItemDef.EId.TOY_BLOCK_A; (int)itemId < 25; itemId ++ )
+		for( ItemDef.EId itemId = ItemDef.EId.TOY_BLOCK_A; (int)itemId < (int)ItemDef.EId.EXTRA_BLOCK; itemId ++ )
 		{
 			saveData.ShopItemEndNew( itemId );
 		}
