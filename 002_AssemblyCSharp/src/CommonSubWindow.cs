@@ -102,9 +102,9 @@ public class CommonSubWindow : HudBase
     GameObject objParam = GameObject.Find ("ItemListTextParam");
     ItemListTextParam textParam = objParam.GetComponent<ItemListTextParam>();
 
-    HudObj parent = createPatanm(0,(int)EPos.PANEL_ITEM);
+    HudObj parent = createPatanm((int)EParts.BG,(int)EAnmLst.BG);
 
-    HudObj obj = createButton((int)EParts.BTN,1, 1, delegate(uint uiId){
+    HudObj obj = createButton((int)EParts.BTN,(int)EAnmLst.BTN_OFF, 1, delegate(uint uiId){
       this.callBackPushBtn(uiId);
     });
     addChild(parent ,obj,(int)EPos.BTN_USE);
@@ -164,7 +164,7 @@ public class CommonSubWindow : HudBase
         m_bBtnAnim = false;
         m_bPushUse = true;
         // A press on a sold-out shop item, or any press outside SHOP mode, sets the use flag and
-        // parks the pop-up in SOLD_OUT, where further presses are not turned into push results.
+        // parks the pop-up in SOLD_OUT, where a further press sets the use flag again.
         if (m_mode == ItemListHud.EMode.SHOP)
         {
           if (m_bSoldOut == true)

@@ -138,7 +138,7 @@ public class ItemListHud : HudBase
         {
             SetDrawOt(EDrawOt.FRONT);
 
-            HudObj panel = createButton((int)EParts.PANEL, ItemDef.getAnimID(m_Data.id), 0, new PushButtonFunc(callBackPushBtn));
+            HudObj panel = createButton((int)EParts.PANEL, ItemDef.getAnimID(m_Data.id), (int)EPos.ITEM_RECT, new PushButtonFunc(callBackPushBtn));
             HudObj text = createText((int)EParts.TEXT_ITEM, ItemDef.getItemNameMsgID(m_Data.id));
             setTextParameter(text, m_Param.m_ItemName, (int)SystemManager.GetLanguage());
             // The name is anchored at the free-item text position; ItemPlusPrice later moves it to
@@ -147,7 +147,7 @@ public class ItemListHud : HudBase
 
             if (m_Data.bNewItem)
             {
-                HudObj markNew = createPatanm((int)EParts.MARK_NEW, 2);
+                HudObj markNew = createPatanm((int)EParts.MARK_NEW, (int)EAnmLst.MARK_NEW);
                 addChild(panel, markNew, (int)EPos.MARK_NEW);
             }
 
@@ -229,7 +229,7 @@ public class ItemListHud : HudBase
         /***********************/
 
         // サイシソリングを有効に
-        public void EnableSciisoring(ref Rect refRect)
+        public void EnableScissoring(ref Rect refRect)
         {
             m_ScissorRect = refRect;
             setScissoring((int)EParts.PANEL, m_ScissorRect);
@@ -237,7 +237,7 @@ public class ItemListHud : HudBase
         }
 
         // サイシソリングを無効に
-        public void DisableSciisoring()
+        public void DisableScissoring()
         {
             clrScissoring((int)EParts.PANEL);
             m_bScissor = false;
@@ -295,7 +295,7 @@ public class ItemListHud : HudBase
         /// <summary>必ずinit()の後に呼ぶこと</summary>
         public float GetHeight()
         {
-            return getRect((int)EParts.PANEL, 0).height;
+            return getRect((int)EParts.PANEL, (int)EPos.ITEM_RECT).height;
         }
 
         // 押されたか
@@ -401,7 +401,7 @@ public class ItemListHud : HudBase
             base.init();
 
             HudObj itemMain = getHudObj((int)EParts.PANEL);
-            HudObj subObj = createPatanm((int)EMyParts.SUB, 0);
+            HudObj subObj = createPatanm((int)EMyParts.SUB, (int)EAnmLst.MARK_ONPU);
             addChild(itemMain, subObj, (int)EPos.ITEM_RECT);
 
             // アイテム名のHudObj取得
@@ -623,22 +623,22 @@ public class ItemListHud : HudBase
         {
             case ItemDef.EType.TOY:
                 resId = (int)EAnmLst.WINDOW_TOY;
-                msgId = 2;
+                msgId = (int)shopMessage.ELabels.TAB_L;
                 textParam = m_Param.m_TabToy;
                 break;
             case ItemDef.EType.SNACK:
                 resId = (int)EAnmLst.WINDOW_SNACK;
-                msgId = 3;
+                msgId = (int)shopMessage.ELabels.TAB_CEN;
                 textParam = m_Param.m_TabSnack;
                 break;
             case ItemDef.EType.ROOM:
                 resId = (int)EAnmLst.WINDOW_ROOM;
-                msgId = 52;
+                msgId = (int)shopMessage.ELabels.TAB_ROOM;
                 textParam = m_Param.m_TabRoom;
                 break;
         }
         // ボタン作成
-        HudBase.HudObj button = createButton((int)EParts.BTN_TAB, resId, 7, new PushButtonFunc(callBackPushBtn));
+        HudBase.HudObj button = createButton((int)EParts.BTN_TAB, resId, (int)EPos.BUTTON_TAB, new PushButtonFunc(callBackPushBtn));
         HudObj tabText = createText((int)EParts.TEXT, msgId);
         setTextParameter(tabText, textParam, 0);
         addChild(button, tabText, (int)EPos.TAB_TEXT);
@@ -938,7 +938,7 @@ public class ItemListHud : HudBase
                 break;
         }
 
-        // The sound plays even for an arrow tap that was ignored above, but not for an unknown id.
+        // The sound does not play for an arrow tap that was ignored above, but does for an unknown id.
         SystemManager.GetSoundManager().PlaySE(ESEId.SEID_001);
 
     }
@@ -1111,14 +1111,14 @@ public class ItemListHud : HudBase
         {
             foreach (Item it in m_ItemAry)
             {
-                it.EnableSciisoring(ref m_ScissorRect);
+                it.EnableScissoring(ref m_ScissorRect);
             }
         }
         else
         {
             foreach (Item it in m_ItemAry)
             {
-                it.DisableSciisoring();
+                it.DisableScissoring();
             }
         }
         drawArrowUpdate();

@@ -95,7 +95,7 @@ public abstract class ItemShopBaseHud
 	{
 		m_baseHud = new ItemShopCommonHud();
 		// Calls the abstract getModeID and getItemList from the base constructor, so derived
-		// overrides run before derived fields or constructor bodies are set up.
+		// overrides run before derived constructor bodies.
 		m_SubWindow = new CommonSubWindow(getModeID());
 		m_ItemTabAry = new ItemListHud[3];
 				
@@ -113,7 +113,7 @@ public abstract class ItemShopBaseHud
 		//言語設定によって、名前の長さを決める
 		if(SystemManager.GetLanguage() == ELanguage.JAPANESE)
 		{
-			m_kMaxNameLen = 6;
+			m_kMaxNameLen = (int)EFuniNameLengh.JAPANESE;
 		}
 		else
 		{
@@ -166,7 +166,7 @@ public abstract class ItemShopBaseHud
 		m_HuniName = SystemManager.GetSaveData().GetHuniName();
 		// An empty saved name falls back to the default pet name message.
 		if (m_HuniName == "")
-			m_HuniName = SystemManager.GetSystemMessageNo( 6 ); //はにー　初回の名前
+			m_HuniName = SystemManager.GetSystemMessageNo( (int)systemMessage.ELabels.DEFAULT_NAME ); //はにー　初回の名前
 
 		// The kept name starts equal to the current name so a dialog result always has a value to
 		// save.
@@ -181,10 +181,10 @@ public abstract class ItemShopBaseHud
 		
 		//アクティブのタブを設定
 		ItemDef.EType activeTab = SystemManager.GetSaveData().GetActiveTab();
-		// chageTab runs before the first chagePhase, so m_activeTab is a real tab when MAIN_IN
+		// changeTab runs before the first changePhase, so m_activeTab is a real tab when MAIN_IN
 		// indexes the tab array.
-		chageTab(activeTab);
-		chagePhase(m_phase);
+		changeTab(activeTab);
+		changePhase(m_phase);
 	}
 
 	public virtual void Update()
@@ -226,7 +226,7 @@ public abstract class ItemShopBaseHud
 				//タブが押されたか調べる
 				else if(m_ItemTabAry[i].IsPushButton())
 				{
-					chageTab((ItemDef.EType)i);
+					changeTab((ItemDef.EType)i);
 					break;
 				}
 			}
@@ -295,10 +295,10 @@ public abstract class ItemShopBaseHud
 		}
 		m_SubWindow.LateUpdate();
 		
-		// Enter work for a phase runs once per change, one frame after the change made in Update.
+		// Enter work for a phase runs once per change, in LateUpdate after the change made in Update.
 		if(m_oldPhase != m_phase)
 		{
-			chagePhase(m_phase);
+			changePhase(m_phase);
 			m_oldPhase = m_phase;
 		}
 
@@ -356,8 +356,8 @@ public abstract class ItemShopBaseHud
 					m_Keyboard.active = false;//キーボード呼び出し者が閉じる。
 					keyboardHide();
 
-					string someone = SystemManager.GetSystemMessageNo( 9 );//ハニー
-					m_Dialog.Show( someone, m_keepHuniName );
+					string title = SystemManager.GetSystemMessageNo( (int)systemMessage.ELabels.DIALOG_TITLE );//ハニー
+					m_Dialog.Show( title, m_keepHuniName );
 					m_DialogPhase = EDialogPhase.NOW_SHOW;
 				}
 				else
@@ -410,7 +410,7 @@ public abstract class ItemShopBaseHud
 	/// <summary>
 	/// Only sets the phase; the matching enter work runs on the next LateUpdate.
 	/// </summary>
-	public virtual void RequestChagePhase(EStep reqStep)
+	public virtual void RequestChangePhase(EStep reqStep)
 	{
 		switch(reqStep)
 		{
@@ -439,7 +439,7 @@ public abstract class ItemShopBaseHud
 	//==============================================
 	// local method
 	//==============================================
-	protected virtual void chagePhase(EPhase nextPhase)
+	protected virtual void changePhase(EPhase nextPhase)
 	{
 		switch(nextPhase)
 		{
@@ -466,7 +466,7 @@ public abstract class ItemShopBaseHud
 			}
 			
 			//アクティブタブの購入等始動
-			chageTab(m_activeTab);
+			changeTab(m_activeTab);
 			
 			// Closes any name entry and restores touch when returning to the list.
 			keyboardHide();
@@ -505,7 +505,7 @@ public abstract class ItemShopBaseHud
 		}
 	}
 	
-	protected virtual void chageTab(ItemDef.EType nextTab)
+	protected virtual void changeTab(ItemDef.EType nextTab)
 	{
 		for(int i = 0; i < m_ItemTabAry.Length; ++i)
 		{
