@@ -140,9 +140,9 @@ public class PatAnm : DrawObj
 		return m_UserStatus.color;
 	}
 	
-	public			void	SetRepeate(			 bool		 bRepeate 	 )
+	public			void	SetRepeat(			 bool		 bRepeat 	 )
 	{
-		m_bRepeat	 = bRepeate;
+		m_bRepeat	 = bRepeat;
 	}
 	
 	// --- スプライト情報取得 ---

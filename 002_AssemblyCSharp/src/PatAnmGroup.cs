@@ -88,11 +88,11 @@ public class PatAnmGroup : DrawObj
 	
 	
 	//グループ内のすべてのアニメーションにリピートフラグを設定
-	public			void		SetRepeate(			 bool		 bRepeate 	 )
+	public			void		SetRepeat(			 bool		 bRepeat 	 )
 	{
 		foreach( PatAnm	 anm in m_PatAnm )
 		{
-			anm.SetRepeate(	bRepeate );
+			anm.SetRepeat(	bRepeat );
 		}
 	}
 	
