@@ -253,13 +253,13 @@ public class PatAnm : DrawObj
 		{
 			 sprite					 = m_PatData.sprite[pattern.usSpriteNo+i];
 			 m_DrawObj.SetTexture( i , m_PatData.textureList[sprite.usTexNo].texture );
-			 float r		 = m_PatData.textureList[sprite.usTexNo].fRateW;
-			 float b		 = m_PatData.textureList[sprite.usTexNo].fRateH;
+			 float rateW		 = m_PatData.textureList[sprite.usTexNo].fRateW;
+			 float rateH		 = m_PatData.textureList[sprite.usTexNo].fRateH;
 			 m_DrawObj.SetUV(		 i , new Rect(
-													 sprite.vUV.x*r
-													,sprite.vUV.y*b
-													,sprite.vSize.x*r
-													,sprite.vSize.y*b
+													 sprite.vUV.x*rateW
+													,sprite.vUV.y*rateH
+													,sprite.vSize.x*rateW
+													,sprite.vSize.y*rateH
 												)
 			 );
 		}
@@ -419,7 +419,7 @@ public class PatAnm : DrawObj
 		nextPatternState = m_PatData.pattern[nextFrameState.usPatternNo];
 
 		//補完するスプライトの数が違う時の処理
-		bool s_m_bInter = false;
+		bool bInter = false;
 		// Per-sprite interpolation needs the next pattern to have at least as many sprites,
 		// because the next sprites are indexed by the same i.
 		if(
@@ -427,7 +427,7 @@ public class PatAnm : DrawObj
 			) && ( nowPatternState.usNumSprite <= nextPatternState.usNumSprite	)
 		)
 		{
-			s_m_bInter	 = true;
+			bInter	 = true;
 		}
 		
 
@@ -448,26 +448,26 @@ public class PatAnm : DrawObj
 				Vector2		sSize;
 				Color  sColor = color;
 				
-				if( s_m_bInter	 == true )
+				if( bInter	 == true )
 				{
 				    //補完フラグが指定されていたら補完用情報設定
-					SPatDataSprite			mtSpriteState;
+					SPatDataSprite			nextSpriteState;
 					{
-						 mtSpriteState	 = m_PatData.sprite[nextPatternState.usSpriteNo+i];
+						 nextSpriteState	 = m_PatData.sprite[nextPatternState.usSpriteNo+i];
 					}
-					sPos.x		= ( mtSpriteState.vOffset.x - nowSpriteState.vOffset.x ) * frameRate;
+					sPos.x		= ( nextSpriteState.vOffset.x - nowSpriteState.vOffset.x ) * frameRate;
 					sPos.x	   += nowSpriteState.vOffset.x;
-					sPos.y		= ( mtSpriteState.vOffset.y - nowSpriteState.vOffset.y ) * frameRate;
+					sPos.y		= ( nextSpriteState.vOffset.y - nowSpriteState.vOffset.y ) * frameRate;
 					sPos.y	   += nowSpriteState.vOffset.y;
 					
-					sSize.x		= ( mtSpriteState.vDSize.x - nowSpriteState.vDSize.x ) * frameRate;
+					sSize.x		= ( nextSpriteState.vDSize.x - nowSpriteState.vDSize.x ) * frameRate;
 					sSize.x	   += nowSpriteState.vDSize.x;
-					sSize.y		= ( mtSpriteState.vDSize.y - nowSpriteState.vDSize.y ) * frameRate;
+					sSize.y		= ( nextSpriteState.vDSize.y - nowSpriteState.vDSize.y ) * frameRate;
 					sSize.y	   += nowSpriteState.vDSize.y;
 					
 					
 					//user1にアルファ補間データが入っているので，ここで取得．
-					sColor.a		= ( mtSpriteState.usUser1 - nowSpriteState.usUser1 ) * frameRate;
+					sColor.a		= ( nextSpriteState.usUser1 - nowSpriteState.usUser1 ) * frameRate;
 					sColor.a	   += nowSpriteState.usUser1;
 					sColor.a	   *= color.a;
 				}
