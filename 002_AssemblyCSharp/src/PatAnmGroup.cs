@@ -106,15 +106,15 @@ public class PatAnmGroup : DrawObj
 	}
 	
 	//グループ番号(PATエディット内でのグループ番号)を指定し、グループ内で使用されているアニメーションを設定
-	public			void		SetGroupNo(	 int			 iGourpNo	 )
+	public			void		SetGroupNo(	 int			 iGroupNo	 )
 	{
 		// Invalid group numbers are ignored, and the previous animations are kept.
-		if( (0 > iGourpNo)||( iGourpNo >=(int)m_PatData.group.Length )	 )
+		if( (0 > iGroupNo)||( iGroupNo >=m_PatData.group.Length )	 )
 		{
 			return;
 		}
 		
-		m_iGroupNo				 = iGourpNo;		//グループ番号を保存しておく
+		m_iGroupNo				 = iGroupNo;		//グループ番号を保存しておく
 		
 		int				iNum	 = 0;				//グループ内で使用している	オブジェクト数の総数を保存する
 		
