@@ -323,26 +323,26 @@ public class DrawTexture : DrawObj
 		screenScissorRect.x = screenScissorRectPos.x;
 		screenScissorRect.y = screenScissorRectPos.y;
 
-		bool BigReturn = false;
+		bool bOutside = false;
 		// Rectangles that only touch the scissor edge count as outside, which also avoids dividing
 		// by a zero width or height below.
 		if (rect.x + rect.width <= screenScissorRect.x)
 		{
-			BigReturn = true;
+			bOutside = true;
 		}
 		else if (rect.x >= screenScissorRect.x + screenScissorRect.width)
 		{
-			BigReturn = true;
+			bOutside = true;
 		}
 		else if (rect.y + rect.height <= screenScissorRect.y)
 		{
-			BigReturn = true;
+			bOutside = true;
 		}
 		else if (rect.y >= screenScissorRect.y + screenScissorRect.height)
 		{
-			BigReturn = true;
+			bOutside = true;
 		}
-		if (BigReturn)
+		if (bOutside)
 		{
 			return false;
 		}
