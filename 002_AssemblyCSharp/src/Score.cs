@@ -225,7 +225,7 @@ public class Score : HudBase
                 // overshoot.
                 if (m_score + m_plusScore < (m_drawScore >> m_kSht))
                 {
-                    m_drawScore += (int)m_drawPlusScore;
+                    m_drawScore += m_drawPlusScore;
 
                     // Clamp so a large negative step never shows a negative score.
                     if ((m_drawScore >> m_kSht) < 0)
@@ -247,7 +247,7 @@ public class Score : HudBase
                 // the rounded-up step.
                 if (m_score + m_plusScore > (m_drawScore >> m_kSht))
                 {
-                    m_drawScore += (int)m_drawPlusScore;
+                    m_drawScore += m_drawPlusScore;
                 }
                 else
                 {
@@ -392,7 +392,7 @@ public class Score : HudBase
         float fCountTime = 50.0f / (60 / (float)Application.targetFrameRate);
         // Step per frame in fixed point (times 2^4 = 16), rounded away from zero: adding 100 over
         // 50 frames gives 32, i.e. 2 points per frame, and a drop of 1 still steps by -1.
-        m_drawPlusScore = (int)Mathf.CeilToInt(Math.Abs((float)m_plusScore) / fCountTime * (float)Math.Pow(2.0f, 4.0f)) * Math.Sign(m_plusScore);
+        m_drawPlusScore = Mathf.CeilToInt(Math.Abs((float)m_plusScore) / fCountTime * (float)Math.Pow(2.0f, 4.0f)) * Math.Sign(m_plusScore);
 
         m_bEffNumber = true;
 
