@@ -111,7 +111,7 @@ public class Score : HudBase
 
     protected override void init()
     {
-        HudObj pos = createPatanm(0, 0);
+        HudObj pos = createPatanm((int)EParts.POS, (int)EAnmLst.POSITION);
         pos.LateUpdate();
         pos.SetVisibleFlag(false);
 
@@ -392,7 +392,7 @@ public class Score : HudBase
         float fCountTime = 50.0f / (60 / (float)Application.targetFrameRate);
         // Step per frame in fixed point (times 2^4 = 16), rounded away from zero: adding 100 over
         // 50 frames gives 32, i.e. 2 points per frame, and a drop of 1 still steps by -1.
-        m_drawPlusScore = Mathf.CeilToInt(Math.Abs((float)m_plusScore) / fCountTime * (float)Math.Pow(2.0f, 4.0f)) * Math.Sign(m_plusScore);
+        m_drawPlusScore = Mathf.CeilToInt(Math.Abs((float)m_plusScore) / fCountTime * (float)Math.Pow(2.0f, m_kSht)) * Math.Sign(m_plusScore);
 
         m_bEffNumber = true;
 
