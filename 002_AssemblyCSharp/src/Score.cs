@@ -119,12 +119,12 @@ public class Score : HudBase
         scoreBase.StopAnimation();
 
         {// HUD描画スコアパーツ構築
-            HudObj half;
+            HudObj eff;
             HudObj number;
 
             for (int i = 0; i < m_kDigit; i++)
             {
-                half = createPatanm(
+                eff = createPatanm(
                     (int)EParts.EFF_000X + i,
                     (int)EAnmLst.NUMBER_EFF);
                 number = createPatanm(
@@ -134,10 +134,10 @@ public class Score : HudBase
                 // Each digit is attached to the score background at its own slot, and its flash
                 // sprite rides on the digit, so moving or fading the background carries both.
                 addChild(scoreBase, number, (int)EPos.NUMBER_000X + i);
-                addChild(number, half, 1);
+                addChild(number, eff, 1);
 
-                half.StopAnimation();
-                half.SetVisibleFlag(false);
+                eff.StopAnimation();
+                eff.SetVisibleFlag(false);
             }
         }
 
@@ -272,21 +272,21 @@ public class Score : HudBase
         for (int i = 0; i < m_kDigit; i++)
         {
             int		num = score2 % 10;
-            HudObj	first = getHudObj((int)EParts.EFF_000X + i);
+            HudObj	eff = getHudObj((int)EParts.EFF_000X + i);
             // A digit flashes only when it changes while the effect is active; outside the effect
             // every flash sprite is hidden.
             if (m_bEff)
             {
                 if (num != m_aNumber[i])
                 {
-                    first.ResetAnimation();
-                    first.RestartAnimation();
-                    first.SetVisibleFlag(true);
+                    eff.ResetAnimation();
+                    eff.RestartAnimation();
+                    eff.SetVisibleFlag(true);
                 }
             }
             else
             {
-                first.SetVisibleFlag(false);
+                eff.SetVisibleFlag(false);
             }
 
             m_aNumber[i] = num;
