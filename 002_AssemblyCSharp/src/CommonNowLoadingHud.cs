@@ -69,7 +69,7 @@ public class CommonNowLoadingHud : HudBase
 	//--------------------------------------------------
 	protected override int getNumObject()
 	{
-		return 1 ;
+		return (int)EParts.MAX ;
 	}
 
 	//--------------------------------------------------
@@ -87,7 +87,7 @@ public class CommonNowLoadingHud : HudBase
 		//ユーザーシステムメッセージの初期設定
 		InitUsedSystemMessage();
 		m_sFade00 = new Fade();
-		SystemManager.GetDrawManager().Add( (DrawObj)m_sFade00 , EDrawOt.LOAD );
+		SystemManager.GetDrawManager().Add( m_sFade00 , EDrawOt.LOAD );
 
 
 		createPatanm( (int)EParts.DATA00 , 0 ) ;
