@@ -28,14 +28,14 @@ public class CommonNowLoadingHud : HudBase
 		MAX ,
 	}
 
-	private const float	m_ciWait     = 0.25f ;		//ローディング開始の猶予時間(生成チラ見せ防止用
-	private const float	m_ciFadeTime = 0.5f ;		//ローディングフェード時間
+	private const float	m_cfWait     = 0.25f ;		//ローディング開始の猶予時間(生成チラ見せ防止用
+	private const float	m_cfFadeTime = 0.5f ;		//ローディングフェード時間
 
 	private EStep	m_iStep         ;
 	private EStep	m_ChangeStep    ;
 
 	private Fade	m_sFade00       ;	// フェードクラス
-	private float	m_iWait         ;
+	private float	m_fWait         ;
 
 	/// <summary>
 	/// Wakeup and Sleep calls nest; the overlay is shown while the count is above zero and hides
@@ -50,7 +50,7 @@ public class CommonNowLoadingHud : HudBase
 	//--------------------------------------------------
 	public CommonNowLoadingHud() : base( EDrawOt.LOAD )
 	{
-		m_iWait      = 0 ;
+		m_fWait      = 0 ;
 		m_iRefCount  = 0 ;
 		m_bDraw      = false ;
 		m_bFade      = true ;
@@ -134,8 +134,8 @@ public class CommonNowLoadingHud : HudBase
 			case EStep.TIMEOUT :
 				// The wait after fading keeps the overlay up for at least 0.25 seconds, so a very
 				// short load does not just flicker.
-				if( 0 < m_iWait ){
-					m_iWait -= UnityEngine.Time.deltaTime ;
+				if( 0 < m_fWait ){
+					m_fWait -= UnityEngine.Time.deltaTime ;
 				}else{
 					m_ChangeStep = EStep.IDLE ;
 					break;
@@ -155,8 +155,8 @@ public class CommonNowLoadingHud : HudBase
 				break;
 
 			case EStep.TIMEIN :
-				if( 0 < m_iWait ){
-					m_iWait -= UnityEngine.Time.deltaTime ;
+				if( 0 < m_fWait ){
+					m_fWait -= UnityEngine.Time.deltaTime ;
 				}else{
 
 					m_ChangeStep = EStep.NONE ;
@@ -193,23 +193,23 @@ public class CommonNowLoadingHud : HudBase
 			//非表示状態
 			case EStep.NONE   :
 			default           :
-				m_iWait = 0 ;
+				m_fWait = 0 ;
 				break;
 			//イン
 			case EStep.FADEOUT:
 				if( m_bFade ){
-					m_sFade00.FadeOut(m_ciFadeTime, new Color(0.0f,0.0f,0.0f,0.5f));
+					m_sFade00.FadeOut(m_cfFadeTime, new Color(0.0f,0.0f,0.0f,0.5f));
 				}
 				break;
 			case EStep.TIMEOUT:
-				m_iWait = m_ciWait ;
+				m_fWait = m_cfWait ;
 				break;
 			//アウト
 			case EStep.FADEIN:
-				m_sFade00.FadeIn(m_ciFadeTime);
+				m_sFade00.FadeIn(m_cfFadeTime);
 				break;
 			case EStep.TIMEIN:
-				m_iWait = m_ciWait ;
+				m_fWait = m_cfWait ;
 				break;
 
 			case EStep.INIT   :
@@ -269,7 +269,7 @@ public class CommonNowLoadingHud : HudBase
 	public bool IsBusy()
 	{
 		// Stays busy during both wait phases and until the cycle returns to NONE.
-		if( 0 < m_iWait ){	return true ;	}
+		if( 0 < m_fWait ){	return true ;	}
 
 		return ( EStep.NONE != m_iStep ) ? true : false ;
 	}
