@@ -20,17 +20,17 @@ public class EffectControl : MonoBehaviour
 		// パーティクルシステムのisPlayingを検索して何も再生されてなかったら止める
 		int	iPlayCount	= 0;
 		// GetComponentsInChildren includes this object's own Transform and active children only.
-		Transform[] tempArray = this.GetComponentsInChildren< Transform >();
-		foreach( var tempTransform in tempArray ){		// すべての子供のパーティクルを検索
+		Transform[] transforms = this.GetComponentsInChildren< Transform >();
+		foreach( var trans in transforms ){		// すべての子供のパーティクルを検索
 			// ParticleSystemチェック
-			if( tempTransform.GetComponent< ParticleSystem >() != null ){	// パーティクルが見つかった
-				if( ( tempTransform.GetComponent< ParticleSystem >() ).isPlaying ){	// そのパーティクルが再生中
+			if( trans.GetComponent< ParticleSystem >() != null ){	// パーティクルが見つかった
+				if( ( trans.GetComponent< ParticleSystem >() ).isPlaying ){	// そのパーティクルが再生中
 					iPlayCount++;
 					break;
 				}
 			}
 			// ParticleEmitterチェック
-			else if( tempTransform.GetComponent< ParticleEmitter >() != null ){	// パーティクルが見つかった
+			else if( trans.GetComponent< ParticleEmitter >() != null ){	// パーティクルが見つかった
 				// Any legacy ParticleEmitter counts as playing, so an effect that has one never
 				// stops on its own.
 				iPlayCount++;
@@ -71,11 +71,11 @@ public class EffectControl : MonoBehaviour
 	//! エフェクトの再生を行う。
 	public	void	Play()
 	{
-		Transform[] tempArray = this.GetComponentsInChildren< Transform >();
-		foreach( var tempTransform in tempArray ){			// すべての子供のパーティクルを検索
+		Transform[] transforms = this.GetComponentsInChildren< Transform >();
+		foreach( var trans in transforms ){			// すべての子供のパーティクルを検索
 			// ParticleSystemチェック
-			if( tempTransform.GetComponent< ParticleSystem >() != null ){	// パーティクルが見つかった
-				( tempTransform.GetComponent< ParticleSystem >() ).Play();	// そのパーティクルが再生開始
+			if( trans.GetComponent< ParticleSystem >() != null ){	// パーティクルが見つかった
+				( trans.GetComponent< ParticleSystem >() ).Play();	// そのパーティクルが再生開始
 			}
 		}
 		// Clearing the stop flag resumes the checks in Update, which may stop the effect again on
@@ -87,11 +87,11 @@ public class EffectControl : MonoBehaviour
 	//! エフェクトの再生を停止する。
 	public	void	Stop()
 	{
-		Transform[] tempArray = this.GetComponentsInChildren< Transform >();
-		foreach( var tempTransform in tempArray ){		// すべての子供のパーティクルを検索
+		Transform[] transforms = this.GetComponentsInChildren< Transform >();
+		foreach( var trans in transforms ){		// すべての子供のパーティクルを検索
 			// ParticleSystemチェック
-			if( tempTransform.GetComponent< ParticleSystem >() != null ){	// パーティクルが見つかった
-				( tempTransform.GetComponent< ParticleSystem >() ).Stop();	// そのパーティクルが再生停止
+			if( trans.GetComponent< ParticleSystem >() != null ){	// パーティクルが見つかった
+				( trans.GetComponent< ParticleSystem >() ).Stop();	// そのパーティクルが再生停止
 			}
 		}
 		m_bStop	= true;
