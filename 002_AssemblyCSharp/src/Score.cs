@@ -111,7 +111,7 @@ public class Score : HudBase
 
     protected override void init()
     {
-        HudObj pos = createPatanm(0, 0);
+        HudObj pos = createPatanm((int)EParts.POS, (int)EAnmLst.POSITION);
         pos.LateUpdate();
         pos.SetVisibleFlag(false);
 
@@ -119,12 +119,12 @@ public class Score : HudBase
         scoreBase.StopAnimation();
 
         {// HUD描画スコアパーツ構築
-            HudObj half;
+            HudObj eff;
             HudObj number;
 
             for (int i = 0; i < m_kDigit; i++)
             {
-                half = createPatanm(
+                eff = createPatanm(
                     (int)EParts.EFF_000X + i,
                     (int)EAnmLst.NUMBER_EFF);
                 number = createPatanm(
@@ -134,10 +134,10 @@ public class Score : HudBase
                 // Each digit is attached to the score background at its own slot, and its flash
                 // sprite rides on the digit, so moving or fading the background carries both.
                 addChild(scoreBase, number, (int)EPos.NUMBER_000X + i);
-                addChild(number, half, 1);
+                addChild(number, eff, 1);
 
-                half.StopAnimation();
-                half.SetVisibleFlag(false);
+                eff.StopAnimation();
+                eff.SetVisibleFlag(false);
             }
         }
 
@@ -225,7 +225,7 @@ public class Score : HudBase
                 // overshoot.
                 if (m_score + m_plusScore < (m_drawScore >> m_kSht))
                 {
-                    m_drawScore += (int)m_drawPlusScore;
+                    m_drawScore += m_drawPlusScore;
 
                     // Clamp so a large negative step never shows a negative score.
                     if ((m_drawScore >> m_kSht) < 0)
@@ -247,7 +247,7 @@ public class Score : HudBase
                 // the rounded-up step.
                 if (m_score + m_plusScore > (m_drawScore >> m_kSht))
                 {
-                    m_drawScore += (int)m_drawPlusScore;
+                    m_drawScore += m_drawPlusScore;
                 }
                 else
                 {
@@ -272,21 +272,21 @@ public class Score : HudBase
         for (int i = 0; i < m_kDigit; i++)
         {
             int		num = score2 % 10;
-            HudObj	first = getHudObj((int)EParts.EFF_000X + i);
+            HudObj	eff = getHudObj((int)EParts.EFF_000X + i);
             // A digit flashes only when it changes while the effect is active; outside the effect
             // every flash sprite is hidden.
             if (m_bEff)
             {
                 if (num != m_aNumber[i])
                 {
-                    first.ResetAnimation();
-                    first.RestartAnimation();
-                    first.SetVisibleFlag(true);
+                    eff.ResetAnimation();
+                    eff.RestartAnimation();
+                    eff.SetVisibleFlag(true);
                 }
             }
             else
             {
-                first.SetVisibleFlag(false);
+                eff.SetVisibleFlag(false);
             }
 
             m_aNumber[i] = num;
@@ -392,7 +392,7 @@ public class Score : HudBase
         float fCountTime = 50.0f / (60 / (float)Application.targetFrameRate);
         // Step per frame in fixed point (times 2^4 = 16), rounded away from zero: adding 100 over
         // 50 frames gives 32, i.e. 2 points per frame, and a drop of 1 still steps by -1.
-        m_drawPlusScore = (int)Mathf.CeilToInt(Math.Abs((float)m_plusScore) / fCountTime * (float)Math.Pow(2.0f, 4.0f)) * Math.Sign(m_plusScore);
+        m_drawPlusScore = Mathf.CeilToInt(Math.Abs((float)m_plusScore) / fCountTime * (float)Math.Pow(2.0f, m_kSht)) * Math.Sign(m_plusScore);
 
         m_bEffNumber = true;
 
