@@ -63,13 +63,13 @@ public class TitleDirectore : DirectorBase
 	protected override void update()
 	{
 		// The first MAIN_INIT frame starts the logo once; m_skip stops a second start.
-		if(m_huni.nowPahse == TitleHuni.EPhase.MAIN_INIT && !m_skip)
+		if(m_huni.nowPhase == TitleHuni.EPhase.MAIN_INIT && !m_skip)
 		{
 			m_SoundManager.PlaySE(ESEId.SEID_017);
 			m_hud.StartTitleLogoAnim();
 			m_skip = true;
 		}
-		else if(m_huni.nowPahse == TitleHuni.EPhase.MAIN_INIT)
+		else if(m_huni.nowPhase == TitleHuni.EPhase.MAIN_INIT)
 		{
 			m_SoundManager.PlaySE(ESEId.SEID_017);
 		}

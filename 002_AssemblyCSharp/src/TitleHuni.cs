@@ -42,7 +42,7 @@ public class TitleHuni : MonoBehaviour
     private float           m_k_fSEPlayTime = 0.5f;
 
 
-    public EPhase nowPahse { get { return ( m_phase ); } }
+    public EPhase nowPhase { get { return ( m_phase ); } }
 
 
     //	Start
