@@ -123,7 +123,7 @@ public class TitleHuni : MonoBehaviour
         }
 
         // Each call makes a fresh copy, so the shared base material is never modified.
-        Material newMaterial = Instantiate( baseMaterial ) as Material;
+        Material newMaterial = Instantiate( baseMaterial );
         Renderer[] oRenderers = GetComponentsInChildren< Renderer >();
         foreach ( Renderer oRenderer in oRenderers )
         {
