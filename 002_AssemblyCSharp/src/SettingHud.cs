@@ -357,7 +357,7 @@ public class SettingHud : HudBase {
 
     // Runs the MAIN_IN setup immediately. lateUpdate will run it once more, because m_oldPhase is
     // still NONE.
-    chagePhase(m_phase);
+    changePhase(m_phase);
   }
 
   //-----------------------------------------------.
@@ -406,7 +406,7 @@ public class SettingHud : HudBase {
 
     if (m_oldPhase != m_phase) {
       m_oldPhase = m_phase;
-      chagePhase(m_phase);
+      changePhase(m_phase);
     }
 
     // 待ち状態だったら.
@@ -434,7 +434,7 @@ public class SettingHud : HudBase {
   /*!
   @brief フェイズの更新.
   */
-  private void chagePhase(EPhase nextPhase) {
+  private void changePhase(EPhase nextPhase) {
     switch (nextPhase) {
       case EPhase.MAIN_IN:
         // コモンのボタン描画.
@@ -455,7 +455,7 @@ public class SettingHud : HudBase {
       default:
         break;
     }	// switch(...)
-  }	// chagePhase(...)
+  }	// changePhase(...)
 
   void callBackPushBtn(uint uiId)
   {

@@ -184,9 +184,9 @@ public class TitleHud : HudBase
 		m_ePushParts = EParts.NONE;
 		// Starts true so MAIN ignores the logo until StartTitleLogoAnim clears the flag.
 		m_logoInEnd = true;
-		// m_oldPhase is NONE, so lateUpdate calls chagePhase(LAUNCH) once more. That call does
+		// m_oldPhase is NONE, so lateUpdate calls changePhase(LAUNCH) once more. That call does
 		// nothing.
-		chagePhase( m_phase );
+		changePhase( m_phase );
 	}
 	
 	protected override void update()
@@ -263,11 +263,11 @@ public class TitleHud : HudBase
 		if( m_oldPhase != m_phase )
 		{
 			m_oldPhase = m_phase;
-			chagePhase( m_phase );
+			changePhase( m_phase );
 		}
 	}
 
-	private void chagePhase( EPhase nextPhase )
+	private void changePhase( EPhase nextPhase )
 	{
 		switch(nextPhase)
 		{

@@ -122,7 +122,7 @@ public class huni_hud : HudBase
 		
         v_start_.Set( 0.0f, 0.0f );
 
-		chagePhase( m_phase );
+		changePhase( m_phase );
 		m_Info.Init();
 		m_HuniName.Init();
 		
@@ -184,7 +184,7 @@ public class huni_hud : HudBase
 		m_HuniName.LateUpdate();
 	}
 	/*---------------------------------------------------------------*/
-	private void chagePhase( EPhase nextPhase )
+	private void changePhase( EPhase nextPhase )
 	{
 	}
 
