@@ -283,7 +283,7 @@ public class TitleHud : HudBase
 				// StartTitleLogoAnim.
 				for ( int i = (int)EParts.TITLE_LOGO; i < (int)EParts.MAX; i++)
 				{
-					setVisibleFlag( (int)i , true );
+					setVisibleFlag( i , true );
 				}
 
 				// text
