@@ -150,7 +150,7 @@ public class TitleHud : HudBase
 		GameObject obj = GameObject.Find( "TitleParam" );
 		TitleParam param = obj.GetComponent< TitleParam >();
 		HudObj bgHudObj;
-		HudObj ca , ca2;
+		HudObj button , text;
 		
 		// bg
 		bgHudObj = createPatanm( (int)EParts.BG , (int)EAnmLst.POSITION );
@@ -165,19 +165,19 @@ public class TitleHud : HudBase
 
 		// _PLAY
 		// btn play
-		ca = createButton( (int)EParts.BTN_PLAY , (int)EAnmLst.BTN_PLAY_OFF , (int)EPosNo.TITLE , new PushButtonFunc( callBackPushBtn ) );
-		addChild( bgHudObj , ca , 1 );
-		ca2 = createText( (int)EParts.TEXT_PALY , (int)EPosNo.TITLE );
-		setTextParameter( ca2 , param.m_Play , 0 );
-		addChild( ca , ca2 , 0 );
+		button = createButton( (int)EParts.BTN_PLAY , (int)EAnmLst.BTN_PLAY_OFF , (int)EPosNo.TITLE , new PushButtonFunc( callBackPushBtn ) );
+		addChild( bgHudObj , button , 1 );
+		text = createText( (int)EParts.TEXT_PALY , (int)EPosNo.TITLE );
+		setTextParameter( text , param.m_Play , 0 );
+		addChild( button , text , 0 );
 
 		// _MORE
 		// btn more
-		ca = createButton( (int)EParts.BTN_MORE , (int)EAnmLst.BTN_MORE_OFF , (int)EPosNo.BTN_PLAY , new PushButtonFunc( callBackPushBtn ) );
-		addChild( bgHudObj , ca , 2 );
-		ca2 = createText( (int)EParts.TEXT_MORE , (int)EPosNo.BTN_PLAY );
-		setTextParameter( ca2 , param.m_More , 0 );
-		addChild( ca , ca2 , 0 );
+		button = createButton( (int)EParts.BTN_MORE , (int)EAnmLst.BTN_MORE_OFF , (int)EPosNo.BTN_PLAY , new PushButtonFunc( callBackPushBtn ) );
+		addChild( bgHudObj , button , 2 );
+		text = createText( (int)EParts.TEXT_MORE , (int)EPosNo.BTN_PLAY );
+		setTextParameter( text , param.m_More , 0 );
+		addChild( button , text , 0 );
 
 		m_phase = EPhase.LAUNCH;
 		m_oldPhase = EPhase.NONE;
