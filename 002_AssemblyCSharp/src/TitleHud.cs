@@ -166,7 +166,7 @@ public class TitleHud : HudBase
 		// _PLAY
 		// btn play
 		button = createButton( (int)EParts.BTN_PLAY , (int)EAnmLst.BTN_PLAY_OFF , (int)EPosNo.TITLE , new PushButtonFunc( callBackPushBtn ) );
-		addChild( bgHudObj , button , 1 );
+		addChild( bgHudObj , button , (int)EPosNo.BTN_PLAY );
 		text = createText( (int)EParts.TEXT_PALY , (int)EPosNo.TITLE );
 		setTextParameter( text , param.m_Play , 0 );
 		addChild( button , text , 0 );
@@ -174,7 +174,7 @@ public class TitleHud : HudBase
 		// _MORE
 		// btn more
 		button = createButton( (int)EParts.BTN_MORE , (int)EAnmLst.BTN_MORE_OFF , (int)EPosNo.BTN_PLAY , new PushButtonFunc( callBackPushBtn ) );
-		addChild( bgHudObj , button , 2 );
+		addChild( bgHudObj , button , (int)EPosNo.BTN_MORE );
 		text = createText( (int)EParts.TEXT_MORE , (int)EPosNo.BTN_PLAY );
 		setTextParameter( text , param.m_More , 0 );
 		addChild( button , text , 0 );
