@@ -194,7 +194,7 @@ public class huni_hud : HudBase
 		// PushClear.
 		m_ePushParts = (EParts)(int)uiId;
 
-		switch( (EParts)m_ePushParts ) {
+		switch( m_ePushParts ) {
 		case EParts.CAM_ROLL_X:
 			// Each press swaps the button's icon between its two states.
 			m_CamRollUp = !m_CamRollUp;
