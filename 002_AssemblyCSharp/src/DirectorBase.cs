@@ -290,11 +290,11 @@ public class DirectorBase : MonoBehaviour
 	//--------------------------------------------------------------------------
 	private	void	objectInstantiate()
 	{
-		Object	temp	= m_QueueObjectList[ 0 ];
-		m_ObjectList.Add( Object.Instantiate( temp ) );
+		Object	original	= m_QueueObjectList[ 0 ];
+		m_ObjectList.Add( Object.Instantiate( original ) );
 		// Works first in, first out; it pairs with addObjectInstantiate, which queues one delegate
 		// per object.
-		m_QueueObjectList.Remove( temp );
+		m_QueueObjectList.Remove( original );
 	}
 
 	//--------------------------------------------------------------------------
