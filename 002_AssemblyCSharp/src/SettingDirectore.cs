@@ -78,7 +78,7 @@ public class SettingDirectore : DirectorBase
             SaveData save_data = SystemManager.GetSaveData();
             // Marks every item id from TOY_BLOCK_A up to 24 as unused in the active room, then
             // returns to the game.
-            for(int itemId = (int)ItemDef.EId.TOY_BLOCK_A;itemId<25;++itemId)
+            for(int itemId = (int)ItemDef.EId.TOY_BLOCK_A;itemId<(int)ItemDef.EId.EXTRA_BLOCK;++itemId)
             {
                 save_data.ItemBoxItemNoUse(save_data.GetActiveRoomId(), (ItemDef.EId)itemId);
             }
