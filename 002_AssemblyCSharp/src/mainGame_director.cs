@@ -238,7 +238,7 @@ public class mainGame_director : DirectorBase {
 			var useSwitch = 0;
 			var useRing = 0;
 			// Only ids 0 to 24 are counted here, while placement below walks every EId value.
-			for( int i = 0; i < 25; i ++ ) {
+			for( int i = 0; i < (int)ItemDef.EId.EXTRA_BLOCK; i ++ ) {
 				bool itemUse = saveData.IsItemBoxItemUse( saveData.GetActiveRoomId(), (ItemDef.EId)i );
 				if( itemUse == false )
 					continue;
