@@ -235,7 +235,7 @@ public class mainGame_director : DirectorBase {
 
 			// Counts of the toys in use per placement kind, taken first because CreateToy needs
 			// the totals to space them.
-			var useSwitch = 0;
+			var useCenter = 0;
 			var useRing = 0;
 			// Only ids 0 to 24 are counted here, while placement below walks every EId value.
 			for( int i = 0; i < (int)ItemDef.EId.EXTRA_BLOCK; i ++ ) {
@@ -248,7 +248,7 @@ public class mainGame_director : DirectorBase {
 
 				var toyType = ItemDef.getToyPosType( (ItemDef.EId)i );
 				if( toyType == ItemDef.EToyPosType.CENTER )
-					useSwitch ++;
+					useCenter ++;
 				else
 					useRing ++;
 			}
@@ -276,17 +276,17 @@ public class mainGame_director : DirectorBase {
 				case ItemDef.EId.SNACK_JUMBO_DONUT	: CreateOyatsu( id, 8, oyatsuIndex ++ ); break;
 
 				// おもちゃ
-				case ItemDef.EId.TOY_BLOCK_A		: CreateToy( id, 0,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_BLOCK_B		: CreateToy( id, 1,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_BLOCK_C		: CreateToy( id, 2,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_BLOCK_D		: CreateToy( id, 3,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_BLOCK_E		: CreateToy( id, 4,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_DHARUMA		: CreateToy( id, 5,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_SPOON			: CreateToy( id, 6,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_ICE_GLASS		: CreateToy( id, 7,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_GOLF			: CreateToy( id, 8,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_BLOCK_F		: CreateToy( id, 9,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_BLOCK_G		: CreateToy( id, 10, ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_A		: CreateToy( id, 0,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_B		: CreateToy( id, 1,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_C		: CreateToy( id, 2,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_D		: CreateToy( id, 3,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_E		: CreateToy( id, 4,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_DHARUMA		: CreateToy( id, 5,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_SPOON			: CreateToy( id, 6,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_ICE_GLASS		: CreateToy( id, 7,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_GOLF			: CreateToy( id, 8,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_F		: CreateToy( id, 9,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_G		: CreateToy( id, 10, ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
 				}
 			}
 
