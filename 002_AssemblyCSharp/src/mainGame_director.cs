@@ -350,7 +350,7 @@ public class mainGame_director : DirectorBase {
 		}
 
 		{
-			// CTimer goes up by one each frame, so it is compared with 30 in frames, not seconds.
+			// CTimer adds the frame time on each ++, so it is compared with 30 in seconds, not frames.
 			msg_timer_ ++;
 			
 			// On the first update of the process, a start message is queued unless a change-name
