@@ -212,9 +212,7 @@ public class mainGame_director : DirectorBase {
 		m_FriendHudComTest = new ICommonHud[disp_friend_max];
 		for (int i = 0; i < disp_friend_max; i++) {
 			if (m_FriendNameHud[i] != null) {
-				m_FriendHudComTest[ i ] = new CommonHud ();
-				// The new CommonHud is replaced right away, so every friend slot holds what
-				// GetCommonHud returns.
+				// Every friend slot holds the shared HUD that GetCommonHud returns.
 				m_FriendHudComTest[ i ] = SystemManager.GetCommonHud();
 				m_FriendHudComTest[ i ].InitMainGame();
 			}
