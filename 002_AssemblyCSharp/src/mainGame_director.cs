@@ -329,10 +329,10 @@ public class mainGame_director : DirectorBase {
 		}
 
 		// Labels start hidden by huniNameHide and reappear after 6 seconds.
-		m_HuniNameShowTimer = 6.0f;
+		m_HuniNameShowTimer = m_kHuniNameShowTime;
 		for (int i = 0; i < disp_friend_max; i++) {
 			if (m_FriendNameHud[i] != null) {
-				m_FriendHuniNameShowTimers[i] = 6.0f;
+				m_FriendHuniNameShowTimers[i] = m_kHuniNameShowTime;
 			}
 		}
 	}
@@ -419,7 +419,7 @@ public class mainGame_director : DirectorBase {
 				if (m_HuniNameHide && TouchFlg == false)
 				{
 					m_HuniNameShowTimer += Time.deltaTime;
-					if (m_HuniNameShowTimer >= 6.0f)
+					if (m_HuniNameShowTimer >= m_kHuniNameShowTime)
 					{
 						huniNameShow();
 					}
@@ -441,7 +441,7 @@ public class mainGame_director : DirectorBase {
 					if (m_FriendHuniNameHides[i] && TouchFlg == false)
 					{
 						m_FriendHuniNameShowTimers[i] += Time.deltaTime;
-						if (m_FriendHuniNameShowTimers[i] >= 6.0f)
+						if (m_FriendHuniNameShowTimers[i] >= m_kHuniNameShowTime)
 						{
 							Debug.Log(i + " NameShow");
 							friendHuniNameShow(i);
