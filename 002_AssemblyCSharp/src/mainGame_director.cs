@@ -328,7 +328,8 @@ public class mainGame_director : DirectorBase {
 			init_flag = true;
 		}
 
-		// Labels start hidden by huniNameHide and reappear after 6 seconds.
+		// Labels start hidden by huniNameHide; the timers start full, so they show again on the
+		// first update.
 		m_HuniNameShowTimer = m_kHuniNameShowTime;
 		for (int i = 0; i < disp_friend_max; i++) {
 			if (m_FriendNameHud[i] != null) {
