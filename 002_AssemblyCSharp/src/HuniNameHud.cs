@@ -65,30 +65,30 @@ public class HuniNameHud : HudBase
 		// Rough width in character units used to stretch the centre background: narrow letters
 		// count 0.4, wide ones up to 1.2, and anything outside A-Z and a-z 1.3. For example "Mia"
 		// is 1.2 + 0.4 + 0.75 = 2.35.
-		float textLenght = 0.0f;
+		float textLength = 0.0f;
 		for( int i=0;i<huniName.Length;i++)
 		{
 			if(huniName[i]>='A' && huniName[i]<='Z') {
 				switch(huniName[i]) {
-				case 'I': textLenght += 0.4f; break;
-				case 'J': textLenght += 0.8f; break;
-				case 'W': textLenght += 1.2f; break;
-				case 'M': textLenght += 1.2f; break;
-				default: textLenght += 1.0f; break;
+				case 'I': textLength += 0.4f; break;
+				case 'J': textLength += 0.8f; break;
+				case 'W': textLength += 1.2f; break;
+				case 'M': textLength += 1.2f; break;
+				default: textLength += 1.0f; break;
 				}
 			}
 			else if(huniName[i]>='a' && huniName[i]<='z') {
 				switch(huniName[i]) {
-				case 'i': textLenght += 0.4f; break;
-				case 'j': textLenght += 0.4f; break;
-				case 'l': textLenght += 0.4f; break;
-				case 'w': textLenght += 1.1f; break;
-				case 'm': textLenght += 1.1f; break;
-				default: textLenght += 0.75f; break;
+				case 'i': textLength += 0.4f; break;
+				case 'j': textLength += 0.4f; break;
+				case 'l': textLength += 0.4f; break;
+				case 'w': textLength += 1.1f; break;
+				case 'm': textLength += 1.1f; break;
+				default: textLength += 0.75f; break;
 				}
 			}
 			else {
-				textLenght += 1.3f;
+				textLength += 1.3f;
 			}
 		}
 		HudObj panel=createPatanm( (int)EParts.BG_C,(int)EAnmLst.BG_C);
@@ -96,10 +96,10 @@ public class HuniNameHud : HudBase
 		if(SystemManager.GetLanguage()==ELanguage.JAPANESE) {
 			// Japanese text is drawn 1.2 times larger in both directions, so the width and the end
 			// caps are scaled to match.
-			textLenght *= 1.2f;
+			textLength *= 1.2f;
 			yScale = 1.2f;
 		}
-		panel.SetScale( new Vector2(textLenght,yScale));
+		panel.SetScale( new Vector2(textLength,yScale));
 		// LateUpdate is run here so GetRect reports the scaled size, which updatePosition uses to
 		// centre the panel.
 		panel.LateUpdate();
@@ -144,39 +144,39 @@ public class HuniNameHud : HudBase
 			huniName = getSystemMessageString( 6 );
 		}
 
-		float textLenght = 0.0f;
+		float textLength = 0.0f;
 		for( int i=0;i<huniName.Length;i++)
 		{
 			if(huniName[i]>='A' && huniName[i]<='Z') {
 				switch(huniName[i]) {
-				case 'I': textLenght += 0.4f; break;
-				case 'J': textLenght += 0.8f; break;
-				case 'W': textLenght += 1.2f; break;
-				case 'M': textLenght += 1.2f; break;
-				default: textLenght += 1.0f; break;
+				case 'I': textLength += 0.4f; break;
+				case 'J': textLength += 0.8f; break;
+				case 'W': textLength += 1.2f; break;
+				case 'M': textLength += 1.2f; break;
+				default: textLength += 1.0f; break;
 				}
 			}
 			else if(huniName[i]>='a' && huniName[i]<='z') {
 				switch(huniName[i]) {
-				case 'i': textLenght += 0.4f; break;
-				case 'j': textLenght += 0.4f; break;
-				case 'l': textLenght += 0.4f; break;
-				case 'w': textLenght += 1.1f; break;
-				case 'm': textLenght += 1.1f; break;
-				default: textLenght += 0.75f; break;
+				case 'i': textLength += 0.4f; break;
+				case 'j': textLength += 0.4f; break;
+				case 'l': textLength += 0.4f; break;
+				case 'w': textLength += 1.1f; break;
+				case 'm': textLength += 1.1f; break;
+				default: textLength += 0.75f; break;
 				}
 			}
 			else {
-				textLenght += 1.3f;
+				textLength += 1.3f;
 			}
 		}
 		HudObj panel=createPatanm( (int)EParts.BG_C,(int)EAnmLst.BG_C);
 		float yScale=1.0f;
 		if(SystemManager.GetLanguage()==ELanguage.JAPANESE) {
-			textLenght *= 1.2f;
+			textLength *= 1.2f;
 			yScale = 1.2f;
 		}
-		panel.SetScale( new Vector2(textLenght,yScale));
+		panel.SetScale( new Vector2(textLength,yScale));
 		panel.LateUpdate();
 		m_RectTextBG = panel.GetRect(0);
 
