@@ -192,16 +192,13 @@ public class moguraGame_director : DirectorBase {
 		}
 
 		{
-			// Touch flags are read and cleared every frame so they do not pile up.
-			bool TouchFlg = huni_.IsTouchFlg();
-
+			// Touch flags are cleared every frame so they do not pile up.
 			huni_.TouchFlgClear();
 
 			for (int i = 0; i < disp_friend_max; i++)
 			{
 				if (huni_friend_[i] != null)
 				{
-					bool TouchFlg2 = huni_friend_[i].IsTouchFlg();
 					huni_friend_[i].TouchFlgClear();
 				}
 			}
