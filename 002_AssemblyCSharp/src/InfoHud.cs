@@ -72,7 +72,7 @@ public class InfoHud : HudBase
 			m_fTime += Time.deltaTime;
 			// Only part 0, the background, has its alpha faded.
 			float timer = m_fTime/m_fFadeInTime;
-			setColor(0, new Color(1.0f, 1.0f, 1.0f,timer) );
+			setColor((int)EParts.BG, new Color(1.0f, 1.0f, 1.0f,timer) );
 			if(m_fTime > m_fFadeInTime) {
 				m_ePhase = EPhase.MAIN_INIT;
 			}
@@ -81,7 +81,7 @@ public class InfoHud : HudBase
 			m_ePhase = EPhase.MAIN;
 			m_fTime = 0.0f;
 			// Alpha is set to exactly 1 here since the fade may stop just short of or past it.
-			setColor(0, new Color(1.0f, 1.0f, 1.0f,1.0f) );
+			setColor((int)EParts.BG, new Color(1.0f, 1.0f, 1.0f,1.0f) );
 			break;
 		case EPhase.MAIN:
 			m_fTime += Time.deltaTime;
@@ -98,7 +98,7 @@ public class InfoHud : HudBase
 		case EPhase.FADE_OUT:
 			m_fTime += Time.deltaTime;
 			float color = (m_fFadeOutTime-m_fTime)/m_fFadeOutTime;
-			setColor(0, new Color(1.0f, 1.0f, 1.0f,color) );
+			setColor((int)EParts.BG, new Color(1.0f, 1.0f, 1.0f,color) );
 			if(m_fTime > m_fFadeOutTime) {
 				Hide();
 			}
@@ -210,14 +210,14 @@ public class InfoHud : HudBase
 		m_bUpdate = true;
 		m_ePhase = EPhase.FADE_IN_INIT;
 		setMsg( msgID );
-		setVisibleFlag( 0, true );
+		setVisibleFlag( (int)EParts.BG, true );
 	}
 
 	public void Hide()
 	{
 		m_fTime = 0.0f;
 		m_bUpdate = false;
-		setColor(0, new Color(1.0f, 1.0f, 1.0f,0.0f) );
-		setVisibleFlag( 0, false );
+		setColor((int)EParts.BG, new Color(1.0f, 1.0f, 1.0f,0.0f) );
+		setVisibleFlag( (int)EParts.BG, false );
 	}
 }
