@@ -97,8 +97,8 @@ public class InfoHud : HudBase
 			break;
 		case EPhase.FADE_OUT:
 			m_fTime += Time.deltaTime;
-			float color = (m_fFadeOutTime-m_fTime)/m_fFadeOutTime;
-			setColor((int)EParts.BG, new Color(1.0f, 1.0f, 1.0f,color) );
+			float alpha = (m_fFadeOutTime-m_fTime)/m_fFadeOutTime;
+			setColor((int)EParts.BG, new Color(1.0f, 1.0f, 1.0f,alpha) );
 			if(m_fTime > m_fFadeOutTime) {
 				Hide();
 			}
