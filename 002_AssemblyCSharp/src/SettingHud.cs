@@ -222,25 +222,25 @@ public class SettingHud : HudBase {
  
     // Pattern 0 only supplies the frame positions the buttons are attached to; it stays hidden
     // itself.
-    HudObj paternPause = createPatanm(0, 0);
+    HudObj paternPause = createPatanm((int)EParts.POS, (int)EAnmLst.POSITION);
     paternPause.SetVisibleFlag(false);
 
-    createPatanm(1, 1);
+    createPatanm((int)EParts.BG, (int)EAnmLst.BG);
     // フレンドボタンを
-    HudObj obj = createButton(2, 2, 1, delegate(uint uiId){
+    HudObj obj = createButton((int)EParts.BTN_FRIEND, (int)EAnmLst.BTN_OFF, 1, delegate(uint uiId){
       callBackPushBtn(uiId);
     });
-    addChild(paternPause, obj, 1);
-    HudObj child = createText(9, 12);
+    addChild(paternPause, obj, (int)EPosNo.BTN_FRIEND);
+    HudObj child = createText((int)EParts.TEXT_FRIEND, 12);
     setTextParameter(child, param.m_Text, 0);
     addChild(obj, child, 0);
 
     // アイテムボタンを
-    obj = createButton(3, 2, 1, delegate(uint uiId){
+    obj = createButton((int)EParts.BTN_ITEM_USE, (int)EAnmLst.BTN_OFF, 1, delegate(uint uiId){
       callBackPushBtn(uiId);
     });
-    addChild(paternPause, obj, 2);
-    child = createText(10, 2);
+    addChild(paternPause, obj, (int)EPosNo.BTN_ITEM_USE);
+    child = createText((int)EParts.TEXT_ITEM_USE, 2);
     setTextParameter(child, param.m_Text, 0);
     addChild(obj, child, 0);
 
@@ -253,20 +253,20 @@ public class SettingHud : HudBase {
     }
 
     // お店ボタンを
-    obj = createButton(4, 2, 1, delegate(uint uiId){
+    obj = createButton((int)EParts.BTN_SHOP, (int)EAnmLst.BTN_OFF, 1, delegate(uint uiId){
       callBackPushBtn(uiId);
     });
-    addChild(paternPause, obj, 3);
-    child = createText(11, 3);
+    addChild(paternPause, obj, (int)EPosNo.BTN_SHOP);
+    child = createText((int)EParts.TEXT_SHOP, 3);
     setTextParameter(child, param.m_Text, 0);
     addChild(obj, child, 0);
 
     // ほうきボタンを
-    obj = createButton(5, 2, 1, delegate(uint uiId){
+    obj = createButton((int)EParts.BTN_ITEM_END, (int)EAnmLst.BTN_OFF, 1, delegate(uint uiId){
       callBackPushBtn(uiId);
     });
-    addChild(paternPause, obj, 4);
-    child = createText(12, 4);
+    addChild(paternPause, obj, (int)EPosNo.BTN_ITEM_END);
+    child = createText((int)EParts.TEXT_IITEM_END, 4);
     setTextParameter(child, param.m_Text, 0);
     addChild(obj, child, 0);
 
@@ -280,14 +280,14 @@ public class SettingHud : HudBase {
     paternPause.LateUpdate();
 
     // レビューを書くボタンを
-    obj = createButton(6, 2, 1, delegate(uint uiId){
+    obj = createButton((int)EParts.BTN_REVIEW, (int)EAnmLst.BTN_OFF, 1, delegate(uint uiId){
       callBackPushBtn(uiId);
     });
-    child = createText(13, 5);
+    child = createText((int)EParts.TEXT_REVIEW, 5);
     setTextParameter(child, param.m_TextPrevicw, 0);
     addChild(obj, child, 0);
 
-    obj.SetPosition(paternPause.GetScreenPos(6));
+    obj.SetPosition(paternPause.GetScreenPos((int)EPosNo.BTN_REVIEW));
     float descaleW = 0.8f;
     float descaleH;
     // LateUpdate runs before GetRect so the rect reflects the new position and not the previous
@@ -329,14 +329,14 @@ public class SettingHud : HudBase {
     }
     // The support button is always created, after the optional remove-ads button, and reuses the
     // remove-ads text parameters.
-    obj = createButton(8, 2, 1, delegate(uint uiId){
+    obj = createButton((int)EParts.BTN_SUPPORT, (int)EAnmLst.BTN_OFF, 1, delegate(uint uiId){
       callBackPushBtn(uiId);
     });
-    child = createText(15, 17);
+    child = createText((int)EParts.TEXT_SUPPORT, 17);
     setTextParameter(child, param.m_TextAdvertising, (int)SystemManager.GetLanguage());
     addChild(obj, child, 0);
 
-    obj.SetPosition(paternPause.GetScreenPos(8));
+    obj.SetPosition(paternPause.GetScreenPos((int)EPosNo.BTN_SUPPORT));
     descaleW = 0.35f;
     descaleH = 0.6f;
     obj.LateUpdate();
