@@ -42,7 +42,7 @@ public class TitleHuni : MonoBehaviour
     private float           m_k_fSEPlayTime = 0.5f;
 
 
-    public EPhase nowPahse { get { return ( m_phase ); } }
+    public EPhase nowPhase { get { return ( m_phase ); } }
 
 
     //	Start
@@ -123,7 +123,7 @@ public class TitleHuni : MonoBehaviour
         }
 
         // Each call makes a fresh copy, so the shared base material is never modified.
-        Material newMaterial = Instantiate( baseMaterial ) as Material;
+        Material newMaterial = Instantiate( baseMaterial );
         Renderer[] oRenderers = GetComponentsInChildren< Renderer >();
         foreach ( Renderer oRenderer in oRenderers )
         {

@@ -212,9 +212,7 @@ public class mainGame_director : DirectorBase {
 		m_FriendHudComTest = new ICommonHud[disp_friend_max];
 		for (int i = 0; i < disp_friend_max; i++) {
 			if (m_FriendNameHud[i] != null) {
-				m_FriendHudComTest[ i ] = new CommonHud ();
-				// The new CommonHud is replaced right away, so every friend slot holds what
-				// GetCommonHud returns.
+				// Every friend slot holds the shared HUD that GetCommonHud returns.
 				m_FriendHudComTest[ i ] = SystemManager.GetCommonHud();
 				m_FriendHudComTest[ i ].InitMainGame();
 			}
@@ -235,10 +233,10 @@ public class mainGame_director : DirectorBase {
 
 			// Counts of the toys in use per placement kind, taken first because CreateToy needs
 			// the totals to space them.
-			var useSwitch = 0;
+			var useCenter = 0;
 			var useRing = 0;
 			// Only ids 0 to 24 are counted here, while placement below walks every EId value.
-			for( int i = 0; i < 25; i ++ ) {
+			for( int i = 0; i < (int)ItemDef.EId.EXTRA_BLOCK; i ++ ) {
 				bool itemUse = saveData.IsItemBoxItemUse( saveData.GetActiveRoomId(), (ItemDef.EId)i );
 				if( itemUse == false )
 					continue;
@@ -248,7 +246,7 @@ public class mainGame_director : DirectorBase {
 
 				var toyType = ItemDef.getToyPosType( (ItemDef.EId)i );
 				if( toyType == ItemDef.EToyPosType.CENTER )
-					useSwitch ++;
+					useCenter ++;
 				else
 					useRing ++;
 			}
@@ -276,17 +274,17 @@ public class mainGame_director : DirectorBase {
 				case ItemDef.EId.SNACK_JUMBO_DONUT	: CreateOyatsu( id, 8, oyatsuIndex ++ ); break;
 
 				// おもちゃ
-				case ItemDef.EId.TOY_BLOCK_A		: CreateToy( id, 0,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_BLOCK_B		: CreateToy( id, 1,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_BLOCK_C		: CreateToy( id, 2,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_BLOCK_D		: CreateToy( id, 3,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_BLOCK_E		: CreateToy( id, 4,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_DHARUMA		: CreateToy( id, 5,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_SPOON			: CreateToy( id, 6,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_ICE_GLASS		: CreateToy( id, 7,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_GOLF			: CreateToy( id, 8,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_BLOCK_F		: CreateToy( id, 9,  ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
-				case ItemDef.EId.TOY_BLOCK_G		: CreateToy( id, 10, ref centerToyIndex, ref ringPlaceToyIndex, useSwitch, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_A		: CreateToy( id, 0,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_B		: CreateToy( id, 1,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_C		: CreateToy( id, 2,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_D		: CreateToy( id, 3,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_E		: CreateToy( id, 4,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_DHARUMA		: CreateToy( id, 5,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_SPOON			: CreateToy( id, 6,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_ICE_GLASS		: CreateToy( id, 7,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_GOLF			: CreateToy( id, 8,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_F		: CreateToy( id, 9,  ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
+				case ItemDef.EId.TOY_BLOCK_G		: CreateToy( id, 10, ref centerToyIndex, ref ringPlaceToyIndex, useCenter, useRing ); break;
 				}
 			}
 
@@ -330,11 +328,12 @@ public class mainGame_director : DirectorBase {
 			init_flag = true;
 		}
 
-		// Labels start hidden by huniNameHide and reappear after 6 seconds.
-		m_HuniNameShowTimer = 6.0f;
+		// Labels start hidden by huniNameHide; the timers start full, so they show again on the
+		// first update.
+		m_HuniNameShowTimer = m_kHuniNameShowTime;
 		for (int i = 0; i < disp_friend_max; i++) {
 			if (m_FriendNameHud[i] != null) {
-				m_FriendHuniNameShowTimers[i] = 6.0f;
+				m_FriendHuniNameShowTimers[i] = m_kHuniNameShowTime;
 			}
 		}
 	}
@@ -350,7 +349,7 @@ public class mainGame_director : DirectorBase {
 		}
 
 		{
-			// CTimer goes up by one each frame, so it is compared with 30 in frames, not seconds.
+			// CTimer adds the frame time on each ++, so it is compared with 30 in seconds, not frames.
 			msg_timer_ ++;
 			
 			// On the first update of the process, a start message is queued unless a change-name
@@ -421,7 +420,7 @@ public class mainGame_director : DirectorBase {
 				if (m_HuniNameHide && TouchFlg == false)
 				{
 					m_HuniNameShowTimer += Time.deltaTime;
-					if (m_HuniNameShowTimer >= 6.0f)
+					if (m_HuniNameShowTimer >= m_kHuniNameShowTime)
 					{
 						huniNameShow();
 					}
@@ -443,7 +442,7 @@ public class mainGame_director : DirectorBase {
 					if (m_FriendHuniNameHides[i] && TouchFlg == false)
 					{
 						m_FriendHuniNameShowTimers[i] += Time.deltaTime;
-						if (m_FriendHuniNameShowTimers[i] >= 6.0f)
+						if (m_FriendHuniNameShowTimers[i] >= m_kHuniNameShowTime)
 						{
 							Debug.Log(i + " NameShow");
 							friendHuniNameShow(i);
