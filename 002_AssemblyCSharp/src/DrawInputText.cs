@@ -50,7 +50,7 @@ public class DrawInputText : MonoBehaviour
 		}
 
 		// The text's rectangle is on the base screen; the touch is in screen pixels.
-		Rect rect	= Utility.RectMultiMatrix4x4(m_Text.GetRect(), SystemManager.GetScreenReteMatrix());
+		Rect rect	= Utility.RectMultiMatrix4x4(m_Text.GetRect(), SystemManager.GetScreenRateMatrix());
 		if (rect.Contains(input.GetTouchStartPosition()))
 		{
 			m_Keyboard = TouchScreenKeyboard.Open(m_Text.GetString());

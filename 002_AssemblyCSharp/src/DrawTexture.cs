@@ -123,7 +123,7 @@ public class DrawTexture : DrawObj
 
 			// The screen-rate matrix is applied after the object's own matrix, so m_Rect and
 			// m_Matrix are in base-resolution coordinates.
-			GUI.matrix = SystemManager.GetScreenReteMatrix() * m_Matrix;
+			GUI.matrix = SystemManager.GetScreenRateMatrix() * m_Matrix;
 
             switch (m_BlendType)
 			{

@@ -750,7 +750,7 @@ public class FriendListHud : HudBase
 		m_ScissorRect = getRect( 0, (int)EPos.SCISSOR_RECT );
 
 		// リストの座標
-		m_ScrollRect = Common.Utility.RectMultiMatrix4x4( m_ScissorRect, SystemManager.GetScreenReteMatrix() );
+		m_ScrollRect = Common.Utility.RectMultiMatrix4x4( m_ScissorRect, SystemManager.GetScreenRateMatrix() );
 
 		// フレンドの設定
 		for( int ii = 0; ii < m_FriendAry.Length; ++ii )

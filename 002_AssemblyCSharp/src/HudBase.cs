@@ -745,7 +745,7 @@ public abstract class HudBase
 
 			// The button rect is in base-screen units, so it is scaled to real screen pixels
 			// before testing the touch. Its edges count as inside.
-			rect	= Utility.RectMultiMatrix4x4(rect, SystemManager.GetScreenReteMatrix());
+			rect	= Utility.RectMultiMatrix4x4(rect, SystemManager.GetScreenRateMatrix());
 
 			if (vTouchPos.x >= rect.x && vTouchPos.x <= (rect.x + rect.width)
 			&&	vTouchPos.y >= rect.y && vTouchPos.y <= (rect.y + rect.height))

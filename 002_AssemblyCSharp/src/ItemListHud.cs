@@ -663,7 +663,7 @@ public class ItemListHud : HudBase
         // The scissor rect is in layout space, while touch positions are in screen space.
         // m_ScrollRect is the same rect converted by the screen matrix so it can be tested against
         // touches.
-        m_ScrollRect = Utility.RectMultiMatrix4x4(m_ScissorRect, SystemManager.GetScreenReteMatrix());
+        m_ScrollRect = Utility.RectMultiMatrix4x4(m_ScissorRect, SystemManager.GetScreenRateMatrix());
 
 
         // アイテム作成

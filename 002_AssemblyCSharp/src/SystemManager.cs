@@ -324,7 +324,7 @@ public static class SystemManager
 		return new Vector2(GetBaseScreenWidth() * 0.5f,GetBaseScreenHeight() * 0.5f);
 	}
 
-	public static Matrix4x4 GetScreenReteMatrix()
+	public static Matrix4x4 GetScreenRateMatrix()
 	{
 		return (s_m_ScreenMatrix);
 	}

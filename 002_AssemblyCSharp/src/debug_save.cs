@@ -40,7 +40,7 @@ public class debug_save : MonoBehaviour
 	{
     // Applies the shared screen-scale matrix, so the rects are in base-resolution units, not
     // pixels.
-    GUI.matrix = SystemManager.GetScreenReteMatrix();
+    GUI.matrix = SystemManager.GetScreenRateMatrix();
     GUI.backgroundColor = Color.red;
 		m_rect = new Rect(0, 150, 100, 60);
 		if(GUI.Button(m_rect, "SaveData\n Delete"))
