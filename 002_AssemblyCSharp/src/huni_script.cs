@@ -471,15 +471,15 @@ public class huni_script : huni_script_base
 	/// A flick along the camera's z axis is thrown much harder (60 and 90 against 32.3 and 34.5)
 	/// and gives Plesure3. Both kinds of flick reset the collision combo.
 	/// </summary>
-	protected override void onFliced( bool flicIsCameraZ, out float anglerVelAddScale, out float velAddScale )
+	protected override void onFliced( bool flicIsCameraZ, out float angularVelAddScale, out float velAddScale )
 	{
 		if (flicIsCameraZ == true) {
-			anglerVelAddScale = 60.0f;
+			angularVelAddScale = 60.0f;
 			velAddScale = 90.0f;
 			this.SetReaction (Reaction.Plesure3);
 		} else {
 
-			anglerVelAddScale = 32.3f;
+			angularVelAddScale = 32.3f;
 			velAddScale = 34.5f;
 			this.SetReaction (Reaction.Plesure);
 		}
@@ -1327,8 +1327,8 @@ public class huni_script : huni_script_base
 		}
 		int level = (int)scale_level_;
 		level--;
-		if ((int)HuniScale.Minimun > level) {
-			level = (int)HuniScale.Minimun;
+		if ((int)HuniScale.Minimum > level) {
+			level = (int)HuniScale.Minimum;
 
 		}
 			
@@ -1355,7 +1355,7 @@ public class huni_script : huni_script_base
 			return;
 		}
 			
-		SetScale ((int)HuniScale.Defalut);
+		SetScale ((int)HuniScale.Default);
 		SaveHuniScale ();
 	}
 

@@ -14,10 +14,10 @@ public class huni_script_base
 		MAX,
 	};
 	public enum	HuniScale{
-		Minimun	=0,
+		Minimum	=0,
 		Mini_2,
 		Mini_1,
-		Defalut,
+		Default,
 		Max_1,
 		Max_2,
 		Maximum,
@@ -697,7 +697,7 @@ public class huni_script_base
 	public int   mem_id_ = -1;		// -1 : 終了状態　 0未満 : 準備状態 0以上 : 再生状態
 
 	// 大きさレベル
-	protected HuniScale scale_level_ = HuniScale.Defalut;
+	protected HuniScale scale_level_ = HuniScale.Default;
 
 	// フニの色
 	public Color HuniColorBaseRGB {
@@ -1191,9 +1191,9 @@ public class huni_script_base
 	}
 
 	virtual protected void onFliced( bool flicIsCameraZ,
-									 out float anglerVelAddScale, out float velAddScale)
+									 out float angularVelAddScale, out float velAddScale)
 	{
-		anglerVelAddScale = 1.0f;
+		angularVelAddScale = 1.0f;
 		velAddScale = 1.0f;
 	}
 	

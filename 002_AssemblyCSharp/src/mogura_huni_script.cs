@@ -294,9 +294,9 @@ public class mogura_huni_script : huni_script_base
         return false;
     }
 
-    protected override void onFliced(bool flicIsCameraZ, out float anglerVelAddScale, out float velAddScale)
+    protected override void onFliced(bool flicIsCameraZ, out float angularVelAddScale, out float velAddScale)
     {
-        anglerVelAddScale = 1.0f;
+        angularVelAddScale = 1.0f;
         velAddScale = 1.0f;
     }
 
