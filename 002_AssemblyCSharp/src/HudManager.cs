@@ -195,8 +195,9 @@ public class HudManager
 	/// <returns>リソースID</returns>
 	private uint GetResourceId(EResourceHud hudId, uint uiId)
 	{
-		// Layout is 0x100000 | hudId << 5 | index, so each HUD has 32 slots. Example: hudId 2,
-		// index 3 (TEX + 2) gives 0x100043. An index of 32 or more would run into the next HUD's block.
-		return 0x100000u | ((uint)hudId << 5) | uiId;
+		// Layout is EResource.HUD (0x100000) | hudId << 5 | index, so each HUD has 32 slots. Example:
+		// hudId 2, index 3 (TEX + 2) gives 0x100043. An index of 32 or more would run into the next
+		// HUD's block.
+		return (uint)EResource.HUD | ((uint)hudId << 5) | uiId;
 	}
 }
