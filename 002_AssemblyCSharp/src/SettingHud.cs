@@ -231,7 +231,7 @@ public class SettingHud : HudBase {
       callBackPushBtn(uiId);
     });
     addChild(paternPause, obj, (int)EPosNo.BTN_FRIEND);
-    HudObj child = createText((int)EParts.TEXT_FRIEND, 12);
+    HudObj child = createText((int)EParts.TEXT_FRIEND, (int)systemMessage.ELabels.BUTTON_08);
     setTextParameter(child, param.m_Text, 0);
     addChild(obj, child, 0);
 
@@ -240,7 +240,7 @@ public class SettingHud : HudBase {
       callBackPushBtn(uiId);
     });
     addChild(paternPause, obj, (int)EPosNo.BTN_ITEM_USE);
-    child = createText((int)EParts.TEXT_ITEM_USE, 2);
+    child = createText((int)EParts.TEXT_ITEM_USE, (int)systemMessage.ELabels.BUTTON_02);
     setTextParameter(child, param.m_Text, 0);
     addChild(obj, child, 0);
 
@@ -257,7 +257,7 @@ public class SettingHud : HudBase {
       callBackPushBtn(uiId);
     });
     addChild(paternPause, obj, (int)EPosNo.BTN_SHOP);
-    child = createText((int)EParts.TEXT_SHOP, 3);
+    child = createText((int)EParts.TEXT_SHOP, (int)systemMessage.ELabels.BUTTON_03);
     setTextParameter(child, param.m_Text, 0);
     addChild(obj, child, 0);
 
@@ -266,7 +266,7 @@ public class SettingHud : HudBase {
       callBackPushBtn(uiId);
     });
     addChild(paternPause, obj, (int)EPosNo.BTN_ITEM_END);
-    child = createText((int)EParts.TEXT_IITEM_END, 4);
+    child = createText((int)EParts.TEXT_IITEM_END, (int)systemMessage.ELabels.BUTTON_04);
     setTextParameter(child, param.m_Text, 0);
     addChild(obj, child, 0);
 
@@ -283,7 +283,7 @@ public class SettingHud : HudBase {
     obj = createButton((int)EParts.BTN_REVIEW, (int)EAnmLst.BTN_OFF, 1, delegate(uint uiId){
       callBackPushBtn(uiId);
     });
-    child = createText((int)EParts.TEXT_REVIEW, 5);
+    child = createText((int)EParts.TEXT_REVIEW, (int)systemMessage.ELabels.BUTTON_05);
     setTextParameter(child, param.m_TextPrevicw, 0);
     addChild(obj, child, 0);
 
@@ -332,7 +332,7 @@ public class SettingHud : HudBase {
     obj = createButton((int)EParts.BTN_SUPPORT, (int)EAnmLst.BTN_OFF, 1, delegate(uint uiId){
       callBackPushBtn(uiId);
     });
-    child = createText((int)EParts.TEXT_SUPPORT, 17);
+    child = createText((int)EParts.TEXT_SUPPORT, (int)systemMessage.ELabels.BUTTON_10);
     setTextParameter(child, param.m_TextAdvertising, (int)SystemManager.GetLanguage());
     addChild(obj, child, 0);
 

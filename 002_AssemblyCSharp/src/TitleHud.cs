@@ -167,7 +167,7 @@ public class TitleHud : HudBase
 		// btn play
 		button = createButton( (int)EParts.BTN_PLAY , (int)EAnmLst.BTN_PLAY_OFF , (int)EPosNo.TITLE , new PushButtonFunc( callBackPushBtn ) );
 		addChild( bgHudObj , button , (int)EPosNo.BTN_PLAY );
-		text = createText( (int)EParts.TEXT_PALY , (int)EPosNo.TITLE );
+		text = createText( (int)EParts.TEXT_PALY , (int)systemMessage.ELabels.BUTTON_00 );
 		setTextParameter( text , param.m_Play , 0 );
 		addChild( button , text , 0 );
 
@@ -175,7 +175,7 @@ public class TitleHud : HudBase
 		// btn more
 		button = createButton( (int)EParts.BTN_MORE , (int)EAnmLst.BTN_MORE_OFF , (int)EPosNo.BTN_PLAY , new PushButtonFunc( callBackPushBtn ) );
 		addChild( bgHudObj , button , (int)EPosNo.BTN_MORE );
-		text = createText( (int)EParts.TEXT_MORE , (int)EPosNo.BTN_PLAY );
+		text = createText( (int)EParts.TEXT_MORE , (int)systemMessage.ELabels.BUTTON_01 );
 		setTextParameter( text , param.m_More , 0 );
 		addChild( button , text , 0 );
 
