@@ -48,62 +48,62 @@ public class FriendCommonSubWindow : HudBase
 	protected override void init()
 	{
 		base.SetDrawOt(EDrawOt.FRONT);
-		GameObject gameObject = GameObject.Find("FriendListTextParam");
-		FriendListTextParam component = gameObject.GetComponent<FriendListTextParam>();
+		GameObject objParam = GameObject.Find("FriendListTextParam");
+		FriendListTextParam textParam = objParam.GetComponent<FriendListTextParam>();
 		// Parts 0-5 make up the remove window. Its buttons use the EPos order as child slots.
-		HudBase.HudObj removeBg = this.createPatanm(0, 5);
-		HudBase.HudObj text = this.createText(1, 0);
-		this.setTextParameter(text, component.m_FriendDescription, 0);
-		this.addChild(removeBg, text, 1);
+		HudBase.HudObj removeBg = this.createPatanm((int)EParts.BG_REMOVE, (int)EAnmLst.BG_REMOVE);
+		HudBase.HudObj text = this.createText((int)EParts.TEXT_REMOVE_DESCRIPTION, 0);
+		this.setTextParameter(text, textParam.m_FriendDescription, 0);
+		this.addChild(removeBg, text, (int)EPos.TEXT_DESCRIPTION);
 		// Button ids passed here are EParts values, because callBackPushBtn casts uiId straight to
 		// EParts.
-		HudBase.HudObj button = this.createButton(2, 1, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
-		this.addChild(removeBg, button, 2);
+		HudBase.HudObj button = this.createButton((int)EParts.BTN_YES, (int)EAnmLst.BTN_OFF, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(removeBg, button, (int)EPos.BTN_YES);
 		button.StopAnimation();
-		text = this.createText(4, 0);
-		this.setTextParameter(text, component.m_Button, 0);
+		text = this.createText((int)EParts.TEXT_BTN_YES, 0);
+		this.setTextParameter(text, textParam.m_Button, 0);
 		this.addChild(button, text, 0);
-		button = this.createButton(3, 1, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
-		this.addChild(removeBg, button, 3);
+		button = this.createButton((int)EParts.BTN_NO, (int)EAnmLst.BTN_OFF, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(removeBg, button, (int)EPos.BTN_NO);
 		button.StopAnimation();
-		text = this.createText(5, 0);
-		this.setTextParameter(text, component.m_Button, 0);
+		text = this.createText((int)EParts.TEXT_BTN_NO, 0);
+		this.setTextParameter(text, textParam.m_Button, 0);
 		this.addChild(button, text, 0);
 		// Parts 6-16 make up the invite window. Its children use the EInvitePos order as child
 		// slots.
-		HudBase.HudObj inviteBg = this.createPatanm(6, 4);
-		text = this.createText(7, 8);
-		this.setTextParameter(text, component.m_FriendDescription, 0);
-		this.addChild(inviteBg, text, 1);
-		button = this.createButton(8, 1, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
-		this.addChild(inviteBg, button, 2);
+		HudBase.HudObj inviteBg = this.createPatanm((int)EParts.BG_INVITE, (int)EAnmLst.BG_INVITE);
+		text = this.createText((int)EParts.TEXT_INVITE_DESCRIPTION, (int)friendMessage.ELabels.MSG_01);
+		this.setTextParameter(text, textParam.m_FriendDescription, 0);
+		this.addChild(inviteBg, text, (int)EInvitePos.TEXT_DESCRIPTION);
+		button = this.createButton((int)EParts.BTN, (int)EAnmLst.BTN_OFF, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(inviteBg, button, (int)EInvitePos.BTN);
 		button.StopAnimation();
-		text = this.createText(9, 0);
-		this.setTextParameter(text, component.m_Button, 0);
+		text = this.createText((int)EParts.TEXT_BTN, 0);
+		this.setTextParameter(text, textParam.m_Button, 0);
 		this.addChild(button, text, 0);
-		button = this.createButton(10, 6, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
-		this.addChild(inviteBg, button, 3);
+		button = this.createButton((int)EParts.INPUT_BOX, (int)EAnmLst.INPUT_BOX, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(inviteBg, button, (int)EInvitePos.INPUT_BOX);
 		button.StopAnimation();
-		text = this.createText(11, 0);
-		this.setTextParameter(text, component.m_InputBox, 0);
+		text = this.createText((int)EParts.TEXT_INPUT_BOX, 0);
+		this.setTextParameter(text, textParam.m_InputBox, 0);
 		this.addChild(button, text, 0);
-		button = this.createButton(12, 7, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
-		this.addChild(inviteBg, button, 4);
-		text = this.createText(13, 0);
+		button = this.createButton((int)EParts.FRIEND_CODE_BG, (int)EAnmLst.CODE_BG, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(inviteBg, button, (int)EInvitePos.FRIEDN_CODE_BG);
+		text = this.createText((int)EParts.TEXT_FRIEND_CODE, 0);
 		Common.GlobalWork.SetUserFriendCodeData();
 		string userFriendCode = Common.GlobalWork.GetUserFriendCode();
 		// Shows the player's own code, fetched after SetUserFriendCodeData has refreshed it.
-		this.setString(13, userFriendCode);
-		this.setTextParameter(text, component.m_FirendCode, 0);
+		this.setString((int)EParts.TEXT_FRIEND_CODE, userFriendCode);
+		this.setTextParameter(text, textParam.m_FirendCode, 0);
 		this.addChild(button, text, 0);
-		text = this.createText(16, 11);
-		this.setTextParameter(text, component.m_Text, 0);
-		this.addChild(inviteBg, text, 6);
+		text = this.createText((int)EParts.TEXT_CODE_ATTENTNION, (int)friendMessage.ELabels.MSG_04);
+		this.setTextParameter(text, textParam.m_Text, 0);
+		this.addChild(inviteBg, text, (int)EInvitePos.TEXT_CODE_ATTENTNION);
 		// The copy button uses COPY_BTN_OFF/ON (8/9) rather than BTN_OFF/ON (1/2).
-		button = this.createButton(14, 8, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
-		this.addChild(inviteBg, button, 5);
-		text = this.createText(15, 6);
-		this.setTextParameter(text, component.m_Button, 1);
+		button = this.createButton((int)EParts.BTN_COPY, (int)EAnmLst.COPY_BTN_OFF, 1, new HudBase.PushButtonFunc(this.callBackPushBtn));
+		this.addChild(inviteBg, button, (int)EInvitePos.BTN_COPY);
+		text = this.createText((int)EParts.TEXT_BTN_COPY, (int)friendMessage.ELabels.BUTTON_04);
+		this.setTextParameter(text, textParam.m_Button, 1);
 		this.addChild(button, text, 0);
 		// Starts with every part hidden. This also sets the phase to MAIN_IN.
 		this.DrawChange(false);
@@ -123,16 +123,16 @@ public class FriendCommonSubWindow : HudBase
 		case FriendCommonSubWindow.EPhase.PUSH_YES_IN:
 			this.m_phase = FriendCommonSubWindow.EPhase.PUSH_YES;
 			SystemManager.GetSoundManager().PlaySE(ESEId.SEID_001);
-			this.getHudObj(2).ChangeAnim(2);
-			this.getHudObj(2).RestartAnimation();
+			this.getHudObj((int)EParts.BTN_YES).ChangeAnim((int)EAnmLst.BTN_ON);
+			this.getHudObj((int)EParts.BTN_YES).RestartAnimation();
 			break;
 		case FriendCommonSubWindow.EPhase.PUSH_YES:
 			// The yes flag is set only after the press animation has finished, so callers see the
 			// press late by the length of that animation.
-			if (!this.isAnimation(2))
+			if (!this.isAnimation((int)EParts.BTN_YES))
 			{
-				this.getHudObj(2).ChangeAnim(1);
-				this.getHudObj(2).StopAnimation();
+				this.getHudObj((int)EParts.BTN_YES).ChangeAnim((int)EAnmLst.BTN_OFF);
+				this.getHudObj((int)EParts.BTN_YES).StopAnimation();
 				this.m_bPushYes = true;
 				this.m_phase = FriendCommonSubWindow.EPhase.MAIN_IN;
 			}
@@ -140,14 +140,14 @@ public class FriendCommonSubWindow : HudBase
 		case FriendCommonSubWindow.EPhase.PUSH_NO_IN:
 			this.m_phase = FriendCommonSubWindow.EPhase.PUSH_NO;
 			SystemManager.GetSoundManager().PlaySE(ESEId.SEID_001);
-			this.getHudObj(3).ChangeAnim(2);
-			this.getHudObj(3).RestartAnimation();
+			this.getHudObj((int)EParts.BTN_NO).ChangeAnim((int)EAnmLst.BTN_ON);
+			this.getHudObj((int)EParts.BTN_NO).RestartAnimation();
 			break;
 		case FriendCommonSubWindow.EPhase.PUSH_NO:
-			if (!this.isAnimation(3))
+			if (!this.isAnimation((int)EParts.BTN_NO))
 			{
-				this.getHudObj(3).ChangeAnim(1);
-				this.getHudObj(3).StopAnimation();
+				this.getHudObj((int)EParts.BTN_NO).ChangeAnim((int)EAnmLst.BTN_OFF);
+				this.getHudObj((int)EParts.BTN_NO).StopAnimation();
 				this.m_bPushNo = true;
 				this.m_phase = FriendCommonSubWindow.EPhase.MAIN_IN;
 			}
@@ -155,14 +155,14 @@ public class FriendCommonSubWindow : HudBase
 		case FriendCommonSubWindow.EPhase.PUSH_INVITE_IN:
 			this.m_phase = FriendCommonSubWindow.EPhase.PUSH_INVITE;
 			SystemManager.GetSoundManager().PlaySE(ESEId.SEID_001);
-			this.getHudObj(8).ChangeAnim(2);
-			this.getHudObj(8).RestartAnimation();
+			this.getHudObj((int)EParts.BTN).ChangeAnim((int)EAnmLst.BTN_ON);
+			this.getHudObj((int)EParts.BTN).RestartAnimation();
 			break;
 		case FriendCommonSubWindow.EPhase.PUSH_INVITE:
-			if (!this.isAnimation(8))
+			if (!this.isAnimation((int)EParts.BTN))
 			{
-				this.getHudObj(8).ChangeAnim(1);
-				this.getHudObj(8).StopAnimation();
+				this.getHudObj((int)EParts.BTN).ChangeAnim((int)EAnmLst.BTN_OFF);
+				this.getHudObj((int)EParts.BTN).StopAnimation();
 				this.m_bPushInvite = true;
 				this.m_phase = FriendCommonSubWindow.EPhase.MAIN_IN;
 			}
@@ -170,14 +170,14 @@ public class FriendCommonSubWindow : HudBase
 		case FriendCommonSubWindow.EPhase.PUSH_COPY_IN:
 			this.m_phase = FriendCommonSubWindow.EPhase.PUSH_COPY;
 			SystemManager.GetSoundManager().PlaySE(ESEId.SEID_001);
-			this.getHudObj(14).ChangeAnim(9);
-			this.getHudObj(14).RestartAnimation();
+			this.getHudObj((int)EParts.BTN_COPY).ChangeAnim((int)EAnmLst.COPY_BTN_ON);
+			this.getHudObj((int)EParts.BTN_COPY).RestartAnimation();
 			break;
 		case FriendCommonSubWindow.EPhase.PUSH_COPY:
-			if (!this.isAnimation(14))
+			if (!this.isAnimation((int)EParts.BTN_COPY))
 			{
-				this.getHudObj(14).ChangeAnim(8);
-				this.getHudObj(14).StopAnimation();
+				this.getHudObj((int)EParts.BTN_COPY).ChangeAnim((int)EAnmLst.COPY_BTN_OFF);
+				this.getHudObj((int)EParts.BTN_COPY).StopAnimation();
 				this.m_bPushCopy = true;
 				this.m_phase = FriendCommonSubWindow.EPhase.MAIN_IN;
 			}
@@ -190,10 +190,10 @@ public class FriendCommonSubWindow : HudBase
 			// parameter 1, the same style SetInputBoxMessage uses.
 			if (this.m_bPushInputBoxFirst)
 			{
-				this.setString(11, string.Empty);
-				GameObject gameObject = GameObject.Find("FriendListTextParam");
-				FriendListTextParam component = gameObject.GetComponent<FriendListTextParam>();
-				this.setTextParameter(this.getHudObj(11), component.m_InputBox, 1);
+				this.setString((int)EParts.TEXT_INPUT_BOX, string.Empty);
+				GameObject objParam = GameObject.Find("FriendListTextParam");
+				FriendListTextParam textParam = objParam.GetComponent<FriendListTextParam>();
+				this.setTextParameter(this.getHudObj((int)EParts.TEXT_INPUT_BOX), textParam.m_InputBox, 1);
 				this.m_bPushInputBoxFirst = false;
 			}
 			break;
@@ -280,12 +280,12 @@ public class FriendCommonSubWindow : HudBase
 		// message 2.
 		if (this.m_mode == FriendListHud.EMode.FRIEND_REMOVE_WINDOW)
 		{
-			this.setMessageNo(4, 4);
-			this.setMessageNo(5, 5);
+			this.setMessageNo((int)EParts.TEXT_BTN_YES, (int)friendMessage.ELabels.BUTTON_02);
+			this.setMessageNo((int)EParts.TEXT_BTN_NO, (int)friendMessage.ELabels.BUTTON_03);
 		}
 		else if (this.m_mode == FriendListHud.EMode.FRIEND_INVITE_WINDOW)
 		{
-			this.setMessageNo(9, 2);
+			this.setMessageNo((int)EParts.TEXT_BTN, (int)friendMessage.ELabels.BUTTON_00);
 		}
 	}
 	/// <summary>
@@ -301,30 +301,30 @@ public class FriendCommonSubWindow : HudBase
 	}
 	public Vector2 GetItemPos()
 	{
-		return this.getScreenPos(0, 1);
+		return this.getScreenPos((int)EParts.BG_REMOVE, (int)EPos.TEXT_DESCRIPTION);
 	}
 	public void SetFriendName(string name)
 	{
 		// Message 7 is a format string. The name fills {0}.
-		string messageString = this.getMessageString(7);
+		string messageString = this.getMessageString((int)friendMessage.ELabels.MSG_00);
 		string s = string.Format(messageString, name);
-		this.setString(1, s);
+		this.setString((int)EParts.TEXT_REMOVE_DESCRIPTION, s);
 	}
 	public void SetInputBoxMessageId(int id, int paramIndex)
 	{
-		GameObject gameObject = GameObject.Find("FriendListTextParam");
-		FriendListTextParam component = gameObject.GetComponent<FriendListTextParam>();
+		GameObject objParam = GameObject.Find("FriendListTextParam");
+		FriendListTextParam textParam = objParam.GetComponent<FriendListTextParam>();
 		// paramIndex picks a style from m_InputBox, and id is a message number.
-		this.setTextParameter(this.getHudObj(11), component.m_InputBox, paramIndex);
+		this.setTextParameter(this.getHudObj((int)EParts.TEXT_INPUT_BOX), textParam.m_InputBox, paramIndex);
 		string messageString = this.getMessageString(id);
-		this.setString(11, messageString);
+		this.setString((int)EParts.TEXT_INPUT_BOX, messageString);
 	}
 	public void SetInputBoxMessage(string str)
 	{
-		GameObject gameObject = GameObject.Find("FriendListTextParam");
-		FriendListTextParam component = gameObject.GetComponent<FriendListTextParam>();
-		this.setTextParameter(this.getHudObj(11), component.m_InputBox, 1);
-		this.setString(11, str);
+		GameObject objParam = GameObject.Find("FriendListTextParam");
+		FriendListTextParam textParam = objParam.GetComponent<FriendListTextParam>();
+		this.setTextParameter(this.getHudObj((int)EParts.TEXT_INPUT_BOX), textParam.m_InputBox, 1);
+		this.setString((int)EParts.TEXT_INPUT_BOX, str);
 	}
 	public void PushBtnFlgClear()
 	{
@@ -373,13 +373,13 @@ public class FriendCommonSubWindow : HudBase
 	/// </summary>
 	public void drawChangeNoSelectInvite()
 	{
-		this.setColor(8, Color.gray);
-		this.setColor(9, Color.gray);
+		this.setColor((int)EParts.BTN, Color.gray);
+		this.setColor((int)EParts.TEXT_BTN, Color.gray);
 	}
 	public void drawChangeYesSelectInvite()
 	{
-		this.setColor(8, Color.white);
-		this.setColor(9, Color.white);
+		this.setColor((int)EParts.BTN, Color.white);
+		this.setColor((int)EParts.TEXT_BTN, Color.white);
 	}
 	/// <summary>
 	/// Invite mode shows parts 6-16 and hides 0-5. Remove mode does the reverse. Any other mode
@@ -392,24 +392,24 @@ public class FriendCommonSubWindow : HudBase
 		switch (this.m_mode)
 		{
 		case FriendListHud.EMode.FRIEND_INVITE_WINDOW:
-			for (int i = 6; i < (int)FriendCommonSubWindow.EParts.MAX; i++)
+			for (int i = (int)EParts.BG_INVITE; i < (int)FriendCommonSubWindow.EParts.MAX; i++)
 			{
 				hudObj = this.getHudObj(i);
 				hudObj.SetVisibleFlag(true);
 			}
-			for (int j = 0; j < 6; j++)
+			for (int j = 0; j < (int)EParts.BG_INVITE; j++)
 			{
 				hudObj2 = this.getHudObj(j);
 				hudObj2.SetVisibleFlag(false);
 			}
 			break;
 		case FriendListHud.EMode.FRIEND_REMOVE_WINDOW:
-			for (int k = 0; k < 6; k++)
+			for (int k = 0; k < (int)EParts.BG_INVITE; k++)
 			{
 				hudObj = this.getHudObj(k);
 				hudObj.SetVisibleFlag(true);
 			}
-			for (int l = 6; l < (int)FriendCommonSubWindow.EParts.MAX; l++)
+			for (int l = (int)EParts.BG_INVITE; l < (int)FriendCommonSubWindow.EParts.MAX; l++)
 			{
 				hudObj2 = this.getHudObj(l);
 				hudObj2.SetVisibleFlag(false);
