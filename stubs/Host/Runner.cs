@@ -45,13 +45,13 @@ namespace Host
 			Guard(() => EngineHost.LoadScene("title"));   // Unity's first scene, loaded at once
 		}
 
-		/// <summary>The game's Resources folder: 002_AssemblyCSharp/Assets/Resources under the folder holding Huni.slnx.</summary>
+		/// <summary>The game's Resources folder: Assembly-CSharp/Assets/Resources under the folder holding Huni.slnx.</summary>
 		public static string FindResources()
 		{
 			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
 				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
 					if (File.Exists(Path.Combine(d.FullName, "Huni.slnx")))
-						return Path.Combine(d.FullName, "002_AssemblyCSharp", "Assets", "Resources");
+						return Path.Combine(d.FullName, "Assembly-CSharp", "Assets", "Resources");
 			throw new DirectoryNotFoundException("no folder holding Huni.slnx above " + AppContext.BaseDirectory);
 		}
 
