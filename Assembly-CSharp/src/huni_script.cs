@@ -49,7 +49,7 @@ public class huni_script : huni_script_base
 	private CTimer se_timer_ = (CTimer)0.0f;
 	private Emotion emotion_ = Emotion.Sleep;
 	private CTimer emotion_timer_ = (CTimer)0.0f;
-	private int tgt_figure_id_ = -1;
+	private int tgt_finger_id_ = -1;
 
 	/// <summary>
 	/// This list is static, so it outlives any single pet. OnDestroy of the origin pet appends its
@@ -1175,7 +1175,7 @@ public class huni_script : huni_script_base
 					if( this.CalcTouchPlanePos( out tgt, input.position_.x, input.position_.y ) == false ){
 						continue;
 					}
-					return input.figure_id_;
+					return input.finger_id_;
 				}
 			}
 		}
@@ -2006,7 +2006,7 @@ public class huni_script : huni_script_base
 		}		
 		int touch_id = this.CheckWalkToTouch();
 		if (touch_id != -1) {
-			this.tgt_figure_id_ = touch_id;
+			this.tgt_finger_id_ = touch_id;
 			PlaySE (ESEId.SEID_006_a);
 			ChangeState(State.WalkToTouch);
 		}
@@ -2201,7 +2201,7 @@ public class huni_script : huni_script_base
 		if (this.emotion_ == Emotion.Plesure) {
 			int touch_id = this.CheckWalkToTouch();
 			if (touch_id != -1) {
-				this.tgt_figure_id_ = touch_id;
+				this.tgt_finger_id_ = touch_id;
 				PlaySE (ESEId.SEID_006_a);
 				ChangeState(State.WalkToTouch);
 			}
@@ -2217,7 +2217,7 @@ public class huni_script : huni_script_base
 
 		foreach( CHuniInput.CHuniInputData input in input_data ){
 			
-			if( this.tgt_figure_id_ != input.figure_id_ ){
+			if( this.tgt_finger_id_ != input.finger_id_ ){
 				continue;
 			}
 			exist_input = true;

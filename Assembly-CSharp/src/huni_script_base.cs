@@ -1149,7 +1149,7 @@ public class huni_script_base
 		};
 
 		public  CHuniBoneData   current_;
-		public  int				figure_id_;
+		public  int				finger_id_;
 		public  bool			active_;
 		public  bool			virtical_;
 		public  bool			pulled_;
@@ -1157,7 +1157,7 @@ public class huni_script_base
 		public TouchBoneInfo()
 		{
 			current_ = null;
-			figure_id_ = -1;
+			finger_id_ = -1;
 			active_ = false;
 			virtical_ = false;
 			pulled_ = false;
@@ -1233,7 +1233,7 @@ public class huni_script_base
 
 				// Get Current
 				TouchBoneInfo TouchBoneInfo = touch_bone_info_list_.Find( t => {
-					if( t.figure_id_ == input.figure_id_ ){
+					if( t.finger_id_ == input.finger_id_ ){
 						return true;
 					}
 					return false;
@@ -1254,7 +1254,7 @@ public class huni_script_base
 
 					TouchBoneInfo = new TouchBoneInfo();
 					TouchBoneInfo.current_ = bonedata;
-					TouchBoneInfo.figure_id_ = input.figure_id_;
+					TouchBoneInfo.finger_id_ = input.finger_id_;
 
 					if( TouchBoneInfo.current_ != null )
 					{

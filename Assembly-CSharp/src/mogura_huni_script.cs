@@ -16,7 +16,7 @@ public class mogura_huni_script : huni_script_base
 	public float hide_timer_min_ = 1.0f;
 	public float hide_timer_max_ = 3.0f;
 
-    int tgt_figure_id_ = -1;
+    int tgt_finger_id_ = -1;
 	int hole_index = -1;
 
     enum State
@@ -886,7 +886,7 @@ public class mogura_huni_script : huni_script_base
                     {
                         continue;
                     }
-                    return i.figure_id_;
+                    return i.finger_id_;
                 }
             }
         }

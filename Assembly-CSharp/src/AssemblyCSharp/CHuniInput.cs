@@ -20,7 +20,7 @@ namespace AssemblyCSharp
 			public Vector3 world_position_;
 			public Vector3 old_world_position_;
 			public Vector3 start_world_position_;
-			public int figure_id_;
+			public int finger_id_;
 			public int tap_count_;
 			public bool begin_;
 			public bool touched_once_;
@@ -41,8 +41,8 @@ namespace AssemblyCSharp
 				position_mem_ = new List<Vector2>();
 			}
 
-			public bool CheckFigureId(int figure_id){
-				if( figure_id_ == figure_id ){
+			public bool CheckFingerId(int finger_id){
+				if( finger_id_ == finger_id ){
 					return true;
 				}
 				return false;
@@ -94,7 +94,7 @@ namespace AssemblyCSharp
 				old_world_position_ = world_position_;
 				start_position_ = position_;
 				start_world_position_ = world_position_;
-				figure_id_ = touch.fingerId;
+				finger_id_ = touch.fingerId;
 				tap_count_ = touch.tapCount;
 				begin_ = true;
 				active_ = true;
@@ -113,7 +113,7 @@ namespace AssemblyCSharp
 				UpdateCommon();
 			}
 
-			public void InitMouse(int figure_id){
+			public void InitMouse(int finger_id){
 				delta_position_.Set(0f,0f);
 				position_ = Input.mousePosition;
 				Vector3 screen_pos = new Vector3(position_.x, position_.y, camera_z_);
@@ -122,7 +122,7 @@ namespace AssemblyCSharp
 				old_world_position_ = world_position_;
 				start_position_ = position_;
 				start_world_position_ = world_position_;
-				figure_id_ = figure_id;
+				finger_id_ = finger_id;
 				tap_count_ = 0;
 				begin_ = true;
 				active_ = true;
@@ -176,9 +176,9 @@ namespace AssemblyCSharp
 		{
 			data_list_ = new List<CHuniInputData>();
 		}
-		CHuniInputData findData(int figure_id){
+		CHuniInputData findData(int finger_id){
 			foreach(CHuniInputData data in data_list_){
-				if( data.figure_id_ == figure_id ){
+				if( data.finger_id_ == finger_id ){
 					return data;
 				}
 			}
