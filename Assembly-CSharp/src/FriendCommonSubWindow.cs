@@ -1,7 +1,7 @@
 using UnityEngine;
 /// <summary>
 /// Friend pop-up that runs in one of two modes: remove (yes/no) or invite (code entry and copy).
-/// HudObj indices throughout match EParts values, and 17 equals EParts.MAX.
+/// HudObj indices throughout are EParts values.
 /// </summary>
 public class FriendCommonSubWindow : HudBase
 {
@@ -35,7 +35,7 @@ public class FriendCommonSubWindow : HudBase
 	}
 	protected override int getNumObject()
 	{
-		// Must equal EParts.MAX (17). DrawChange and SetVisibleWindow also loop up to 17.
+		// DrawChange and SetVisibleWindow loop over the same EParts.MAX parts.
 		return (int)FriendCommonSubWindow.EParts.MAX;
 	}
 	protected override EResourceMessage getMessageResourceId()
